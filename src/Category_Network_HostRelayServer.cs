@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Tallowmere2
+{
+    /// <summary>
+    /// Category that only supplies its ID.
+    /// </summary>
+    public class Category_Network_HostRelayServer : Category
+    {
+        public override CategoryID ID
+        {
+            get { return CategoryID.Network_HostRelayServer; }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Tallowmere2 {
+	/// <summary>
+	/// Marker state with no behaviour of its own.
+	/// </summary>
+	public class CreatureState_UsingStaff : CreatureState {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Tallowmere2 {
+	public class CreatureState_UsingWeaponWheel : CreatureState {
+	}
+}

@@ -1,0 +1,73 @@
+using UnityEngine;
+
+namespace Tallowmere2
+{
+	/// <summary>
+	/// Editable text field with an optional max length, digits-only flag and password masking.
+	/// </summary>
+	public class CustomString : TallowBehaviour
+	{
+		[Header("Custom String")]
+		public LanguageString languageString_header;
+		public string theString;
+		public ushort maxLength;
+		public bool onlyAllowNumbers;
+		public bool isPassword;
+
+
+
+		public void SetStringAndTrimIfNeeded(string newString)
+		{
+			// Null or empty strings skip trimming. A maxLength of 0 trims any non-empty string to
+			// empty.
+			if (Has.Length(newString))
+			{
+				if (newString.Length > maxLength)
+				{
+					newString = newString.Substring(0, maxLength);
+				}
+			}
+			theString = newString;
+		}
+
+		public string StringToDisplay
+		{
+			get
+			{
+				if (!isPassword)
+					return theString;
+				return String.GetPasswordStars(theString);
+			}
+		}
+
+		public string CosmeticStringToDisplay
+		{
+			get
+			{
+				if (Has.Length(theString))
+					return StringToDisplay;
+				// An empty value shows as grey "<None>" in the current language.
+				return CanvasMenu.WrapStringAsGrey(("<" + GetString("COMMON_None") + ">").ToString());
+			}
+		}
+
+		/// <summary>
+		/// Parses the displayed string, which for password fields is the starred form.
+		/// </summary>
+		public int Int
+		{
+			get
+			{
+				return int.Parse(StringToDisplay);
+			}
+		}
+
+		public bool IsNullOrEmpty
+		{
+			get
+			{
+				return string.IsNullOrEmpty(theString);
+			}
+		}
+	}
+}

@@ -1,0 +1,51 @@
+using System.Text;
+using static StringLibrary.Utility;
+using static Tallowmere2.ExtensionMethods;
+
+namespace Tallowmere2
+{
+
+
+    /// <summary>
+    /// Stun bomb damage uses the shared weapon table, matching the other weapon rewards.
+    /// </summary>
+    public class DemonStatueMysteryReward_ExtraStunBombDamage : DemonStatueMysteryReward
+    {
+
+
+        public override RewardID RewardID => RewardID.DemonStatueMystery_ExtraStunBombDamage;
+
+
+
+        public override bool CanBeDemonStatueBonusReward => true;
+
+
+
+        public override Reward NewRewardFromPrefab()
+        {
+            return new DemonStatueMysteryReward_ExtraStunBombDamage();
+        }
+
+
+        public override string RewardString
+        {
+            get
+            {
+                var stringBuilder = new StringBuilder();
+                // The number gets a "+" before it replaces "[x]".
+                var damageSB = New.StringBuilder("+").Add(ExtraStunBombDamage);
+                stringBuilder.Add(GetString("Modifier_XStunBombDamage")).Replace("[x]", damageSB);
+                return stringBuilder.ToString();
+            }
+        }
+
+
+
+        /// <summary>
+        /// Changing ExtraWeaponDamage changes every weapon reward together.
+        /// </summary>
+        public override uint ExtraStunBombDamage => ExtraWeaponDamage;
+
+    }
+
+}

@@ -1,0 +1,37 @@
+using System.Text;
+
+namespace Tallowmere2
+{
+    /// <summary>
+    /// [amount] becomes a percentage, e.g. 15 reads "+15%"; byte caps the value at 255.
+    /// </summary>
+    public class DevCommand_AddModifier_CritChance : DevCommand
+    {
+        public byte amount;
+
+
+        
+        public override string Name
+        {
+            get
+            {
+                StringBuilder sb = new StringBuilder();
+                sb.Add(languageString_name.LocalisedString);
+                sb.Replace("[amount]", "+" + amount + "%");
+                return sb.ToString();
+            }
+        }
+        
+        /// <summary>
+        /// Fails outside the dungeon state; adds crit chance to the first active human player's
+        /// main item.
+        /// </summary>
+        public override bool _ExecuteCommand()
+        {
+            if (!db.gameState_rompingThroughDungeon.IsOnStack)
+                return false;
+
+            return AddModifierToHumanPlayerCreature(game.activeHumanPlayers[0], new ItemModifier_ExtraCritChance(amount));
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Tallowmere2
+{
+	public class DevCommand_ForceMerchantsToStockEverything : DevCommand
+	{
+		public override bool _ExecuteCommand()
+		{
+			// Only switches the cheat on; nothing here switches it off.
+			game.cheat_forceMerchantsToStockEverything.isEnabled = true;
+			return true;
+		}
+	}
+}

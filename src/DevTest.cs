@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Tallowmere2
+{
+	/// <summary>
+	/// Empty placeholder component for test scenes.
+	/// </summary>
+	public class DevTest : MonoBehaviour
+	{
+	}
+}

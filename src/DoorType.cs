@@ -1,0 +1,11 @@
+namespace Tallowmere2
+{
+	public enum DoorType : byte
+	{
+		/// <summary>
+		/// With no Null member, the default value is Regular.
+		/// </summary>
+		Regular,
+		Special,
+	}
+}

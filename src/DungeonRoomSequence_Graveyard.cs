@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace Tallowmere2
+{
+    public class DungeonRoomSequence_Graveyard : DungeonRoomSequence
+    {
+        public override void RebuildParts()
+        {
+            // Five generic rooms with no segments; PopulateRoomParamsForGameStruct adds one room
+            // for each entry.
+            parts = new DungeonRoomSequencePart[] {
+                CreatePart(DungeonRoomID.GenericRoom, DungeonRoomSegmentID.Null),
+                CreatePart(DungeonRoomID.GenericRoom, DungeonRoomSegmentID.Null),
+                CreatePart(DungeonRoomID.GenericRoom, DungeonRoomSegmentID.Null),
+                CreatePart(DungeonRoomID.GenericRoom, DungeonRoomSegmentID.Null),
+                CreatePart(DungeonRoomID.GenericRoom, DungeonRoomSegmentID.Null)
+            };
+        }
+    }
+}

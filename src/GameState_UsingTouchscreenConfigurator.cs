@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Tallowmere2
+{
+	/// <summary>
+	/// Marker state with no behaviour of its own.
+	/// </summary>
+	public class GameState_UsingTouchscreenConfigurator:GameState
+	{
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Tallowmere2
+{
+	/// <summary>
+	/// Generic is 0 and is the default.
+	/// </summary>
+	public enum GibSoulType : byte
+	{
+		Generic,
+		HudSoul,
+		SoulGroup,
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace Tallowmere2
+{
+	/// <summary>
+	/// Generic is 0 and is the default.
+	/// </summary>
+	public enum GibType : byte
+	{
+		Generic,
+		Gold,
+		Heart,
+		Soul,
+		SkullToken,
+	}
+}

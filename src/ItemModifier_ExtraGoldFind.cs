@@ -1,0 +1,103 @@
+using LiteNetLib.Utils;
+
+namespace Tallowmere2
+{
+    /// <summary>
+    /// Gold find bonus stored as one byte and shown as +X.
+    /// </summary>
+    public class ItemModifier_ExtraGoldFind : ItemModifier
+    {
+        private const byte HeaderByte_Amount = 1;
+        
+        private byte amount;
+        
+        public override bool UsesCustomData { get { return true; } }
+
+
+
+        private ItemModifier_ExtraGoldFind(NetDataReader reader)
+        {
+            ImportFromReader(reader);
+        }
+
+        public ItemModifier_ExtraGoldFind(byte newAmount)
+        {
+            amount = newAmount;
+        }
+
+        public override ItemModifierID ItemModifierID
+        {
+            get
+            {
+                return ItemModifierID.ExtraGoldFind;
+            }
+        }
+
+        public override ItemModifier _CreateNewFromReader(NetDataReader reader)
+        {
+            return new ItemModifier_ExtraGoldFind(reader);
+        }
+
+        /// <summary>
+        /// Reads header-tagged fields until the 255 terminator. The amount is read as a byte to
+        /// match the writer.
+        /// </summary>
+        protected override void _ImportFromReader(NetDataReader reader)
+        {
+            while (reader.AvailableBytes > 0)
+            {
+                byte header = reader.GetByte();
+
+                switch (header)
+                {
+                    case HeaderByte_Amount:
+                        amount = reader.GetByte();
+                        break;
+
+                    case 255:
+                        return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The layout is header 1, one amount byte, then 255, which is the order _ImportFromReader
+        /// reads.
+        /// </summary>
+        protected override void _AddBytesToWriter(NetDataWriter writer)
+        {
+            writer.Put(HeaderByte_Amount);
+            writer.Put(amount);
+
+            writer.Put((byte)255);
+        }
+
+        public override ItemModifier NewFromRolling(RarityTierCombo combo, SeedFactory seedFactory)
+        {
+            // The bound is item level + 1, capped at 11. For example, level 2 gives 3.
+            int max = combo.ItemLevel + 1;
+            if (max > 11)
+            {
+                max = 11;
+            }
+
+            return new ItemModifier_ExtraGoldFind((byte)seedFactory.GetRandomInt(1, max));
+        }
+
+        public override string ShortStringForInventoryItem
+        {
+            get
+            {
+                return New.StringBuilder(GetString("Modifier_XGoldFind")).Replace("[x]", FormatAmountAsPlusX(amount)).ToString();
+            }
+        }
+
+        public override byte ExtraGoldFind
+        {
+            get
+            {
+                return amount;
+            }
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using LiteNetLib.Utils;
+
+namespace Tallowmere2
+{
+    /// <summary>
+    /// Heart healing bonus stored as one byte and exposed as HeartHealPercentage.
+    /// </summary>
+    public class ItemModifier_HeartHealing : ItemModifier
+    {
+        private const byte HeaderByte_Amount = 1;
+        
+        private byte amount;
+        
+        public override bool UsesCustomData { get { return true; } }
+
+
+
+        private ItemModifier_HeartHealing(NetDataReader reader)
+        {
+            ImportFromReader(reader);
+        }
+
+        public ItemModifier_HeartHealing(byte newAmount)
+        {
+            amount = newAmount;
+        }
+
+        public override ItemModifierID ItemModifierID
+        {
+            get
+            {
+                return ItemModifierID.HeartHealing;
+            }
+        }
+
+        public override ItemModifier _CreateNewFromReader(NetDataReader reader)
+        {
+            return new ItemModifier_HeartHealing(reader);
+        }
+
+        /// <summary>
+        /// Reads header-tagged fields until the 255 terminator. The amount is read as a byte to
+        /// match the writer.
+        /// </summary>
+        protected override void _ImportFromReader(NetDataReader reader)
+        {
+            while (reader.AvailableBytes > 0)
+            {
+                byte header = reader.GetByte();
+
+                switch (header)
+                {
+                    case HeaderByte_Amount:
+                        amount = reader.GetByte();
+                        break;
+
+                    case 255:
+                        return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The layout is header 1, one amount byte, then 255, which is the order _ImportFromReader
+        /// reads.
+        /// </summary>
+        protected override void _AddBytesToWriter(NetDataWriter writer)
+        {
+            writer.Put(HeaderByte_Amount);
+            writer.Put(amount);
+
+            writer.Put((byte)255);
+        }
+
+        public override ItemModifier NewFromRolling(RarityTierCombo combo, SeedFactory seedFactory)
+        {
+            // The bound is item level + 1, capped at 6. For example, level 1 gives 2, and level 5
+            // or higher gives 6.
+            int max = combo.ItemLevel + 1;
+            if (max > 6)
+            {
+                max = 6;
+            }
+
+            return new ItemModifier_HeartHealing((byte)seedFactory.GetRandomInt(1, max));
+        }
+
+        public override string ShortStringForInventoryItem
+        {
+            get
+            {
+                return New.StringBuilder(GetString("Modifier_XHeartHealing")).Replace("[x]", FormatAmountAsPlusXPercent(amount)).ToString();
+            }
+        }
+
+        public override byte HeartHealPercentage
+        {
+            get
+            {
+                return amount;
+            }
+        }
+    }
+}

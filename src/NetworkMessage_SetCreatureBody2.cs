@@ -1,0 +1,38 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.Versioning;
+using InControl;
+using LiteNetLib.Utils;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Tallowmere2;
+
+public class NetworkMessage_SetCreatureBody2 : NetworkMessage, INetworkMessage_SenderMustHaveGameStruct
+{
+	public override NetworkMessageID ID
+	{
+		get
+		{
+			return NetworkMessageID.SetCreatureBody2;
+		}
+	}
+
+	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
+	{
+		NetworkStruct_NetID_UShort networkStruct_NetID_UShort = new NetworkStruct_NetID_UShort(reader);
+		NetID netID = networkStruct_NetID_UShort._netID;
+		CreatureStruct creatureStruct = gameStruct.netIDDatabase.GetCreatureStruct(netID);
+		if (creatureStruct != null)
+		{
+			CreatureBodyID creatureBodyID = (CreatureBodyID)networkStruct_NetID_UShort._ushort;
+			QuasiModalCanvas.SetCreatureBody_Part2(creatureBodyID, creatureStruct);
+			Creature creature = creatureStruct.creature;
+			if (creature != null && creature!.player != null)
+			{
+				game.SetAndWarpCameraToPlayer1CreatureOrCouchCoopCameraTarget(false);
+			}
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using LiteNetLib;
+using LiteNetLib.Utils;
+
+namespace Tallowmere2 {
+	public class NetworkMessage_StressTesting : NetworkMessage, INetworkMessage_SenderMustHaveGameStruct {
+		public override NetworkMessageID ID { get { return NetworkMessageID.StressTesting; } }
+
+		// ================================ MESSAGE PROCESSING ================================
+		public override void ProcessReceivedPacket( NetworkPeer recipient, NetPeer sender, NetDataReader reader, GameStruct gameStruct ) {
+			
+		}
+	}
+}

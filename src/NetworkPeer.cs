@@ -1,0 +1,27 @@
+using LiteNetLib;
+using LiteNetLib.Utils;
+using UnityEngine;
+
+namespace Tallowmere2 {
+	public class NetworkPeer : TallowBehaviour {
+		public void OnNetworkReceive( NetPeer peerThatSentMessage, NetDataReader reader ) {
+			if ( reader.AvailableBytes > 0 ) {
+				NetworkMessageID networkMessageID = ( NetworkMessageID ) reader.GetByte();
+				NetworkMessage networkMessage = network.GetMessage( networkMessageID );
+				if ( networkMessage == null ) {
+					Debug.LogWarning( "WARNING: NetworkPeer.OnNetworkReceive >> message not found for messageID " + networkMessageID );
+					return;
+				}
+				GameStruct gameStruct = game.currentGameStruct;
+				networkMessage.ProcessReceivedPacket( this, peerThatSentMessage, reader, gameStruct );
+			} else {
+				Debug.LogWarning( "WARNING: NETWORK: Received packet that had 0 bytes." );
+			}
+		}
+		
+		public virtual bool IsGameServer { get { return false; } }
+		public virtual bool IsGameClient { get { return false; } }
+		public virtual RelayServer ThisRelayServer { get { return null; } }
+		public virtual bool IsRelayServer { get { return false; } }
+	}
+}

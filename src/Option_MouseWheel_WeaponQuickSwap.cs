@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Tallowmere2
+{
+/// <summary>
+/// A toggle kept in the options file, on by default.
+/// </summary>
+public class Option_MouseWheel_WeaponQuickSwap : Option
+{
+	public override bool WorksOnCurrentPlatform => true;
+
+	protected override bool DefaultEnabledState => true;
+}
+}

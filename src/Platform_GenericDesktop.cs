@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace Tallowmere2
+{
+	/// <summary>
+	/// Reports "itch" in heartbeats in place of the platform id.
+	/// </summary>
+	public class Platform_GenericDesktop : Platform
+	{
+		[Header("Generic Desktop")]
+
+		public CustomString											accountDisplayName;
+
+
+
+		public override string ClientPlatformIDForHeartbeats { get { return "itch"; } }
+	}
+}

@@ -1,0 +1,6 @@
+namespace Tallowmere2
+{
+    public class PotionObject : TallowBehaviour
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using LiteNetLib;
+using LiteNetLib.Utils;
+using UnityEngine;
+using Debug = UnityEngine.Debug;
+
+namespace Tallowmere2
+{
+	/// <summary>
+	/// Maps each connected peer to its GameStruct.
+	/// </summary>
+	public class RelayServer : GameServer
+	{
+		// Dictionary of gameStructs
+		public Dictionary<NetPeer, GameStruct> netPeers_gameStructs = new Dictionary<NetPeer, GameStruct>();
+	}
+}
