@@ -1,0 +1,1 @@
+// Stand-in for DiscordRpc (see README): filled by the issues that need it.

@@ -1,0 +1,1 @@
+// Stand-in for InControl (see README): filled by the issues that need it.

@@ -1,0 +1,1 @@
+// Stand-in for UIEffects (see README): filled by the issues that need it.
