@@ -1,5 +1,6 @@
 using System.Text;
 using UnityEngine;
+using InControl;
 
 namespace Tallowmere2
 {

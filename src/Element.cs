@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Serialization;
-using Database2;
 
 namespace Tallowmere2
 {

@@ -6,21 +6,6 @@ using InControl;
 
 namespace Tallowmere2
 {
-	public enum InputDeviceAssignerState
-	{
-		ListeningForInput = 0,
-		ShowingConfirmAnimation
-	}
-
-
-	public enum InputDeviceAssignerIntention
-	{
-		EnterGameSetup = 0,
-		ReassignDevicesMidRomp,
-		ExecuteAction
-	}
-
-
 	/// <summary>
 	/// Walks each local player in turn through claiming a gamepad (both bumpers) or the keyboard
 	/// (space), then runs the step chosen by intention.

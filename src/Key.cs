@@ -2,7 +2,6 @@ namespace Tallowmere2
 {
     using UnityEngine;
 
-    using DoorType = DungeonRoomObjectStruct.DungeonRoomObject_DoorStruct.DoorType;
 
     public class Key : InteractableObject
     {

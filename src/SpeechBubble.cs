@@ -4,17 +4,6 @@ using UnityEngine.UI;
 
 namespace Tallowmere2
 {
-	public enum SpeechBubbleState
-	{
-		Null,
-		Appearing,
-		DisplayingText,
-		PauseBetweenSentences,
-		Idle,
-		FadingOut
-	}
-
-
 	/// <summary>
 	/// Pooled bubble that types a sentence one character per timer tick, advances on a main button
 	/// press, then fades and returns itself to the canvas pool.

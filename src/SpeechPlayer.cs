@@ -3,14 +3,6 @@ using UnityEngine;
 
 namespace Tallowmere2
 {
-	public enum SpeechPlayerState
-	{
-		Null,
-		DelayBetweenTracks,
-		Playing
-	}
-
-
 	/// <summary>
 	/// Plays voice tracks one at a time in queue order, with a 0.4s gap before each one; disables
 	/// itself once the queue is empty.

@@ -16,6 +16,7 @@ namespace Tallowmere2
 		const byte HeaderByte_Trap_LerpPhase			= 0x04;
 		const byte HeaderByte_Trap_LerpDuration			= 0x05;
 		const byte HeaderByte_Trap_SpinningTrapZRotation= 0x06;
+		const byte HeaderByte_EndOfBytes				= 255;
 		#endregion
 
 		[Header("DungeonRoomObjectStruct: Trap")]
