@@ -1,1 +1,0 @@
-// Stand-in for InControl (see README): filled by the issues that need it.

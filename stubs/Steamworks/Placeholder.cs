@@ -1,1 +1,0 @@
-// Stand-in for Steamworks (see README): filled by the issues that need it.
