@@ -84,7 +84,7 @@ namespace Tallowmere2
 
 		private void InitAccount()
 		{
-			skullTokens = new SimpleItemStruct(InventoryItemID.SkullToken);
+			skullTokens = new SimpleItemStruct(InventoryItemID.SimpleItem_SkullToken);
 			ResetLastUsedHumanPlayerInfos();
 			accountVersion = LatestAccountVersion;
 		}
@@ -229,7 +229,7 @@ namespace Tallowmere2
 
 			if (device.IsOffline)
 			{
-				session.LogAction(SessionActionID.SlayedEnemyCreature);
+				session.LogAction(SessionActionID.SlayedEnemy);
 			}
 		}
 		

@@ -1,6 +1,5 @@
 using System.Text;
 using UnityEngine;
-using InControl;
 
 namespace Tallowmere2
 {
@@ -24,8 +23,8 @@ namespace Tallowmere2
             get
             {
                 StringBuilder title = New.StringBuilder(buttonBinding.ActionName).AddColonAndSpace();
-                // None means unbound, shown as grey "<Unassigned>".
-                if (buttonBinding.mainButtonID == InputControlType.None) //If it's not bound...
+                // Null means unbound, shown as grey "<Unassigned>".
+                if (buttonBinding.mainButtonID == InputDeviceButtonID.Null) //If it's not bound...
                     return title.Add(CanvasMenu.WrapStringAsGrey(Unassigned)).ToString();
 
                 string buttonName = buttonBinding.GetButtonNameForPlayer(player);
@@ -43,7 +42,7 @@ namespace Tallowmere2
         /// Valid only when the binding is set and its button resolves to a glyph sprite; otherwise
         /// text replaces the sprite.
         /// </summary>
-        bool ButtonIsValid { get { return buttonBinding.mainButtonID != InputControlType.None && RightAlignedSprite != null; } }
+        bool ButtonIsValid { get { return buttonBinding.mainButtonID != InputDeviceButtonID.Null && RightAlignedSprite != null; } }
         public override bool UsesRightAlignedText { get { if (!ButtonIsValid) return true; return false; } }
         public override string RightAlignedText
         {
@@ -64,7 +63,7 @@ namespace Tallowmere2
         {
             get
             {
-                if (buttonBinding.mainButtonID == InputControlType.None)
+                if (buttonBinding.mainButtonID == InputDeviceButtonID.Null)
                     return null;
 
                 //Get button/sprite info...
@@ -82,7 +81,7 @@ namespace Tallowmere2
         public override void ExecuteAction()
         {
             // Does nothing while another alert is open, so repeated presses do not stack prompts.
-            if (alertBox.State == CanvasState.Off) //If there's no current alert...
+            if (alertBox.State == AlertBoxState.Hidden) //If there's no current alert...
             {
                 // Listening for a button needs at least one connected controller; otherwise an
                 // explanatory alert is shown.

@@ -23,7 +23,7 @@ namespace Tallowmere2
             app.fileSystem.DeleteFile(savedGameFile);
             // Removes any pending delete-confirmation alerts, which are now stale.
             alertBox.ClearAlertsWithID(AlertID.DeleteSingleSavedGame);
-            session.LogAction(SessionActionID.Save_DeleteSavedGameFile);
+            session.LogAction(SessionActionID.DeletedSavedGameManually);
 
             //Show notification...
             NotificationSystem notificationSystem = game.notificationSystem;

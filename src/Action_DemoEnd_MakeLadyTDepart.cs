@@ -12,7 +12,7 @@ namespace Tallowmere2
         {
             //Allow her to move...
             bool departsAtDoorToAlternateEntrance = true;
-            WorldEventID worldEventID = WorldEventID.Demo_Complete;
+            WorldEventID worldEventID = WorldEventID.DemoEnd_LadyTHasDeparted;
             ushort additionalData = 1;
             WorldEvent worldEvent = new WorldEvent(worldEventID, departsAtDoorToAlternateEntrance, additionalData);
             // Setting the world event before hiding her lets her departure be recorded through the

@@ -40,7 +40,7 @@ namespace Tallowmere2
             //Attempt to submit...
             feedbackWindow.GetAlertBoxStrings_Phase1(out string alertHeading1, out string alertDescription1);
             // When the 0.75-second alert ends it runs Phase2, which does the actual submission.
-            Alert alert = new Alert(alertHeading1, alertDescription1, new Action_FeedbackWindow_Submit_Phase2(), alertDurationInSeconds:0.75f);
+            Alert alert = new Alert(alertHeading1, alertDescription1, new Action_FeedbackWindow_Submit_Phase2(), 0.75f);
             alert.id = AlertID.SubmittingGameClientFeedback;
             alert.ShowAlert();
 

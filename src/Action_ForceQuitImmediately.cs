@@ -24,7 +24,7 @@ namespace Tallowmere2
         {
             // Session may be absent, for instance if quitting before it is set up.
             if (session)
-                session.LogAction(SessionActionID.CloseGame);
+                session.LogAction(SessionActionID.QuittedApp);
 
             Application.Quit();
         }

@@ -33,9 +33,9 @@ namespace Tallowmere2
 				Debug.LogWarning("WARNING: Action_Inventory_EquipItemStruct.ExecuteAction -- creatureStruct is null");
 				return;
 			}
-			// With acquireOnlyIfWeaponOrShield true, only weapons and shields may be acquired here
-			// rather than equipped.
-			creatureStruct.AcquireOrEquipInventoryItemStruct(itemStruct, acquireOnlyIfWeaponOrShield: true, transferFromAnotherCreature: false);
+			// Equips the item (acquiring it first if needed); only weapons and shields can be
+			// equipped.
+			creatureStruct.AcquireOrEquipInventoryItemStruct(itemStruct, equip: true, transferringFromOtherCreature: false);
 			CanvasMenuItemPanel contextMenu = game.contextMenu;
 			if (!contextMenu)
 			{

@@ -42,7 +42,7 @@ namespace Tallowmere2
 		{
 			get
 			{
-				System.Text.StringBuilder strBuilder = New.StringBuilder(shieldStruct.BaseHealthAsPlayerShield).Add("  ").Add(shieldStruct.GetStarsString(simpleVersion: true));
+				System.Text.StringBuilder strBuilder = New.StringBuilder(shieldStruct.BaseHealthAsPlayerShield).Add("  ").Add(shieldStruct.GetStarsString(addColorTags: false));
 				if ((intention == InventoryActionIntention.SelfManaging || intention == InventoryActionIntention.Selling) && shieldStruct.IsEquipped)
 					strBuilder.Add("  <color=#ffc000>[").Add(GetString("COMMON_Equipped")).Add("]</color>");
 				return strBuilder.ToString();

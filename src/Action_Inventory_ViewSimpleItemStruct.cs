@@ -29,7 +29,7 @@ namespace Tallowmere2
 				{
 					System.Text.StringBuilder strBuilder = new System.Text.StringBuilder();
 					strBuilder.Add(simpleItemStruct.vesselStruct.HealingValue).Add("  ");
-					strBuilder.Add(simpleItemStruct.GetStarsString(simpleVersion : true));
+					strBuilder.Add(simpleItemStruct.GetStarsString(addColorTags : false));
 					// The quantity is left out for merchant stock and shown only for items the
 					// player owns.
 					if (!simpleItemStruct.BelongsToMerchant) strBuilder.Add("  ").Add(simpleItemStruct.QuantityStringForSubtitle);
@@ -136,9 +136,9 @@ namespace Tallowmere2
 				{
 					case InventoryActionIntention.SelfManaging:
 						ConsumptionAvailability isAvailable;
-						// With updateWarningMessage true, reading this property also refreshes the
-						// warning message, not just the result.
-						return simpleItemStruct.CanBeConsumedRightNow(updateWarningMessage: true, out isAvailable);
+						// With showErrorIfHealingIsNotAllowed true, reading this property also shows the
+						// no-healing warning, not just the result.
+						return simpleItemStruct.CanBeConsumedRightNow(showErrorIfHealingIsNotAllowed: true, out isAvailable);
 					case InventoryActionIntention.Buying: return CreatureHasEnoughGoldToPurchase;
 				}
 				return true;
@@ -153,7 +153,7 @@ namespace Tallowmere2
 					ConsumptionAvailability isAvailable;
 					// If the potion cannot be drunk, the reason is shown and an error sound plays
 					// instead of consuming it.
-					if (simpleItemStruct.CanBeConsumedRightNow(updateWarningMessage: true, out isAvailable))
+					if (simpleItemStruct.CanBeConsumedRightNow(showErrorIfHealingIsNotAllowed: true, out isAvailable))
 					{
 						simpleItemStruct.ConsumeVessel();
 

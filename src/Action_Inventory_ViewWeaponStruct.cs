@@ -43,7 +43,7 @@ namespace Tallowmere2
         {
             get
             {
-                System.Text.StringBuilder strBuilder = New.StringBuilder(weaponStruct.BaseDamageAsPlayerWeapon).Add("  ").Add(weaponStruct.GetStarsString(simpleVersion: true));
+                System.Text.StringBuilder strBuilder = New.StringBuilder(weaponStruct.BaseDamageAsPlayerWeapon).Add("  ").Add(weaponStruct.GetStarsString(addColorTags: false));
                 if ((intention == InventoryActionIntention.SelfManaging || intention == InventoryActionIntention.Selling) && weaponStruct.IsEquipped)
                         strBuilder.Add("  <color=#ffc000>[").Add(GetString("COMMON_Equipped")).Add("]</color>");
                 return strBuilder.ToString();

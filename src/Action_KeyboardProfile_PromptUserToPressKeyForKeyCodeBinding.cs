@@ -64,7 +64,7 @@ namespace Tallowmere2{
 		
 		public override void ExecuteAction(){
 			// if the current state is an alert then it could be a multi-conflict alert.  Don't add a new state to the stack on top of that..
-			if( alertBox.State==AlertBoxState.Inactive ){
+			if( alertBox.State==AlertBoxState.Hidden ){
 				var state=db.gameState_listeningForKeyCode;
 				state.keyCodeBinding=keyCodeBinding;
 				state.AddToStack();			

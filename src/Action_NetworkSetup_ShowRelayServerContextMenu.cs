@@ -14,7 +14,7 @@ namespace Tallowmere2{
 		public override string ConfirmText=>Title;
 		public override void ExecuteAction(){
 			var cat=game.GetCategory( CategoryID.SelectServer );
-			canvasMenu.SetCategoryAndUpdateAppearance( cat );
+			canvasMenu.SetCategoryAndUpdateAppearance( cat, false );
 		}
 
 		// If the category this action is displayed on has no refresh button while using this menu, we should show one...

@@ -1,6 +1,4 @@
 using System.Text;
-using static Tallowmere2.Description;
-using static Tallowmere2.Main;
 using static Tallowmere2.ExtensionMethods;
 
 namespace Tallowmere2

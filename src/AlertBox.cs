@@ -178,9 +178,9 @@ namespace Tallowmere2
 			// The alertID for this alert has been set (not 'None'), and it's id is already in the queue:
 			// Instead of adding a duplicate alert with the same id, simply replace the existing alert in the queue with the new one.
 			AlertID alertID = alert.id;
-			// Alerts with ID None are never merged, so several of them can sit in the queue
+			// Alerts with ID Generic are never merged, so several of them can sit in the queue
 			// together.
-			if (alertID != AlertID.None) {
+			if (alertID != AlertID.Generic) {
 				for (int i = 0; i < pendingAlerts.Count; i++) {
 					Alert alertInQueue = pendingAlerts[i];
 					if (alertInQueue.id == alertID) {
@@ -193,7 +193,7 @@ namespace Tallowmere2
 			if (currentAlert != null) {
 
 				// Another alert is already showing, so don't show this one yet but add it to the queue:
-				if (alertID == AlertID.None || currentAlert.id != alertID) {
+				if (alertID == AlertID.Generic || currentAlert.id != alertID) {
 					pendingAlerts.Add(alert);
 					return;
 				}

@@ -401,7 +401,7 @@ namespace Tallowmere2
                 Creature priorityCreature = null;
                 bool requireLineOfSight = true;
 
-                nearestCreature = Get.NearestCreature(forCreature, startPosition, forCreature.OpposingFaction, onlyLivingCreatures: true, ignoreGuardingKittens: true, priorityCreature, requireLineOfSight);
+                nearestCreature = Get.NearestCreature(forCreature, startPosition, forCreature.OpposingFaction, mustBeInFront: false, requireLineOfSight, priorityCreature, excludeKittens: true, CreatureList.Auto);
             }
 
             // Do lightning!
@@ -415,7 +415,7 @@ namespace Tallowmere2
 
                 // The seed is 0–255, drawn from the cast's seed factory.
                 int seed = seedFactory.GetRandomInt(0, 256);
-                LightningBoltGroup.CreateLightningBoltGroup(instantiatedCreatureState, weapon, startPosition, nearestCreature.body.eyePoint, seed, trap, (Collider2D)null, size);
+                LightningBoltGroup.CreateLightningBoltGroup(instantiatedCreatureState, weapon, startPosition, nearestCreature.body.eyePoint, seed, trap, (Creature)null, size);
             }
         }
     }

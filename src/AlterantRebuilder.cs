@@ -49,7 +49,7 @@ namespace Tallowmere2
                 CreatureStruct creatureStruct = creature.creatureStruct;
                 if (creatureStruct != null)
                 {
-                    creatureStruct.AlterantTracker.RecalculateAlterantsViaAlterantRebuilder(enabled: true, filter);
+                    creatureStruct.AlterantTracker.RecalculateAlterantsViaAlterantRebuilder(rebuild: true, filter);
                 }
             }
             else if (trap)
@@ -57,7 +57,7 @@ namespace Tallowmere2
                 TrapStruct trapStruct = trap.trapStruct;
                 if (trapStruct != null)
                 {
-                    trapStruct.AlterantTracker.RecalculateAlterantsViaAlterantRebuilder(enabled: true, filter);
+                    trapStruct.AlterantTracker.RecalculateAlterantsViaAlterantRebuilder(rebuild: true, filter);
                 }
             }
 

@@ -143,11 +143,11 @@ namespace Tallowmere2
                             else if (potentialHitCreature.Faction.IsDark && !potentialHitCreature.IsAffectedByStunDebuff)
                             {
                                 //apply stun...
-                                DamageProfile_Debuff stun = new DamageProfile_Debuff(DebuffID.Stun_BloatGib, 1.8f);
+                                DamageProfile_Debuff stun = new DamageProfile_Debuff(DebuffID.Stunned, 1.8f);
                                 // Dark creatures already stunned are skipped by the check above,
                                 // so overriding only matters to ApplyDebuff's own rules.
                                 bool allowOverriding = true;
-                                potentialHitCreature.creatureStruct.ApplyDebuff(stun, true, InventoryItemID.None, allowOverriding);
+                                potentialHitCreature.creatureStruct.ApplyDebuff(stun, true, InventoryItemID.Null, allowOverriding);
                             }
                             break;
                         }

@@ -254,7 +254,7 @@ namespace Tallowmere2
 
 		public string VisibleText => textComponent.text;
 
-		public void UpdateButton( Player player, InputAction inputAction, string stringToDisplay, Action action )
+		public void UpdateButton( Player player, InputAction inputAction, string stringToDisplay, Action action = null )
 		{
 			// Controls canvasGroup strength based on the activation status of the button
 
@@ -267,7 +267,7 @@ namespace Tallowmere2
 				else
 				{
 					// Second version (the else-if) was created to make confirming save file deletion easier
-					if ( index == ButtonIndex.Null )
+					if ( index == ButtonIndex.Primary )
 					{
 						Dim( action.DimConfirmButton );
 					}

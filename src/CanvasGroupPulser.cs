@@ -46,7 +46,7 @@ namespace Tallowmere2
                 {
                     // Revealing and Visible are left out so that repeated show calls don't restart
                     // the fade from NullAlpha and cause a flicker.
-                    if (state == CanvasGroupPulserState.None ||
+                    if (state == CanvasGroupPulserState.Null ||
                         state == CanvasGroupPulserState.Hiding ||
                         state == CanvasGroupPulserState.Hidden)
                     {

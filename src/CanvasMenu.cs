@@ -1261,7 +1261,7 @@ namespace Tallowmere2{public class CanvasMenu : TallowBehaviour{
 	/// frame, and that guard then makes the call do nothing else. The game state is pushed only
 	/// while playing, and it is remembered so the finished slide-out can pop it.
 	/// </summary>
-	public void SlideUp(bool showBlackOverlay, Player player, GameState gameStateToAddToStack, bool playSound){
+	public void SlideUp(bool showBlackOverlay, Player player, GameState gameStateToAddToStack, bool playSound = true){
 		if(!gameStateToAddToStack){Debug.LogError("ERROR: when calling CanvasMenu.SlideUp, gameStateToAddToStack can't be null."); return;}
 
 		_SetCurrentPlayer(player);

@@ -213,7 +213,7 @@ namespace Tallowmere2
 
         public override void ExecuteAction()
         {
-            game.GetOption(OptionID.TargetFramerate).SetInt(targetFramerate);
+            game.GetOption(OptionID.TargetFramerate).SetInt(targetFramerate, true);
         }
     }
 
@@ -330,7 +330,7 @@ namespace Tallowmere2
             if (byteAmount > 100)
             {
                 byteAmount -= 10;
-                option.SetByte(byteAmount);
+                option.SetByte(byteAmount, true);
             }
         }
 
@@ -342,7 +342,7 @@ namespace Tallowmere2
             if (byteAmount < 150)
             {
                 byteAmount += 10;
-                option.SetByte(byteAmount);
+                option.SetByte(byteAmount, true);
             }
         }
     }
@@ -482,7 +482,7 @@ namespace Tallowmere2
             if (byteAmount > 0)
             {
                 byteAmount -= 1;
-                option.SetByte(byteAmount);
+                option.SetByte(byteAmount, true);
             }
         }
 
@@ -494,7 +494,7 @@ namespace Tallowmere2
             if (byteAmount < 10)
             {
                 byteAmount += 1;
-                option.SetByte(byteAmount);
+                option.SetByte(byteAmount, true);
             }
         }
     }
@@ -546,7 +546,7 @@ namespace Tallowmere2
 
             if (forceCategoryType == ForceCategoryType.Play)
             {
-                session.LogAction((SessionActionID)Action_Id.ShowCanvasMenu_Play);
+                session.LogAction(SessionActionID.ClickedPlayButton);
                 platform.OnAboutToShowPlayCategory();
             }
 
@@ -580,8 +580,8 @@ namespace Tallowmere2
         }
 
         /// <summary>
-        /// For the forced types, this reopens the category the player last used in that section.
-        /// Any other value uses the category passed to the constructor.
+        /// Options, Play, Progress and Notes reopen the last category used in that section; LoadGame
+        /// and Credits open their own. Any other value uses the category passed to the constructor.
         /// </summary>
         Category CategoryToLaunch
         {
@@ -593,6 +593,8 @@ namespace Tallowmere2
                     case ForceCategoryType.Play: return game.lastPlayCategoryOpened;
                     case ForceCategoryType.Progress: return game.lastProgressCategoryOpened;
                     case ForceCategoryType.Notes: return game.lastNotesCategoryOpened;
+                    case ForceCategoryType.LoadGame: return game.category_play_load;
+                    case ForceCategoryType.Credits: return game.GetCategory(CategoryID.Credits);
                     default: return this.category;
                 }
             }
@@ -728,7 +730,7 @@ namespace Tallowmere2
         {
             get
             {
-                return boardID.GetTitle();
+                return boardID.GetTitle(false);
             }
         }
 
@@ -758,7 +760,7 @@ namespace Tallowmere2
 
         public override void ExecuteAction()
         {
-            game.highScoreCanvas.ShowCanvasForBoardID(boardID, canvasMenu.CurrentPlayer, HighScoreCanvasMode.RegularModeFromMenus);
+            game.highScoreCanvas.ShowCanvasForBoardID(boardID, canvasMenu.CurrentPlayer, HighScoreCanvasMode.RegularModeFromMenus, -1);
         }
     }
     

@@ -288,7 +288,7 @@ public class CanvasMenuItem : TallowBehaviour {
 		string title = "";
 		bool isShowingStandardText = true;
 		switch (type) {
-			case CanvasMenuItemType.GroupItem:
+			case CanvasMenuItemType.CanvasMenuItem:
 				if (categoryItem.ShowOnCanvasMenu) {
 					SetActiveIfNeeded();
 

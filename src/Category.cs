@@ -186,7 +186,7 @@ namespace Tallowmere2
 			{
 				canvasMenu.leftPanel.UpdateMenuItemAppearances();
 				canvasMenu.UpdateRightPanelAndButtons();
-				canvasMenu.MakeCurrentMenuItemShowSelectedBorder(fast:true);
+				canvasMenu.MakeCurrentMenuItemShowSelectedBorder(forceAnimatedBorder:true);
 			}
 		}
 
@@ -366,7 +366,7 @@ namespace Tallowmere2
 			// choose between.
 			if(aInputModuleOption.WorksOnCurrentPlatform && aInputModuleOption.TotalInputModules > 1)
 			{
-				CreateCategoryItem(CategoryID.Option_ControllerInputModule, itemGroup);
+				CreateCategoryItem(CategoryID.ControllerInputModules, itemGroup);
 			}
 		}
 		#endregion

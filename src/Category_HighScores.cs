@@ -26,7 +26,7 @@ namespace Tallowmere2
             // this range.
             for (byte difficulty = 1; difficulty <= 4; difficulty++)
             {
-                var boardID = new HighScoreBoardID(GameModeID.Singleplayer, difficulty);
+                var boardID = new HighScoreBoardID(GameModeID.MainStory, difficulty);
 
                 var action = new Action_ShowHighScoreBoard(boardID);
                 var categoryItem = this.CreateCategoryItem("score board", action);

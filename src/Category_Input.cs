@@ -55,7 +55,7 @@ namespace Tallowmere2
                         this.CreateCategoryItem("configure player", new Action_ActivateInputCategoryForSpecificPlayer(player)).itemGroup = db.categoryItemGroup_players_regular;
                     }
 
-                    this.CreateCategoryItem("reassign devices", new Action_ShowInputDeviceAssigner(totalHumanPlayers, InputDeviceAssignerIntention.ReassignDevicesMidRomp)).itemGroup = db.categoryItemGroup_devices;
+                    this.CreateCategoryItem("reassign devices", new Action_ShowInputDeviceAssigner(totalHumanPlayers, InputDeviceAssignerIntention.ReassignDevicesMidRomp, null)).itemGroup = db.categoryItemGroup_devices;
 
                     Input_CreateControllerInfoItem();
                     Input_CreateControllerInputModuleItem(defaultItemGroup);

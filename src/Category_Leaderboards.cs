@@ -217,7 +217,7 @@ namespace Tallowmere2
             filterGroup_players.CurrentFilter.GameSetupMode, 
             filterGroup_players.CurrentFilter.PlayerCount, 
             filterGroup_attackMode.CurrentFilter.AttackMode,
-            filterGroup_attackMode.CurrentFilter.RoomTarget
+            filterGroup_attackMode.CurrentFilter.RoomTarget, LeaderboardDateType.NoDate, null
         );
     }
 }

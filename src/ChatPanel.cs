@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
-using static Tallowmere2.StringHelper;
 
 namespace Tallowmere2
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using static Tallowmere2.StringHelper;
 using static Tallowmere2.ExtensionMethods;
 
 namespace Tallowmere2

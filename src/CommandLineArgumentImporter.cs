@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using static Tallowmere2.StringHelper;
 
 namespace Tallowmere2
 {

@@ -2,7 +2,6 @@ using System.Text;
 using InControl;
 using UnityEngine;
 using UnityEngine.UI;
-using static Tallowmere2.StringHelper;
 using static Tallowmere2.ExtensionMethods;
 
 namespace Tallowmere2

@@ -4,7 +4,6 @@ using System.Text;
 using UnityEngine;
 using LiteNetLib.Utils;
 using InControl;
-using TallowMere.FilenameExtensions;
 
 namespace Tallowmere2
 {

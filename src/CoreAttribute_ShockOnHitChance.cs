@@ -119,7 +119,7 @@ namespace Tallowmere2
 					g.MakeGibsFly(c, gibDistance);
 					Creature creatureToAgroedAgainst = null;
 					Trap hazardToKnockbackAgainst = null;
-					LastHitInfo lastHitInfo = new LastHitInfo( InventoryItemID.None, ElementID.Lightning, factionToHit.OpposingFaction.id );
+					LastHitInfo lastHitInfo = new LastHitInfo( InventoryItemID.Null, ElementID.Lightning, factionToHit.OpposingFaction.id );
 					// Blood and electric effects play only when ReceiveDamage reports that damage
 					// landed.
 					if( hitCreature.creatureStruct.ReceiveDamage( creatureToAgroedAgainst, position, damageBlob, hazardToKnockbackAgainst, lastHitInfo ) )

@@ -638,7 +638,7 @@ namespace Tallowmere2
                 PlayerStruct creaturePlayerStruct = creatureStruct.ParentPlayerStruct;
 
                 // OnlineCreatureNameLabel
-                Canvas_CreatureName creatureNameCanvas = game.creatureNameCanvas;
+                CreatureNameCanvas creatureNameCanvas = game.creatureNameCanvas;
                 creatureNameCanvas.CreateLabelForCreature(creature, creaturePlayerStruct.Name);
                 if (isOnline)
                 {
@@ -1285,7 +1285,7 @@ namespace Tallowmere2
                 fixedStringBuilder.Replace("[player_y]", "{1}");
                 string fixedString = fixedStringBuilder.ToString();
                 fixedString = string.Format(fixedString, playerStructWhoPerformedRevival.Name, creatureStruct.Name);
-                ChatPanelMessageStruct chatPanelMessageStruct = new ChatPanelMessageStruct(ChatPanelMessageType.Physics, NetID.zero, fixedString);
+                ChatPanelMessageStruct chatPanelMessageStruct = new ChatPanelMessageStruct(ChatPanelMessageType.System, NetID.zero, fixedString);
                 game.chatPanel.CreateRow(chatPanelMessageStruct);
             }
         }
@@ -1393,8 +1393,8 @@ namespace Tallowmere2
             if (body.IsBloat && creatureStruct != null)
             {
                 float bloatExplosionDamageRadius = 2f;
-                DamageBlob damageBlob_explosion = new DamageBlob(creatureStruct.AlterantTracker, InventoryItemID.None, db.element_arcane);
-                DamageProfile_Debuff damageProfile_debuff = new DamageProfile_Debuff(DebuffID.Bloat_Explosion, 1.8f);
+                DamageBlob damageBlob_explosion = new DamageBlob(creatureStruct.AlterantTracker, InventoryItemID.Null, db.element_arcane);
+                DamageProfile_Debuff damageProfile_debuff = new DamageProfile_Debuff(DebuffID.Stunned, 1.8f);
                 damageBlob_explosion.ImportDamageProfile(damageProfile_debuff);
 
                 float maxKnockbackForce = 3f;
@@ -1436,7 +1436,7 @@ namespace Tallowmere2
                         {
                             StringBuilder fallenStringBuilder = New.StringBuilder(GetString("Multiplayer_PlayerXHasFallen"));
                             fallenStringBuilder.Replace("[player_name]", creatureStruct.ParentPlayerStruct.Name);
-                            ChatPanelMessageStruct fallenMessageStruct = new ChatPanelMessageStruct(ChatPanelMessageType.Physics, NetID.zero, fallenStringBuilder.ToString());
+                            ChatPanelMessageStruct fallenMessageStruct = new ChatPanelMessageStruct(ChatPanelMessageType.System, NetID.zero, fallenStringBuilder.ToString());
                             game.chatPanel.CreateRow(fallenMessageStruct);
                         }
 
@@ -1596,7 +1596,7 @@ namespace Tallowmere2
                 // Track Kitten Deaths
                 if (body && body.kitten && device.IsOffline)
                 {
-                    session.LogAction(SessionActionID.KittenRoom_Killed_Kitten);
+                    session.LogAction(SessionActionID.SlayedKitten);
                 }
             }
             else

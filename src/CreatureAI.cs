@@ -1110,7 +1110,7 @@ namespace Tallowmere2
             this.creature.body.bloatModule.AffectCreatureAndBeginSequence(this.creature);
             if (device.IsOnline  &&  device.HasAIAuthority)
             {
-                NetworkStruct_NetID_UShort_Float sendStruct = new NetworkStruct_NetID_UShort_Float(creature.creatureStruct.netID, (ushort)CreatureStateType.StartBloat, -1);
+                NetworkStruct_NetID_UShort_Float sendStruct = new NetworkStruct_NetID_UShort_Float(creature.creatureStruct.netID, (ushort)CreatureStateID.DoingBloatSequence, -1);
                 network.message_affectCreatureWithCreatureState.SendToOthers(sendStruct);
             }
         }

@@ -772,7 +772,7 @@ namespace Tallowmere2
 			if (eyePoint && otherTransform)
 			{
 				Vector2 otherPosition = otherTransform.position;
-				if (check == Check.FOV)
+				if (check == Check.Front)
 				{
 					if (!IsFacingX(otherPosition.x)) return false;
 				}
@@ -788,7 +788,7 @@ namespace Tallowmere2
 		{
 			if (eyePoint)
 			{
-				if (check == Check.FOV)
+				if (check == Check.Front)
 				{
 					if (!IsFacingX(position.x)) return false;
 				}

@@ -36,7 +36,7 @@ namespace Tallowmere2
 		/// </summary>
 		public bool IsUnlockedForCharacterSelection {
 			get {
-				if (relatedTaskID_characterUnlock == TaskID.NotSet) {
+				if (relatedTaskID_characterUnlock == TaskID.Null) {
 					return true;
 				}
 				if (app.isDemo) {

@@ -39,7 +39,7 @@ namespace Tallowmere2
 
 		void Awake() {
 			// Only logs the error; the prefab still works with NotSet.
-			if (id == CreaturePrefabID.NotSet) {
+			if (id == CreaturePrefabID.Null) {
 				Debug.LogError("ERROR: CreaturePrefab " + gameObject.name + " has a null ID.");
 			}
 		}

@@ -138,9 +138,9 @@ namespace Tallowmere2 {
 
 							// floating text
 							game.floatingTextFactory.CreateFloatingText (
-								position: body.exclamationPoint.position, 
+								worldPoint: body.exclamationPoint.position, 
 								profile: db.floatingTextProfile_stunned, 
-								format: GetString ("COMMON_Stunned_Exclaim")
+								newString: GetString ("COMMON_Stunned_Exclaim")
 							);
 
 							// status indicator

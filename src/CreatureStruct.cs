@@ -331,13 +331,13 @@ namespace Tallowmere2
                         player.levelUpCreatureLines.BeginFollowing(creature.body.centerPoint);
 
                         hud.SetLevel(creature);
-                        hud.SetHealth(creature);
+                        hud.SetHealth(creature, false);
                         hud.SetAttackPower(creature);
                         hud.SetSouls(creature, true);
                     }
                     else
                     {
-                        HUD?.SetHealth(creature);
+                        HUD?.SetHealth(creature, false);
 
                         LevelUpCreatureLines levelUpCreatureLines = UnityEngine.Object.Instantiate(db.playerPrefab.levelUpCreatureLines);
                         levelUpCreatureLines.destroyOnFinish = true;
@@ -401,7 +401,7 @@ namespace Tallowmere2
             shieldStruct.parentInventoryNetID = this.netID;
 
 	        // Vessel
-	        SimpleItemStruct vesselStruct = new SimpleItemStruct(new VesselStruct(VesselIntensity.One, VesselExtensionID.None));
+	        SimpleItemStruct vesselStruct = new SimpleItemStruct(new VesselStruct(VesselIntensity.Weak, VesselExtensionID.Null, seedFactory_inventoryItemNames));
 	        vesselStruct.AssignNewNetID(iddb, NetIDType.Master);
 	        iddb.InsertInventoryItemStruct(vesselStruct);
 	        bool equip = false;
@@ -460,7 +460,7 @@ namespace Tallowmere2
 
             canvasMenu.purchaseErrorSoundProfile.PlaySoundEffect();
 
-            ChatPanelMessageStruct chatPanelMessageStruct = new ChatPanelMessageStruct(ChatPanelMessageType.GameSystemMessage, NetID.zero, GetString("Merchant_InsufficientGold"));
+            ChatPanelMessageStruct chatPanelMessageStruct = new ChatPanelMessageStruct(ChatPanelMessageType.System, NetID.zero, GetString("Merchant_InsufficientGold"));
             game.chatPanel.CreateRow(chatPanelMessageStruct);
 
             return false;
@@ -553,7 +553,7 @@ namespace Tallowmere2
 
                 if(creature)
                 {
-                    if(emitSoulCreatureBodyParticles) { creature.EmitSoulSparkles(); }
+                    if(emitSoulCreatureBodyParticles) { creature.EmitSoulSparkles(30); }
 
                     if (soulGroups <= 0)
                     {
@@ -642,7 +642,7 @@ namespace Tallowmere2
                 }
             }
 
-            if(tagID != TagID.None)
+            if(tagID != TagID.Null)
             {
                 creature.gameObject.tag = db.tags[tagID];
             }
@@ -654,7 +654,7 @@ namespace Tallowmere2
                 wispBehaviour.SetNewTargetPosition();
             }
 
-            if (throatMode != ThroatMode.Normal)
+            if (throatMode != ThroatMode.None)
             {
                 body.throat.ApplyMode(throatMode);
             }
@@ -682,7 +682,7 @@ namespace Tallowmere2
                     case HeaderByte_CreaturePrefabID:
                         {
                             CreaturePrefabID prefabID = (CreaturePrefabID)reader.GetUShort();
-                            if (prefabID != CreaturePrefabID.None)
+                            if (prefabID != CreaturePrefabID.Null)
                             {
                                 creaturePrefab = database.GetCreaturePrefabByID(prefabID);
                             }
@@ -691,7 +691,7 @@ namespace Tallowmere2
                     case HeaderByte_CreatureBodyID:
                         {
                             CreatureBodyID creatureBodyID = (CreatureBodyID)reader.GetUShort();
-                            if (creatureBodyID != CreatureBodyID.None)
+                            if (creatureBodyID != CreatureBodyID.Null)
                             {
                                 creatureBodyPrefab = database.GetCreatureBodyByID(creatureBodyID);
                             }
@@ -700,7 +700,7 @@ namespace Tallowmere2
                     case HeaderByte_CharacterClassID:
                         {
                             CharacterClassID characterClassID = (CharacterClassID)reader.GetUShort();
-                            if (characterClassID != CharacterClassID.None)
+                            if (characterClassID != CharacterClassID.Null)
                             {
                                 characterClass = database.GetCharacterClassByID(characterClassID);
                             }
@@ -1124,7 +1124,7 @@ namespace Tallowmere2
                 }
             }
 
-            if(tagID != TagID.None)
+            if(tagID != TagID.Null)
             {
                 writer.Put(HeaderByte_Tag);
                 writer.Put((ushort)tagID);
@@ -1152,7 +1152,7 @@ namespace Tallowmere2
                 }
             }
 
-            if(bloatState != BloatState.Normal)
+            if(bloatState != BloatState.Null)
             {
                 writer.Put(HeaderByte_BloatStuff);
                 writer.Put((byte)bloatState);
@@ -1190,7 +1190,7 @@ namespace Tallowmere2
                 writer.Put(isBoss);
             }
 
-            if(conversationID != ConversationID.None)
+            if(conversationID != ConversationID.Null)
             {
                 writer.Put(HeaderByte_ConversationID);
                 writer.Put((ushort)conversationID);
@@ -1210,25 +1210,25 @@ namespace Tallowmere2
                 writer.Put(rigidbodyAngularVelocity);
             }
 
-            if(creatureAIState != CreatureAIState.Idle)
+            if(creatureAIState != CreatureAIState.Null)
             {
                 writer.Put(HeaderByte_CreatureAIState);
                 writer.Put((byte)creatureAIState);
             }
 
-            if(kittenStyle != KittenStyle.Normal)
+            if(kittenStyle != KittenStyle.Default)
             {
                 writer.Put(HeaderByte_KittenStyle);
                 writer.Put((ushort)kittenStyle);
             }
 
-            if(blessingIDToGrant != BlessingID.None)
+            if(blessingIDToGrant != BlessingID.Null)
             {
                 writer.Put(HeaderByte_BlessingIDToGrant);
                 writer.Put((ushort)blessingIDToGrant);
             }
 
-            if(aiOverride != CreatureAIOverride.Normal)
+            if(aiOverride != CreatureAIOverride.Null)
             {
                 writer.Put(HeaderByte_CreatureAIOverride);
                 writer.Put((byte)aiOverride);
@@ -1260,7 +1260,7 @@ namespace Tallowmere2
                 _roomObjectNetIDToWarpToUponLoad.AddBytesToWriter(writer);
             }
 
-            if(throatMode != ThroatMode.Normal)
+            if(throatMode != ThroatMode.None)
             {
                 writer.Put(HeaderByte_ThroatMode);
                 writer.Put((ushort)throatMode);
@@ -1540,7 +1540,7 @@ namespace Tallowmere2
                 }
 
                 // A player killed by their own weapon is recorded as a suicide for that weapon.
-                if (!applyDebuffIfPossible && fromCreature && fromCreature.player == player && damageBlob.parentWeaponItemID != InventoryItemID.None)
+                if (!applyDebuffIfPossible && fromCreature && fromCreature.player == player && damageBlob.parentWeaponItemID != InventoryItemID.Null)
                 {
                     game.account.OnPlayerSuicided(damageBlob.parentWeaponItemID);
                 }
@@ -1611,7 +1611,7 @@ namespace Tallowmere2
                             }
                         }
 
-                        if (!damageBlob.isCrit && !damageBlob.amountIsFromPoisonDebuff && damageBlob.parentWeaponItemID != InventoryItemID.None)
+                        if (!damageBlob.isCrit && !damageBlob.amountIsFromPoisonDebuff && damageBlob.parentWeaponItemID != InventoryItemID.Null)
                         {
                             game.PlayGoreSound_OnHit();
                         }
@@ -1662,7 +1662,7 @@ namespace Tallowmere2
                     // server.
                     if (device.IsOffline)
                     {
-                        creature.Slay(fromPosition);
+                        creature.Slay(fromPosition, false);
                     }
                 }
             }
@@ -1830,7 +1830,7 @@ namespace Tallowmere2
                 if (player)
                 {
                     float duration = debuffData.damageProfile_debuff.duration;
-                    debuff.statusLabel = player.hud.statusPanel.CreateLabel(debuff.Name, debuff.Profile, duration);
+                    debuff.statusLabel = player.hud.statusPanel.CreateLabel(debuff.Name, debuff.Profile, duration, 0f);
                 }
             }
 
@@ -1955,7 +1955,7 @@ namespace Tallowmere2
             HUD hud = HUD;
             if (hud)
             {
-                hud.SetHealth(creature);
+                hud.SetHealth(creature, false);
                 hud.damageBar.OnHealingReceived(HealthPercentage);
             }
 
@@ -2081,7 +2081,7 @@ namespace Tallowmere2
         public ShieldStruct CurrentShieldStruct { get { return parentNetIDDatabase.GetInventoryItemStruct(inventoryStruct.currentShieldNetID)?.ThisShieldStruct; } }
         public WeaponStruct CurrentWeaponStruct { get { return MainItemStruct?.ThisWeaponStruct; } }
 
-        public void AcquireOrEquipInventoryItemStruct(InventoryItemStruct itemStruct, bool equip, bool transferringFromOtherCreature)
+        public void AcquireOrEquipInventoryItemStruct(InventoryItemStruct itemStruct, bool equip = false, bool transferringFromOtherCreature = false)
         {
             // Check netID
             if (itemStruct.netID.ushortValue == 0) { Debug.LogError("ERROR: Can't equip itemStruct because its itemStruct.netID is 0"); return; }

@@ -89,7 +89,7 @@ namespace Tallowmere2 {
             }
             byte chanceToStunOnHit = alterantTracker.coreAttribute_chanceToStunOnHit.amount;
             if (chanceToStunOnHit > 0 && seedFactory.LuckyRoll(chanceToStunOnHit)) {
-                var profile = new DamageProfile_Debuff(DebuffID.Stun, 1.8f);
+                var profile = new DamageProfile_Debuff(DebuffID.Stunned, 1.8f);
                 ImportDamageProfile(profile);
             }
         }
@@ -194,7 +194,7 @@ namespace Tallowmere2 {
                             // The profile ID is only peeked, because each profile's reader
                             // constructor reads its own ID byte.
                             var profileID    = (DamageProfileID)reader.PeekByte();
-                            DamageProfile dp = db.GetDamageProfile(profileID);
+                            IDamageProfile dp = db.GetDamageProfile(profileID);
                             if (dp == null) {
                                 Debug.LogError("ERROR: DamageBlob does not have a damage profile for " + profileID);
                                 return;

@@ -11,7 +11,7 @@ namespace Tallowmere2
 		/// </summary>
 		public static void RebuildDamageProfilesForDatabase(Database db)
 		{
-			Dictionary<byte, IDamageProfile> dictionary = db.damageProfiles;
+			Dictionary<DamageProfileID, IDamageProfile> dictionary = db.damageProfiles;
 			dictionary.Clear();
 			dictionary.Add(DamageProfile_GenericCrit.ProfileID, new DamageProfile_GenericCrit());
 			dictionary.Add(DamageProfile_PinwheelTrap.ProfileID, new DamageProfile_PinwheelTrap());

@@ -37,7 +37,7 @@ public struct DamageProfile_Debuff : IDamageProfile
         float duration = 4;
         byte customByteA = 4;
         uint customUIntA = fullAttackPowerAmount;
-        return new DamageProfile_Debuff(DebuffID.Poison, duration, customByteA, customUIntA);
+        return new DamageProfile_Debuff(DebuffID.Poisoned, duration, customByteA, customUIntA);
     }
     
     public DamageProfile_Debuff (DebuffID newDebuffID, float newDuration) {

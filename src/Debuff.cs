@@ -31,7 +31,7 @@ namespace Tallowmere2
 			db.debuffs.Clear();
 
 			AddDebuffToDatabase(db, new Debuff_Stunned());
-			AddDebuffToDatabase(db, new Debuff_Poisoned());
+			AddDebuffToDatabase(db, new Debuff_Poisoned(0, 0, InventoryItemID.Null));
 			AddDebuffToDatabase(db, new Debuff_Berserk());
 			AddDebuffToDatabase(db, new Debuff_Healing());
 			AddDebuffToDatabase(db, new Debuff_Haste());

@@ -116,5 +116,13 @@ namespace Tallowmere2
 		HydraLairCandle_06 = 107,
 		
 		PorcupineQuill = 110,
+
+		HydraLair_BlueStuff7_1 = 111,
+		HydraLair_SnowClump_1 = 112,
+		HydraLair_SnowClump_2 = 113,
+		HydraLair_SnowClump_3 = 114,
+		HydraLair_SnowClump_4 = 115,
+		HydraLair_SnowClump_5 = 116,
+		HydraLair_SnowClump_6 = 117,
 	}
 }

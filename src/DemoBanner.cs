@@ -14,7 +14,7 @@ namespace Tallowmere2
         public void UpdateDemoText()
         {
             // Leading spaces pad the text inside the banner.
-            textComponent.text = New.StringBuilder("      ").Add(GetString(Key.Version_Demo).ToUpper()).ToString();
+            textComponent.text = New.StringBuilder("      ").Add(GetString("Version_Demo").ToUpper()).ToString();
         }
     }
 }

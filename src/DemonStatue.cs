@@ -54,7 +54,7 @@ namespace Tallowmere2
             if (creature.soulGroup)
             {
                 // Opens the reward panel for the first pending reward set.
-                game.quasiModalCanvas.BeginShowingForPlayer(creature.player, this, creature.creatureStruct.pendingRewardSets[0]);
+                game.quasiModalCanvas.BeginShowingForPlayer(creature.player, this, creature.creatureStruct.pendingRewardSets[0], null, null);
             }
         }
 

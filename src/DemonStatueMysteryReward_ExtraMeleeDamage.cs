@@ -1,5 +1,4 @@
 using System.Text;
-using static StringLibrary.Utility;
 using static Tallowmere2.ExtensionMethods;
 
 namespace Tallowmere2

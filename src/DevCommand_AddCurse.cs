@@ -15,7 +15,7 @@ namespace Tallowmere2
         {
             get
             {
-                return New.StringBuilder(GetString(Key.DevCommand_ApplyCurse)).AddColonAndSpace().Add(curse.ID).ToString();
+                return New.StringBuilder(GetString("DevCommand_ApplyCurse")).AddColonAndSpace().Add(curse.ID).ToString();
             }
         }
         

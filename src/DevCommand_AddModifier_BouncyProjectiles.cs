@@ -12,7 +12,7 @@ namespace Tallowmere2
             get
             {
                 string modifierString = db.GetItemModifierByID(ItemModifierID.BouncyProjectiles).ShortStringForInventoryItem;
-                return New.StringBuilder(GetString(Key.DevCommand_AddModifier)).AddColonAndSpace().Add(modifierString).ToString();
+                return New.StringBuilder(GetString("DevCommand_AddModifier")).AddColonAndSpace().Add(modifierString).ToString();
             }
         }
         

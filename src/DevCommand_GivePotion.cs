@@ -32,7 +32,7 @@ namespace Tallowmere2
 				{
 					CreatureStruct creatureStruct = player.creature.creatureStruct;
 					NetIDDatabase netIDDatabase = creatureStruct.parentNetIDDatabase;
-					VesselStruct vesselStruct = new VesselStruct(VesselIntensity.Normal, extensionID, game.seedFactory_generic);
+					VesselStruct vesselStruct = new VesselStruct(VesselIntensity.Weak, extensionID, game.seedFactory_generic);
 					SimpleItemStruct simpleItemStruct = new SimpleItemStruct(vesselStruct);
 					// The item gets a Master net ID and goes into the creature's own database
 					// before it is acquired, so acquisition sees a registered item.
@@ -43,7 +43,7 @@ namespace Tallowmere2
 					Sprite notificationSprite = simpleItemStruct.NotificationSprite;
 					string text = GetString("COMMON_ItemAcquired");
 					string name = simpleItemStruct.Name;
-					Color green = notificationSystem.colorProfile_green;
+					NotificationColorProfile green = notificationSystem.colorProfile_green;
 					// Shows a green notification for 5 seconds per player.
 					NotificationSystem.CreateNotification(notificationSprite, text, name, green, 5f);
 				}

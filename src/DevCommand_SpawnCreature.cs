@@ -74,7 +74,7 @@ namespace Tallowmere2
 					0,									// lastHitControlIndex
 					db.faction_dark,					// factionStruct
 					false,								// doNotApplySpookedByYouEarly
-					CreatureSpawnType.Default			// spawnType
+					CreatureSpawnType.Regular			// spawnType
 				);
 					
 				networkedRoomStructBlob.creatureStructs.Add(creatureStruct);

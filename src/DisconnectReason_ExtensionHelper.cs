@@ -73,10 +73,10 @@ namespace Tallowmere2
 
 			switch(reason)
 			{
-				case LiteNetLib.DisconnectReason.SocketReceiveError: return database._GetString("DisconnectReason_LiteNetLib_SocketReceiveError");
+				case LiteNetLib.DisconnectReason.NetworkUnreachable: return database._GetString("DisconnectReason_LiteNetLib_SocketReceiveError");
 				case LiteNetLib.DisconnectReason.ConnectionFailed: return database._GetString("DisconnectReason_LiteNetLib_ConnectionFailed");
 				case LiteNetLib.DisconnectReason.Timeout: return database._GetString("DisconnectReason_LiteNetLib_Timeout");
-				case LiteNetLib.DisconnectReason.SocketSendError: return database._GetString("DisconnectReason_LiteNetLib_SocketSendError");
+				case LiteNetLib.DisconnectReason.HostUnreachable: return database._GetString("DisconnectReason_LiteNetLib_SocketSendError");
 				case LiteNetLib.DisconnectReason.RemoteConnectionClose: return database._GetString("DisconnectReason_LiteNetLib_RemoteConnectionClose");
 				case LiteNetLib.DisconnectReason.DisconnectPeerCalled: return database._GetString("DisconnectReason_LiteNetLib_DisconnectPeerCalled");
 				default: return database._GetString("DisconnectReason_Null");

@@ -879,7 +879,7 @@ namespace Tallowmere2
                                     if (prefab.IsKitten)
                                     {
                                         var style = creatureStruct.kittenStyle;
-                                        if (style == KittenStyle.Standard)
+                                        if (style == KittenStyle.Default)
                                         {
                                             var tagID = creatureStruct.tagID;
                                             var shelfStruct = gameStruct.GetKittenShelfStruct(tagID);

@@ -46,5 +46,32 @@ namespace Tallowmere2
 		LockedAreaEffectContainer_StormClouds = 2003,
 		LockedAreaEffectContainer_Multishot = 2004,
 		LockedAreaEffectContainer_Temperament = 2005,
+
+		/// <summary>
+		/// Props and room pieces placed by the room profiles start at 3000.
+		/// </summary>
+		Water_1x1 = 3000,
+		Water_3x2 = 3001,
+		Water_6x2 = 3002,
+		TreasureChest_Common_Locked = 3003,
+		TreasureChest_Common_Unlocked = 3004,
+		Bedding_Kittens = 3005,
+		Sack_Single = 3006,
+		Sack_Double = 3007,
+		ReviewRostrum_v2 = 3008,
+		NPC_World_6_ZephyrCushion_Thing = 3009,
+		ManatoothThing = 3010,
+		StatueWithTorch = 3011,
+		StatueWithGlowstick = 3012,
+		Stalactite = 3013,
+		Pot_Spooky_Gold = 3014,
+		Doodad_Fences_01 = 3015,
+		RenderingDecoy = 3016,
+		MeatSack = 3017,
+		FloorGib = 3018,
+		CultistSacrifice = 3019,
+		PowderKeg = 3020,
+		DemoCache = 3021,
+		ExitEast = 3022,
 	}
 }

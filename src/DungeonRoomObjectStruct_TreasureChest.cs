@@ -29,12 +29,12 @@ namespace Tallowmere2
 			// later interaction once the state is Open.
 			if(chestState == TreasureChestState.Closed)
 			{
-				chest.SetChestState(TreasureChestState.Shaking);
+				chest.SetChestState(TreasureChestState.Shaking, null);
 				var creature = creatureStruct.creature;
 				creature.body.currentInteractable = null;
 				Player player = creature.player;
 				if(player)
-					player.AddVibration_OpenTreasureChest();
+					player.AddVibration_OpenTreasureChest(DungeonRoomObject_TreasureChest.ShakingDuration);
 			}
 			else if(chestState == TreasureChestState.Open)
 			{
@@ -62,7 +62,7 @@ namespace Tallowmere2
 
 				creature.body.currentInteractable = null;
 
-				chest.SetChestState(TreasureChestState.Closing);
+				chest.SetChestState(TreasureChestState.Closing, null);
 			}
 		}
 
@@ -105,7 +105,7 @@ namespace Tallowmere2
 			currentItemNetID = newItemNetID;
 
 			var netIDDatabase = newRoomStruct.parentNetIDDatabase;
-			AssignNewNetID(netIDDatabase);
+			AssignNewNetID(netIDDatabase, NetIDType.Master);
 			netIDDatabase.InsertDungeonRoomObjectStruct(this);
 		}
 

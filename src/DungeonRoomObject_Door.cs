@@ -88,7 +88,7 @@ namespace Tallowmere2
 					if(player)
 					{
 						if(game.option_shakeCameraOnHit.IsEnabled && game.TotalHumanPlayers == 1)
-							game.gameCamera.Shake(false, false, ShakeAmount.Regular);
+							game.gameCamera.Shake(false, false, ShakeAmount.Regular, false);
 
 						HUD hud = player.hud;
 						if(hud && game.option_shakeUIOnHit.IsEnabled)
@@ -143,7 +143,7 @@ namespace Tallowmere2
 
 			var sequenceID = doorStruct.scriptedSequenceIDToExecuteOnOpen;
 			if(sequenceID != ScriptedSequenceID.Null)
-				ScriptedSequence.StartScriptedSequence(sequenceID);
+				ScriptedSequence.StartScriptedSequence(sequenceID, BlessingID.Null, null);
 		}
 
 		public override bool MustBeGrounded { get { return true; } }
@@ -196,7 +196,7 @@ namespace Tallowmere2
 			doorStruct.doorState = newDoorState;
 
 			// __NULL is treated as Closed, for example a default value that was never set.
-			if(newDoorState == DoorState.__NULL) { doorStruct.doorState = DoorState.Closed; }
+			if(newDoorState == DoorState.Null) { doorStruct.doorState = DoorState.Closed; }
 
 			switch(doorStruct.doorState)
 			{

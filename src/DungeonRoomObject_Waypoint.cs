@@ -70,7 +70,7 @@ namespace Tallowmere2
             {
                 return false;
             }
-            if (waypointStruct.sequenceID != ScriptedSequenceID.Null)
+            if (waypointStruct.sequenceID != DungeonRoomSequenceID.Null)
             {
                 return true;
             }
@@ -104,7 +104,7 @@ namespace Tallowmere2
                     if (device.IsOnline)
                     {
                         var ns = new NetworkStruct_Byte_NetID(
-                            (byte)MiniWarningID.RequiredPlayersMissing, creature.creatureStruct.ParentPlayerStruct.netID);
+                            (byte)MiniWarningType.PlayerWantsToUseWaypoint, creature.creatureStruct.ParentPlayerStruct.netID);
                         network.message_showMiniWarning.SendToServer(ns);
                     }
                     return;
@@ -112,7 +112,7 @@ namespace Tallowmere2
             }
 
             // Some *sequences* do a thing where they actually populate the game struct *beforehand*. This is to support *optional ending* sequences.
-            if (waypointStruct.sequenceID != ScriptedSequenceID.Null && waypointStruct.targetWaypointNetID.ushortValue == 0)
+            if (waypointStruct.sequenceID != DungeonRoomSequenceID.Null && waypointStruct.targetWaypointNetID.ushortValue == 0)
             {
                 Debug.LogError("ERROR: DungeonRoomObject_Waypoint.OnCreaturePressedActionToInteract >> Need to cater for sequenceID here");
                 waypointStruct.Sequence.PopulateRoomParamsForGameStruct(gameStruct);
@@ -126,7 +126,7 @@ namespace Tallowmere2
                 {
                     game.canvas_miniWarnings.ShowWarning(db.GetLanguageString("HUD_CaptainNeedsToActivateWaypoint"));
                     var ns = new NetworkStruct_Byte_NetID(
-                        (byte)MiniWarningID.RequiredPlayersMissing, creature.creatureStruct.ParentPlayerStruct.netID);
+                        (byte)MiniWarningType.PlayerWantsToUseWaypoint, creature.creatureStruct.ParentPlayerStruct.netID);
                     network.message_showMiniWarning.SendToServer(ns);
                     return;
                 }

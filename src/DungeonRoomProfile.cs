@@ -1,5 +1,4 @@
 using UnityEngine;
-using TallowMapping2;
 
 namespace Tallowmere2
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TallowMapping2;
 
 namespace Tallowmere2
 {
@@ -20,7 +19,7 @@ namespace Tallowmere2
             
             
             // Corridor
-            CorridorStruct corridorStruct = new CorridorStruct(DungeonRoomObjectID.Corridor_Solo, basePos);
+            CorridorStruct corridorStruct = new CorridorStruct(DungeonRoomObjectID.CorridorWest, basePos);
             // Only the corridor, Lady Tallowmere and her wand get a master net ID here. The decoy,
             // traps, props and kittens are added without one.
             corridorStruct.AssignNewNetID(netIDDatabase, NetIDType.Master);
@@ -111,30 +110,30 @@ namespace Tallowmere2
             Trap cagePrefab = db.trapGroup_spikes.trapPrefabs[0];  // Grab the cage prefab.
             var seedFactory = game.seedFactory_generic; // So the cages are consistent across network.
             // Right column: six cages at x=11, covering y -3..2.
-            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(11.0f, -3.0f), TrapPositionID.Side_CenterRight, seedFactory);
+            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(11.0f, -3.0f), TrapPositionID.EastBlock, seedFactory);
             blob.objectStructs.Add(trapStruct);
-            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(11.0f, -2.0f), TrapPositionID.Side_CenterRight, seedFactory);
+            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(11.0f, -2.0f), TrapPositionID.EastBlock, seedFactory);
             blob.objectStructs.Add(trapStruct);
-            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(11.0f, -1.0f), TrapPositionID.Side_CenterRight, seedFactory);
+            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(11.0f, -1.0f), TrapPositionID.EastBlock, seedFactory);
             blob.objectStructs.Add(trapStruct);
-            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(11.0f, 0.0f), TrapPositionID.Side_CenterRight, seedFactory);
+            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(11.0f, 0.0f), TrapPositionID.EastBlock, seedFactory);
             blob.objectStructs.Add(trapStruct);
-            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(11.0f, 1.0f), TrapPositionID.Side_CenterRight, seedFactory);
+            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(11.0f, 1.0f), TrapPositionID.EastBlock, seedFactory);
             blob.objectStructs.Add(trapStruct);
-            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(11.0f, 2.0f), TrapPositionID.Side_CenterRight, seedFactory);
+            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(11.0f, 2.0f), TrapPositionID.EastBlock, seedFactory);
             blob.objectStructs.Add(trapStruct);
             
             // Left column: cages at x=2, with no cage at y=0. That cell stays open next to the
             // exit door at roomPos+(1,0).
-            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(2.0f, 2.0f), TrapPositionID.Side_CenterLeft, seedFactory);
+            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(2.0f, 2.0f), TrapPositionID.WestBlock, seedFactory);
             blob.objectStructs.Add(trapStruct);
-            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(2.0f, 1.0f), TrapPositionID.Side_CenterLeft, seedFactory);
+            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(2.0f, 1.0f), TrapPositionID.WestBlock, seedFactory);
             blob.objectStructs.Add(trapStruct);
-            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(2.0f, -1.0f), TrapPositionID.Side_CenterLeft, seedFactory);
+            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(2.0f, -1.0f), TrapPositionID.WestBlock, seedFactory);
             blob.objectStructs.Add(trapStruct);
-            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(2.0f, -2.0f), TrapPositionID.Side_CenterLeft, seedFactory);
+            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(2.0f, -2.0f), TrapPositionID.WestBlock, seedFactory);
             blob.objectStructs.Add(trapStruct);
-            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(2.0f, -3.0f), TrapPositionID.Side_CenterLeft, seedFactory);
+            trapStruct = new TrapStruct(cagePrefab, roomPos.Plus(2.0f, -3.0f), TrapPositionID.WestBlock, seedFactory);
             blob.objectStructs.Add(trapStruct);
             
             
@@ -231,7 +230,7 @@ namespace Tallowmere2
             CreaturePrefab kittenCreaturePrefab = db.GetCreaturePrefabByID(CreaturePrefabID.LockedAreaKitten);
             CreatureStruct result = new CreatureStruct(gameStruct, kittenCreaturePrefab, kittenCreaturePrefab.CreatureBody, kittenCreaturePrefab.characterClass,
                 kittenSpawnVector, SpawnVector.ToWorldPosition(kittenSpawnVector), uint.MaxValue, null, Vector2.zero, true, 0U, 0U, 0U, 1, false, NetID.zero, 0U, 
-                db.faction_light, false, CreatureSpawnType.WorldCreature)
+                db.faction_light, false, CreatureSpawnType.Regular)
             {
                 tagID = TagID.Kitten_DemoEnd,
                 throatMode = ThroatMode.KittenDistressedLocked

@@ -116,7 +116,7 @@ namespace Tallowmere2
 				{
 					extraGibIDs = new List<GibID>();
 				}
-				extraGibIDs.Add(GibID.ElitePlus);
+				extraGibIDs.Add(GibID.EliteOrb_AttackPower);
 			}
 
 			bool allowPairDueToModifier = allowPairsIfNeeded && roomStruct.HasModifier_MobsSpawnInPairs;
@@ -132,7 +132,7 @@ namespace Tallowmere2
 				{
 					creatureBody = db.GetRandomCreatureBodyForEnemyScramble(sf);
 				}
-				else if (forcedWeaponID != InventoryItemID.None)
+				else if (forcedWeaponID != InventoryItemID.Null)
 				{
 					creatureBody = db.GetRandomCreatureBodyForEnemyScramble(sf);
 				}
@@ -174,7 +174,7 @@ namespace Tallowmere2
 			charClass = creaturePrefab.characterClass;
 			// The Bloat is left out of the weapon swap here. Candidates are main enemies whose
 			// starting weapon matches the forced one.
-			if (forcedWeaponID != InventoryItemID.None && creaturePrefab.id != CreaturePrefabID.Enemy_Bloat)
+			if (forcedWeaponID != InventoryItemID.Null && creaturePrefab.id != CreaturePrefabID.Enemy_Bloat)
 			{
 				List<CreaturePrefab> nonAllocCreaturePrefabs = game.nonAllocCreaturePrefabs;
 				nonAllocCreaturePrefabs.Clear();
@@ -216,7 +216,7 @@ namespace Tallowmere2
 					{
 						extraGibIDs = new List<GibID>();
 					}
-					extraGibIDs.Add(GibID.KeyLimet);
+					extraGibIDs.Add(GibID.Key_Yellow);
 					totalKeysForEnemiesToDrop--;
 				}
 				else if (whiteKeysRequired > 0)
@@ -225,7 +225,7 @@ namespace Tallowmere2
 					{
 						extraGibIDs = new List<GibID>();
 					}
-					extraGibIDs.Add(GibID.WhiteKey1);
+					extraGibIDs.Add(GibID.Key_White);
 					whiteKeysRequired--;
 					isElite = true;
 				}
@@ -245,16 +245,16 @@ namespace Tallowmere2
 				blob.creatureStructs.Add(creatureStruct);
 
 				// The key gibs are stripped after each creature, so the next one does not inherit
-				// a key. The ElitePlus gib stays for every creature from this call.
+				// a key. The elite orb gib stays for every creature from this call.
 				if (extraGibIDs != null)
 				{
-					while (extraGibIDs.Contains(GibID.KeyLimet))
+					while (extraGibIDs.Contains(GibID.Key_Yellow))
 					{
-						extraGibIDs.Remove(GibID.KeyLimet);
+						extraGibIDs.Remove(GibID.Key_Yellow);
 					}
-					while (extraGibIDs.Contains(GibID.WhiteKey1))
+					while (extraGibIDs.Contains(GibID.Key_White))
 					{
-						extraGibIDs.Remove(GibID.WhiteKey1);
+						extraGibIDs.Remove(GibID.Key_White);
 					}
 				}
 			}
@@ -569,7 +569,7 @@ namespace Tallowmere2
 				{
 					doorVectorsToBeCreated.Add(blob.roomStruct.leftmostSpawnableVector.PlusX(-i));
 				}
-				CorridorStruct corrStruct = new CorridorStruct(DungeonRoomObjectID.InhabitableCorridor_1_exteriorWest, corridorStructVectorWest);
+				CorridorStruct corrStruct = new CorridorStruct(DungeonRoomObjectID.CorridorWest, corridorStructVectorWest);
 				corrStruct.AssignNewNetID(nidb, NetIDType.Master);
 				blob.objectStructs.Add(corrStruct);
 			}
@@ -587,7 +587,7 @@ namespace Tallowmere2
 			// door 1 cell back.
 			blob.roomStruct.rightmostSpawnableVector = blob.roomStruct.rightmostSpawnableVector + new Vector2(1f, 0f);
 			blob.roomStruct.rightmostSpawnableVector = blob.roomStruct.rightmostSpawnableVector + new Vector2(1f, 0f);
-			CorridorStruct corrStructEast = new CorridorStruct(DungeonRoomObjectID.InhabitableCorridor_1_exteriorEast, blob.roomStruct.rightmostSpawnableVector);
+			CorridorStruct corrStructEast = new CorridorStruct(DungeonRoomObjectID.CorridorEast, blob.roomStruct.rightmostSpawnableVector);
 			corrStructEast.AssignNewNetID(nidb, NetIDType.Master);
 			blob.objectStructs.Add(corrStructEast);
 
@@ -692,7 +692,7 @@ namespace Tallowmere2
 
 							Vector2 laMainObjectVector = laVectorLeft.PlusX(3f);
 							CreaturePrefab cp = db.GetCreaturePrefabByID(CreaturePrefabID.LockedAreaKitten);
-							CreatureStruct cs = new CreatureStruct(gameStruct, cp, cp.CreatureBody, cp.characterClass, laMainObjectVector, SpawnVector.ToWorldPosition(laMainObjectVector), uint.MaxValue, null, Vector2.zero, true, 0u, 0u, 0u, 1, false, NetID.zero, 0u, db.faction_light, false);
+							CreatureStruct cs = new CreatureStruct(gameStruct, cp, cp.CreatureBody, cp.characterClass, laMainObjectVector, SpawnVector.ToWorldPosition(laMainObjectVector), uint.MaxValue, null, Vector2.zero, true, 0u, 0u, 0u, 1, false, NetID.zero, 0u, db.faction_light, false, CreatureSpawnType.Regular);
 							cs.kittenStyle = lafToUse.kittenStyle;
 							cs.blessingIDToGrant = lafToUse.blessingID;
 							cs.tagID = TagID.LockedAreaKitten;
@@ -704,7 +704,7 @@ namespace Tallowmere2
 							for (sbyte cnt = 0; cnt < 9; cnt++)
 							{
 								KittenShelfStruct kittenShelfStruct = kittenShelfStructs[cnt];
-								if (kittenShelfStruct.blessingID == BlessingID.None)
+								if (kittenShelfStruct.blessingID == BlessingID.Null)
 								{
 									kittenShelfStruct.blessingID = cs.blessingIDToGrant;
 									kittenShelfStruct.leftToRightIndex = cnt;
@@ -715,7 +715,7 @@ namespace Tallowmere2
 							blob.creatureStructs.Add(cs);
 
 							DungeonRoomObjectID laContainerID = lafToUse.dungeonRoomObjectEffectContainerID;
-							if (laContainerID != DungeonRoomObjectID.None)
+							if (laContainerID != DungeonRoomObjectID.Null)
 							{
 								DungeonRoomObjectStruct laContainerStruct = new DungeonRoomObjectStruct(laContainerID, laVectorLeft.PlusX(2.5f));
 								blob.objectStructs.Add(laContainerStruct);
@@ -769,14 +769,14 @@ namespace Tallowmere2
 			CreaturePrefab halfFillCreaturePrefab = null;
 			CreaturePrefab wholeFillCreaturePrefab = null;
 			CreaturePrefabID halfFillID = roomStruct.Modifier_FillHalfRoomWithCreaturePrefabID;
-			if (halfFillID != CreaturePrefabID.None)
+			if (halfFillID != CreaturePrefabID.Null)
 			{
 				halfFillCreaturePrefab = db.GetCreaturePrefabByID(halfFillID);
 			}
 			else
 			{
 				CreaturePrefabID wholeFillID = roomStruct.Modifier_FillWholeRoomWithCreaturePrefabID;
-				if (wholeFillID != CreaturePrefabID.None)
+				if (wholeFillID != CreaturePrefabID.Null)
 				{
 					wholeFillCreaturePrefab = db.GetCreaturePrefabByID(wholeFillID);
 				}
@@ -974,7 +974,7 @@ namespace Tallowmere2
 						{
 							luckForRolling = gameStruct.AverageLuckForParty;
 						}
-						DungeonRoomObjectStruct_TreasureChest tcStruct = game.lootFactory.CreateTreasureChestStructWithItem(blob.roomStruct, gameStruct.seedFactory_itemRolling, v, null, null, chestMinLevel, chestMaxLevel, allowValuableLoot, setSlimeChestAppearance, setMimicChestAppearance, playerMarkedNetID, luckForRolling, highestRoomNumberReached, RarityTierComboID.NotUnique, VesselExtensionID.None);
+						DungeonRoomObjectStruct_TreasureChest tcStruct = game.lootFactory.CreateTreasureChestStructWithItem(blob.roomStruct, gameStruct.seedFactory_itemRolling, v, null, null, chestMinLevel, chestMaxLevel, allowValuableLoot, setSlimeChestAppearance, setMimicChestAppearance, playerMarkedNetID, luckForRolling, highestRoomNumberReached, RarityTierComboID.Null, VesselExtensionID.Null);
 						blob.objectStructs.Add(tcStruct);
 						reservedColumns.Add((int)v.x);
 						reservedRows.Add((int)v.y);

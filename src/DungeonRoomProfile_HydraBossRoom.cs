@@ -49,21 +49,21 @@ namespace Tallowmere2
 			//	Corridors
 			//
 
-	        var corridorStruct_west = new CorridorStruct((ushort)DungeonRoomObjectID.Corridor_LeftSolo, new Vector2(0, xx2));
+	        var corridorStruct_west = new CorridorStruct(DungeonRoomObjectID.CorridorWest, new Vector2(0, xx2));
 			corridorStruct_west.AssignNewNetID(netIDDatabase, NetIDType.Master);
 	        blob.objectStructs.Add(corridorStruct_west);
 
 	        // Column xMax - 1 = 11 is the last column of the grid.
-	        var corridorStruct_east = new CorridorStruct((ushort)DungeonRoomObjectID.Corridor_RightSolo, new Vector2(xMax - 1, xx2));
+	        var corridorStruct_east = new CorridorStruct(DungeonRoomObjectID.CorridorEast, new Vector2(xMax - 1, xx2));
 			corridorStruct_east.AssignNewNetID(netIDDatabase, NetIDType.Master);
 	        blob.objectStructs.Add(corridorStruct_east);
 
 			//		 Feast Your Eyes
 			//
-			var feastYourEyesStruct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.StatueWithTorch, new Vector2(0.5f,3.5f));
+			var feastYourEyesStruct = new DungeonRoomObjectStruct(DungeonRoomObjectID.StatueWithTorch, new Vector2(0.5f,3.5f));
 			blob.objectStructs.Add(feastYourEyesStruct);
 			// 0.5 + 10 = 10.5 mirrors the first statue across the 12-wide room.
-			var feastYourEyesStruct2 = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.StatueWithTorch, new Vector2(0.5f + 10,3.5f));
+			var feastYourEyesStruct2 = new DungeonRoomObjectStruct(DungeonRoomObjectID.StatueWithTorch, new Vector2(0.5f + 10,3.5f));
 			blob.objectStructs.Add(feastYourEyesStruct2);
 
 			//
@@ -80,10 +80,10 @@ namespace Tallowmere2
 				if(yy == xx2)
 					continue;
 
-	            var trapStruct_west = new TrapStruct(spikeTrap, new Vector2(0, yy), TrapPositionID.CorridorWest_Spin, seedFactory);
+	            var trapStruct_west = new TrapStruct(spikeTrap, new Vector2(0, yy), TrapPositionID.WestBlock, seedFactory);
 	            blob.objectStructs.Add(trapStruct_west);
 
-	            var trapStruct_east = new TrapStruct(spikeTrap, new Vector2(xMax - 1, yy), TrapPositionID.CorridorEast_Spin, seedFactory);
+	            var trapStruct_east = new TrapStruct(spikeTrap, new Vector2(xMax - 1, yy), TrapPositionID.EastBlock, seedFactory);
 	            blob.objectStructs.Add(trapStruct_east);
 	        }
 			// North Wall
@@ -91,7 +91,7 @@ namespace Tallowmere2
 			{
 	            // Runs xMax + 1 = 13 times along row xMin - 1 = 4, so the last trap sits at column
 	            // 12, one past the grid.
-	            var trapStruct_north = new TrapStruct(spikeTrap, new Vector2(xx, xMin - 1), TrapPositionID.Ceiling_Spin, seedFactory);
+	            var trapStruct_north = new TrapStruct(spikeTrap, new Vector2(xx, xMin - 1), TrapPositionID.Ceiling, seedFactory);
 	            blob.objectStructs.Add(trapStruct_north);
 			}
 
@@ -100,11 +100,11 @@ namespace Tallowmere2
 			//
 
 			//	Water
-			var waterStruct2 = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.Water_3x2, new Vector2(3,0));
+			var waterStruct2 = new DungeonRoomObjectStruct(DungeonRoomObjectID.Water_3x2, new Vector2(3,0));
 			blob.objectStructs.Add(waterStruct2);
 			
 			//	Chest
-	        var treasureStruct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.TreasureChest_Common_Locked, new Vector2(0f, 0f));
+	        var treasureStruct = new DungeonRoomObjectStruct(DungeonRoomObjectID.TreasureChest_Common_Locked, new Vector2(0f, 0f));
 	        blob.objectStructs.Add(treasureStruct);
 
 			// Done last, so the import sees every struct added above.

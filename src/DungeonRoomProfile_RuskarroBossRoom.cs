@@ -46,20 +46,20 @@ namespace Tallowmere2
 			//	Corridors
 			//
 
-	        var corridorStruct_west = new CorridorStruct((ushort)DungeonRoomObjectID.Corridor_LeftSolo, new Vector2(0, xx2));
+	        var corridorStruct_west = new CorridorStruct(DungeonRoomObjectID.CorridorWest, new Vector2(0, xx2));
 			corridorStruct_west.AssignNewNetID(netIDDatabase, NetIDType.Master);
 	        blob.objectStructs.Add(corridorStruct_west);
 
-	        var corridorStruct_east = new CorridorStruct((ushort)DungeonRoomObjectID.Corridor_RightSolo, new Vector2(xMax - 1, xx2));
+	        var corridorStruct_east = new CorridorStruct(DungeonRoomObjectID.CorridorEast, new Vector2(xMax - 1, xx2));
 			corridorStruct_east.AssignNewNetID(netIDDatabase, NetIDType.Master);
 	        blob.objectStructs.Add(corridorStruct_east);
 
 			//		 Feast Your Eyes
 			//
-			var feastYourEyesStruct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.StatueWithTorch, new Vector2(0.5f,3.5f));
+			var feastYourEyesStruct = new DungeonRoomObjectStruct(DungeonRoomObjectID.StatueWithTorch, new Vector2(0.5f,3.5f));
 			blob.objectStructs.Add(feastYourEyesStruct);
 			// Placed at x = 10.5, the mirror of the statue at 0.5.
-			var feastYourEyesStruct2 = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.StatueWithTorch, new Vector2(0.5f + 10,3.5f));
+			var feastYourEyesStruct2 = new DungeonRoomObjectStruct(DungeonRoomObjectID.StatueWithTorch, new Vector2(0.5f + 10,3.5f));
 			blob.objectStructs.Add(feastYourEyesStruct2);
 
 			//
@@ -75,17 +75,17 @@ namespace Tallowmere2
 				if(yy == xx2)
 					continue;
 
-	            var trapStruct_west = new TrapStruct(spikeTrap, new Vector2(0, yy), TrapPositionID.CorridorWest_Spin, seedFactory);
+	            var trapStruct_west = new TrapStruct(spikeTrap, new Vector2(0, yy), TrapPositionID.WestBlock, seedFactory);
 	            blob.objectStructs.Add(trapStruct_west);
 
-	            var trapStruct_east = new TrapStruct(spikeTrap, new Vector2(xMax - 1, yy), TrapPositionID.CorridorEast_Spin, seedFactory);
+	            var trapStruct_east = new TrapStruct(spikeTrap, new Vector2(xMax - 1, yy), TrapPositionID.EastBlock, seedFactory);
 	            blob.objectStructs.Add(trapStruct_east);
 	        }
 			// North Wall
 			for(int xx = 0; xx < xMax + 1; xx++)
 			{
 	            // 13 ceiling traps on row 4, at columns 0 through 12.
-	            var trapStruct_north = new TrapStruct(spikeTrap, new Vector2(xx, xMin - 1), TrapPositionID.Ceiling_Spin, seedFactory);
+	            var trapStruct_north = new TrapStruct(spikeTrap, new Vector2(xx, xMin - 1), TrapPositionID.Ceiling, seedFactory);
 	            blob.objectStructs.Add(trapStruct_north);
 			}
 
@@ -94,11 +94,11 @@ namespace Tallowmere2
 			//
 
 			//	Water
-			var waterStruct2 = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.Water_3x2, new Vector2(3,0));
+			var waterStruct2 = new DungeonRoomObjectStruct(DungeonRoomObjectID.Water_3x2, new Vector2(3,0));
 			blob.objectStructs.Add(waterStruct2);
 			
 			//	Chest
-	        var treasureStruct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.TreasureChest_Common_Locked, new Vector2(0f, 0f));
+	        var treasureStruct = new DungeonRoomObjectStruct(DungeonRoomObjectID.TreasureChest_Common_Locked, new Vector2(0f, 0f));
 	        blob.objectStructs.Add(treasureStruct);
 
 			// Must come after every struct is added to the blob.

@@ -27,14 +27,14 @@ namespace Tallowmere2
 
 			Vector2 corridorSpawnVector = Vector2.zero;
 
-			var corridorStruct = new CorridorStruct((ushort)DungeonRoomObjectID.Corridor_LeftSolo, corridorSpawnVector);
+			var corridorStruct = new CorridorStruct(DungeonRoomObjectID.CorridorWest, corridorSpawnVector);
 			corridorStruct.AssignNewNetID(netIDDatabase, NetIDType.Master);
 			blob.objectStructs.Add(corridorStruct);
 
 			//	--------- POT OF GOLD (x2) ---------
 			{
 				Vector2 spawnVec = corridorSpawnVector.Plus(1,0);
-				var potStruct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.Pot_Spooky_Gold, spawnVec);
+				var potStruct = new DungeonRoomObjectStruct(DungeonRoomObjectID.Pot_Spooky_Gold, spawnVec);
 				blob.objectStructs.Add(potStruct);
 
 				// Floor under the pot and the cell to its right, filling the gap up to the

@@ -83,10 +83,10 @@ namespace Tallowmere2
 			roomStruct.AddWallVector(new Vector2(-4f, yy));
 			roomStruct.AddWallVector(new Vector2(-5f, yy));
 
-			var waterStruct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.Water_6x2, new Vector2(-5f, yy));
+			var waterStruct = new DungeonRoomObjectStruct(DungeonRoomObjectID.Water_6x2, new Vector2(-5f, yy));
 			blob.objectStructs.Add(waterStruct);
 
-			var treasureStruct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.TreasureChest_Common_Unlocked, new Vector2(-2f, yy));
+			var treasureStruct = new DungeonRoomObjectStruct(DungeonRoomObjectID.TreasureChest_Common_Unlocked, new Vector2(-2f, yy));
 			blob.objectStructs.Add(treasureStruct);
 
 			var doorStruct = new DungeonRoomObjectStruct_Door(new Vector2(-1f, yy));
@@ -133,22 +133,22 @@ namespace Tallowmere2
 			// Indices 0 to 8 must match kitVectors; a missing key throws in the loop below.
 			Dictionary<int, TagID> kitNameForIndex = new Dictionary<int, TagID>();
 
-			kitNameForIndex.Add(0, TagID.Kitten_1);
-			kitNameForIndex.Add(1, TagID.Kitten_2);
-			kitNameForIndex.Add(2, TagID.Kitten_3);
-			kitNameForIndex.Add(3, TagID.Kitten_4);
+			kitNameForIndex.Add(0, TagID.Kitten01);
+			kitNameForIndex.Add(1, TagID.Kitten02);
+			kitNameForIndex.Add(2, TagID.Kitten03);
+			kitNameForIndex.Add(3, TagID.Kitten04);
 
-			kitNameForIndex.Add(4, TagID.Kitten_5);
-			kitNameForIndex.Add(5, TagID.Kitten_6);
-			kitNameForIndex.Add(6, TagID.Kitten_7);
-			kitNameForIndex.Add(7, TagID.Kitten_8);
-			kitNameForIndex.Add(8, TagID.Kitten_9);
+			kitNameForIndex.Add(4, TagID.Kitten05);
+			kitNameForIndex.Add(5, TagID.Kitten06);
+			kitNameForIndex.Add(6, TagID.Kitten07);
+			kitNameForIndex.Add(7, TagID.Kitten08);
+			kitNameForIndex.Add(8, TagID.Kitten09);
 
 			for(int i = 0; i < kitVectors.Length; i++)
 			{
 				var kitVector = kitVectors[i];
 
-				var woolPileStruct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.Bedding_Kittens, kitVector);
+				var woolPileStruct = new DungeonRoomObjectStruct(DungeonRoomObjectID.Bedding_Kittens, kitVector);
 				blob.objectStructs.Add(woolPileStruct);
 
 				var vec = kitVector;
@@ -170,22 +170,22 @@ namespace Tallowmere2
 
 			//	sacks, yo
 
-			var sack1_Struct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.Sack_Single, new Vector2(-0.15f, 1.5f));
+			var sack1_Struct = new DungeonRoomObjectStruct(DungeonRoomObjectID.Sack_Single, new Vector2(-0.15f, 1.5f));
 			blob.objectStructs.Add(sack1_Struct);
 
-			var sack2_Struct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.Sack_Double, new Vector2(0.4f, 2.15f));
+			var sack2_Struct = new DungeonRoomObjectStruct(DungeonRoomObjectID.Sack_Double, new Vector2(0.4f, 2.15f));
 			blob.objectStructs.Add(sack2_Struct);
 
-			var sack1_Struct2 = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.Sack_Single, new Vector2(6.15f, 1.5f));
+			var sack1_Struct2 = new DungeonRoomObjectStruct(DungeonRoomObjectID.Sack_Single, new Vector2(6.15f, 1.5f));
 			blob.objectStructs.Add(sack1_Struct2);
 
-			var sack2_Struct2 = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.Sack_Double, new Vector2(5.6f, 2.15f));
+			var sack2_Struct2 = new DungeonRoomObjectStruct(DungeonRoomObjectID.Sack_Double, new Vector2(5.6f, 2.15f));
 			blob.objectStructs.Add(sack2_Struct2);
 
 			//	water left/right of sign
-			var waterStruct2 = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.Water_1x1, new Vector2(0.215f, -0.15f));
+			var waterStruct2 = new DungeonRoomObjectStruct(DungeonRoomObjectID.Water_1x1, new Vector2(0.215f, -0.15f));
 			blob.objectStructs.Add(waterStruct2);
-			var waterStruct3 = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.Water_1x1, new Vector2(5.785f, -0.15f));
+			var waterStruct3 = new DungeonRoomObjectStruct(DungeonRoomObjectID.Water_1x1, new Vector2(5.785f, -0.15f));
 			blob.objectStructs.Add(waterStruct3);
 
 			var gibID = GibID.Key_Yellow;
@@ -198,18 +198,18 @@ namespace Tallowmere2
 
 			//	Waypoint (1 from game start)
 
-			var random2WaypointStruct = new WaypointStruct((ushort)DungeonRoomObjectID.Waypoint_Random2, new Vector2(3f, 0f), NetID.zero);
+			var random2WaypointStruct = new WaypointStruct(DungeonRoomObjectID.Waypoint, new Vector2(3f, 0f), NetID.zero);
 			random2WaypointStruct.AssignNewNetID(netIDDatabase, NetIDType.Master);
 			blob.objectStructs.Add(random2WaypointStruct);
 
 			//	Review Rostrum
-			var gavelStruct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.ReviewRostrum_v2, new Vector2(3f, -4f));
+			var gavelStruct = new DungeonRoomObjectStruct(DungeonRoomObjectID.ReviewRostrum_v2, new Vector2(3f, -4f));
 			blob.objectStructs.Add(gavelStruct);
 
-			var cushionStruct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.NPC_World_6_ZephyrCushion_Thing, new Vector2(4f, -4f));
+			var cushionStruct = new DungeonRoomObjectStruct(DungeonRoomObjectID.NPC_World_6_ZephyrCushion_Thing, new Vector2(4f, -4f));
 			blob.objectStructs.Add(cushionStruct);
 
-			var manatoothStruct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.ManatoothThing, new Vector2(2f, -4f));
+			var manatoothStruct = new DungeonRoomObjectStruct(DungeonRoomObjectID.ManatoothThing, new Vector2(2f, -4f));
 			blob.objectStructs.Add(manatoothStruct);
 
 
@@ -277,7 +277,7 @@ namespace Tallowmere2
 
 			// Corridor sits at (8, -1), the same cell as the guard.
 			var corridorSpawnVector = new Vector2(8,yy);
-			var corridorStruct = new CorridorStruct((ushort)DungeonRoomObjectID.Corridor_BaseRelativeLeft, corridorSpawnVector);
+			var corridorStruct = new CorridorStruct(DungeonRoomObjectID.CorridorEast, corridorSpawnVector);
 			corridorStruct.AssignNewNetID(netIDDatabase, NetIDType.Master);
 			blob.objectStructs.Add(corridorStruct);
 

@@ -29,7 +29,7 @@ namespace Tallowmere2
 			blob.creatureStructs.Add(trainingDummyPrefab.CreateNpcCreatureStruct(new Vector2(6,0), true, gameStruct));
 			blob.creatureStructs.Add(trainingDummyPrefab.CreateNpcCreatureStruct(new Vector2(9,0), true, gameStruct));
 
-			var treasureStruct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.TreasureChest_Common_Locked, new Vector2(0, 0));
+			var treasureStruct = new DungeonRoomObjectStruct(DungeonRoomObjectID.TreasureChest_Common_Locked, new Vector2(0, 0));
 			blob.objectStructs.Add(treasureStruct);
 
 			netIDDatabase.ImportRoomBlob(blob);

@@ -73,7 +73,7 @@ namespace Tallowmere2
 				0,
 				db.faction_dark,
 				true,
-				CreatureSpawnType.Default
+				CreatureSpawnType.Regular
 			);
 
 			blob.creatureStructs.Add(hydraStruct);
@@ -83,21 +83,21 @@ namespace Tallowmere2
 			//
 
 			// northernmost
-			var stal1_Struct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.Stalactite, rightmostSpawnableVector + new Vector2(2,  1));
+			var stal1_Struct = new DungeonRoomObjectStruct(DungeonRoomObjectID.Stalactite, rightmostSpawnableVector + new Vector2(2,  1));
 			blob.objectStructs.Add(stal1_Struct);
 
 			// middle
-			var stal2_Struct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.Stalactite, rightmostSpawnableVector + new Vector2(4,  1));
+			var stal2_Struct = new DungeonRoomObjectStruct(DungeonRoomObjectID.Stalactite, rightmostSpawnableVector + new Vector2(4,  1));
 			blob.objectStructs.Add(stal2_Struct);
 
 			// near hydra
-			var stal3_Struct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.Stalactite, rightmostSpawnableVector + new Vector2(6,  1));
+			var stal3_Struct = new DungeonRoomObjectStruct(DungeonRoomObjectID.Stalactite, rightmostSpawnableVector + new Vector2(6,  1));
 			blob.objectStructs.Add(stal3_Struct);
 
 			//
 			//	Feast your eyes.
 			//
-			var statueStruct = new DungeonRoomObjectStruct((ushort)DungeonRoomObjectID.StatueWithGlowstick, rightmostSpawnableVector + new Vector2(4.5f,  -3));
+			var statueStruct = new DungeonRoomObjectStruct(DungeonRoomObjectID.StatueWithGlowstick, rightmostSpawnableVector + new Vector2(4.5f,  -3));
 			blob.objectStructs.Add(statueStruct);
 
 		}

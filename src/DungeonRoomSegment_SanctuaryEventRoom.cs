@@ -71,7 +71,7 @@ namespace Tallowmere2
             // constructor; its parameter names are not shown here.
             CreatureStruct bossCreatureStruct = new CreatureStruct(gameStruct, creaturePrefab, creaturePrefab.CreatureBody, creaturePrefab.characterClass, bossSpawnVector, 
                 SpawnVector.ToWorldPosition(bossSpawnVector), uint.MaxValue, null, Vector2.zero, isFacingLeft, 0, 0, 0, gameStruct.roomNumberEnemiesLastLeveledUpIn, 
-                isStartingFight, NetID.zero, 0, db.faction_dark, true, CreatureSpawnType.StandardSpawn);
+                isStartingFight, NetID.zero, 0, db.faction_dark, true, CreatureSpawnType.Regular);
             blob.creatureStructs.Add(bossCreatureStruct);
 
             // NPCs

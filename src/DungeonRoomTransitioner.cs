@@ -720,7 +720,7 @@ namespace Tallowmere2
                     {
                         if (gib_Soul)
                         {
-                            gib_Soul.ApplyColors();
+                            gib_Soul.ApplyColors(-1);
                         }
                     }
 

@@ -17,5 +17,7 @@ namespace Tallowmere2
 		Lightning,
 		Physical,
 		Poison,
+		Necrotic,
+		Rune,
 	}
 }

@@ -807,6 +807,7 @@ namespace Tallowmere2
 
         LaunchedApp                                     =   1,
         QuittedApp                                      =   2,
+        SteamConnectionFailed                           =   3,
         
         
 

@@ -59,7 +59,7 @@ namespace Tallowmere2
 				case FilterGroupType.Achievements:
 					Category_Achievements achievementCategory = game.AchievementCategory;
 					achievementCategory.RebuildItems();
-					canvasMenu.SetCategoryAndUpdateAppearance(achievementCategory, resetSelectionToTopOfRightPanel: true);
+					canvasMenu.SetCategoryAndUpdateAppearance(achievementCategory, forceRebuildMenuItems: true);
 					break;
 				default:
 					Debug.LogError("ERROR: FilterGroup.OnCurrentFilterChanged does not have case for FilterGroupType " + this.groupType);

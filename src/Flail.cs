@@ -17,8 +17,8 @@ namespace Tallowmere2 {
 		public Transform ball;
 		public FlailChain chainPrefab;
 		public CircleCollider2D ballCollider;
-		public TrailRenderer ballTrailRenderer;
-		public TrailRenderer fancyTrailRenderer;
+		public UnityEngine.TrailRenderer ballTrailRenderer;
+		public UnityEngine.TrailRenderer fancyTrailRenderer;
 		public SoundEffectProfile hitSound;
 		public SoundEffectProfile swingSound;
 

@@ -13,5 +13,7 @@ namespace Tallowmere2
 		Play,
 		Progress,
 		Notes,
+		LoadGame,
+		Credits,
 	}
 }

@@ -89,7 +89,7 @@ namespace Tallowmere2
 		{
 			get
 			{
-				if( this.submissionStatus == FeedbackSubmissionStatus.NotSubmitting )
+				if( this.submissionStatus == FeedbackSubmissionStatus.NeverInitiated )
 				{
 					return false;
 				}
@@ -111,7 +111,7 @@ namespace Tallowmere2
 				switch( this.submissionStatus )
 				{
 					case FeedbackSubmissionStatus.Submitting:
-						return this.New.StringBuilder( this.GetString( "Feedback_SendingBugReportToDeveloper" ) ).AddThreeDots().ToString();
+						return New.StringBuilder( this.GetString( "Feedback_SendingBugReportToDeveloper" ) ).AddThreeDots().ToString();
 						
 					case FeedbackSubmissionStatus.SubmittedOkay:
 						return this.GetString( "Feedback_BugReportSentSuccessfully" );
@@ -249,7 +249,7 @@ namespace Tallowmere2
 						else
 						{
 							// Clean up strings for end-user display
-							stringBuilder.Replace( GameClientFeedbackSubmitter.THANK_YOU, this.New.StringBuilder( "  " ).Add( this.GetString( "Feedback_ThankYou" ) ).ToString() );
+							stringBuilder.Replace( GameClientFeedbackSubmitter.THANK_YOU, New.StringBuilder( "  " ).Add( this.GetString( "Feedback_ThankYou" ) ).ToString() );
 						}
 
 
@@ -275,7 +275,7 @@ namespace Tallowmere2
 							
 							
 							// Append message
-							stringBuilder = this.New.StringBuilder( this.GetString( "Feedback_FailedToSubmit" ) ).AddDoubleNewLine().Add( this.GetString( "Feedback_PleaseCheckDebugLogForDetails" ) );
+							stringBuilder = New.StringBuilder( this.GetString( "Feedback_FailedToSubmit" ) ).AddDoubleNewLine().Add( this.GetString( "Feedback_PleaseCheckDebugLogForDetails" ) );
 							
 							// Update alert box
 							this.UpdateAlertBox( stringBuilder.ToString(), CheckmarkPosition.Hidden );

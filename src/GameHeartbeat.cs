@@ -76,7 +76,7 @@ namespace Tallowmere2
 		}
 
 		public bool DungeonHasBegun { get { return dungeonHasBegun == 1; } }
-		public NetID ExistingGameNetID { get { return new NetID(NetIDType.Game, netID); } }
+		public NetID ExistingGameNetID { get { return new NetID(NetIDType.Master, netID); } }
 		public Ping Ping { get { return ping; } set { ping = value; } }
 		public string ServerName { get { return name; } }
 		public string Description { get { return DescriptionForPanel; } }

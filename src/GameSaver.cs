@@ -47,7 +47,7 @@ namespace Tallowmere2
             var GetString          = Database.Global;
             // Last-used player infos and the session flag are only updated when the write returned
             // OK.
-            if( fileSystemOperationResult == FileSystemOperationResult.OK )
+            if( fileSystemOperationResult == FileSystemOperationResult.Success )
             {
                 result = GameSaverResult.SavedOkay;
 

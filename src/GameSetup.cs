@@ -70,7 +70,7 @@ namespace Tallowmere2
                     // creating the save fails, the state stays on the stack.
                     db.gameState_usingGameSetupCanvas.RemoveFromStack();
 
-                    var newAction = new Action_GameSetup_SetGameStructAsCurrentGameStructAndLoadGame(outNewSavedGameFile);
+                    var newAction = new Action_GameSetup_SetGameStructAsCurrentGameStructAndLoadGame(outNewSavedGameFile, game.currentGameStruct);
                     newAction.ExecuteAction();
                 }
                 else

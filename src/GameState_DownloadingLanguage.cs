@@ -198,7 +198,7 @@ namespace Tallowmere2
                 {
                     LanguageImportResult tempResult = LanguageImporter.ImportNonEnglishStringsFromGoogleSheets(string_columnA, string_columnC);
 
-                    if (tempResult != LanguageImportResult.Success)
+                    if (tempResult != LanguageImportResult.ImportedOkay)
                     {
                         errorAlertText = new StringBuilder();
                         

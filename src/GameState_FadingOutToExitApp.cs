@@ -37,7 +37,7 @@ namespace Tallowmere2
             {
                 if (session)
                 {
-                    session.LogAction(SessionActionID.ApplicationQuit);
+                    session.LogAction(SessionActionID.QuittedApp);
                 }
                 
                 Application.Quit();

@@ -80,7 +80,7 @@ namespace Tallowmere2
             {
                 if (session)
                 {
-                    session.LogAction(SessionActionID.ApplicationQuit);
+                    session.LogAction(SessionActionID.QuittedApp);
                 }
 
                 Application.Quit();

@@ -55,9 +55,9 @@ namespace Tallowmere2
 						gameStruct.gameMode.id,
 						gameStruct.gameSetupMode,
 						(byte)gameStruct.netIDDatabase.playerStructs.Count,
-						LeaderboardAttackMode.Regular,
+						LeaderboardAttackMode.RoomAttack,
 						gameModeAttribute,
-						LeaderboardDateType.AllTime,
+						LeaderboardDateType.NoDate,
 						gameModeNewerAttribute
 					);
 					int roomPlacement=gameStruct.HighestRoomNumberReached;

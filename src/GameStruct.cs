@@ -481,7 +481,7 @@ public class GameStruct : NetworkedTallowClass, INetworkMessageStruct
         else
         {
             if (device.IsOffline) {
-                session.LogAction(SessionActionID.RescuedAKittenWhileOffline);
+                session.LogAction(SessionActionID.RescuedKitten);
             }
 
             if(blessing.HealPartyOnReceivedBlessing) {
@@ -799,7 +799,7 @@ public class GameStruct : NetworkedTallowClass, INetworkMessageStruct
         var savefile = new File(this);
 
         FileSystemOperationResult result;
-        savefile = app.fileSystem.AddOrReplaceFile(savefile, saveToHardDrive:true, out result);
+        savefile = app.fileSystem.AddOrReplaceFile(savefile, commitFile:true, out result);
 
         savedGameFile = savefile;
         return true;
@@ -848,10 +848,10 @@ public class GameStruct : NetworkedTallowClass, INetworkMessageStruct
 
         if(device.IsOffline) {
             switch (netIDDatabase.playerStructs.Count) {
-                case 1: session.LogAction(SessionActionID.CreatedGameSaveWithOnePlayer); break;
-                case 2: session.LogAction(SessionActionID.CreatedGameSaveWithTwoPlayers); break;
-                case 3: session.LogAction(SessionActionID.CreatedGameSaveWithThreePlayers); break;
-                case 4: session.LogAction(SessionActionID.CreatedGameSaveWithFourPlayers); break;
+                case 1: session.LogAction(SessionActionID.StartedSingleplayerGame); break;
+                case 2: session.LogAction(SessionActionID.StartedCouchCoopGame_2Players); break;
+                case 3: session.LogAction(SessionActionID.StartedCouchCoopGame_3Players); break;
+                case 4: session.LogAction(SessionActionID.StartedCouchCoopGame_4Players); break;
                 default: break;
             }
         }
@@ -863,7 +863,7 @@ public class GameStruct : NetworkedTallowClass, INetworkMessageStruct
             //Steps: 
                 // 1) Open the door to the right
                 // 2) Remove the yellow key gib
-                // 3) Set Decayed world event
+                // 3) Set the home room ritual world event
                 // 4) Proceed like normal - note: need to create room 1 now
                 // 5) Transfer player to that room
                 // 6) Unlock stopwatch
@@ -883,8 +883,8 @@ public class GameStruct : NetworkedTallowClass, INetworkMessageStruct
             GibStruct keyGibStruct = netIDDatabase.GetGibStructForRoom(firstRoomStruct.netID, GibID.Key_Yellow);
             netIDDatabase.RemoveGibStruct(keyGibStruct.netID);
 
-            //Set Decayed world event
-            var worldEvent = new WorldEvent(WorldEventID.Decayed, alreadyHappened:true, 0);
+            //Set home room ritual world event
+            var worldEvent = new WorldEvent(WorldEventID.HomeRoomRitual, alreadyHappened:true, 0);
             SetWorldEvent(worldEvent);
 
             //Proceed like normal
@@ -1107,7 +1107,7 @@ public class GameStruct : NetworkedTallowClass, INetworkMessageStruct
         var roomParams = dict_roomNumbers_roomParams[roomNumber];
         var roomProfile = roomParams.roomProfile;
         roomProfile.PopulateStructsWithStuff(this, roomStruct, roomParams);
-        MerchantItemGenerator.GenerateItemsForMerchant(netIDDatabase.GetCreatureStruct(TagID.HomeMerchant), this);
+        MerchantItemGenerator.GenerateItemsForMerchant(netIDDatabase.GetCreatureStruct(TagID.HomeRoomMerchant), this);
         homeMerchantRefreshedStock = true;
 
         createdRoom = true;

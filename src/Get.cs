@@ -8,8 +8,8 @@ namespace Tallowmere2
     {
         public static string FileContents(string fileURI)
         {
-            if (!File.Exists(fileURI)) { return null; }
-            return File.ReadAllText(fileURI);
+            if (!System.IO.File.Exists(fileURI)) { return null; }
+            return System.IO.File.ReadAllText(fileURI);
         }
 
         /// <summary>
@@ -27,9 +27,9 @@ namespace Tallowmere2
             float distance = 0f;
 
             //figure out creature list
-            if (creatureList == CreatureList.Undefined)
+            if (creatureList == CreatureList.Auto)
             { 
-                // Undefined resolves to OnScreen offline and for players online; online
+                // Auto resolves to OnScreen offline and for players online; online
                 // non-players search the whole room, since the screen is only the local player's
                 // view.
                 if (Device.Global.IsOnline) { creatureList = askingCreature.player ? CreatureList.OnScreen : CreatureList.InRoom; }

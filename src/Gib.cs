@@ -182,7 +182,7 @@ namespace Tallowmere2
             if (positionFixer)
             {
                 WorldObjectPositionFixerConstructorData constructorData = new WorldObjectPositionFixerConstructorData(gibStruct);
-                positionFixer.InitFixer(transform, WorldPositionFixerType.SetterForSoul, constructorData);
+                positionFixer.InitFixer(transform, WorldPositionFixerType.Gib, constructorData);
             }
 
             // The important gib poller is only used offline.

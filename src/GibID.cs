@@ -120,6 +120,10 @@ namespace Tallowmere2
 		FlailBall = 190,
 		FlailChainLink = 191,
 
+		Hydra_Head_Blue = 200,
+
+		FloorGib18 = 205,
+
 
 
 		/// <summary>

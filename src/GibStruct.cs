@@ -265,7 +265,7 @@ namespace Tallowmere2
             writer.Put(HeaderByte_NetID);
             netID.AddBytesToWriter(writer);
 
-            if (type != GibStructType.Normal)
+            if (type != GibStructType.Generic)
             {
                 writer.Put(HeaderByte_GibStructType);
                 writer.Put((byte)type);

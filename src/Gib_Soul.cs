@@ -112,7 +112,7 @@ namespace Tallowmere2
         /// </summary>
         public override bool CanBeCollectedByCreature(Creature creature, CreatureCollectionMethod collectionMethod)
         {
-            return collectionMethod == CreatureCollectionMethod.Normal && creature.creatureStruct.netID == soulStruct.targetCreatureNetID;
+            return collectionMethod == CreatureCollectionMethod.InstantAoe && creature.creatureStruct.netID == soulStruct.targetCreatureNetID;
         }
 
         protected override void _ReturnToContainer()

@@ -31,7 +31,7 @@ public class HealthPotionTicker : TallowClass
       // ends.
       DamageProfile_Debuff dp = new DamageProfile_Debuff(DebuffID.Healing, -1f);
 
-      parentCreatureStruct.ApplyDebuff(dp, true, InventoryItemID.None, doAlert_withSparkle);
+      parentCreatureStruct.ApplyDebuff(dp, true, InventoryItemID.Null, doAlert_withSparkle);
    }
    #endregion
    #region Validation (Properties)

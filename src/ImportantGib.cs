@@ -1,5 +1,4 @@
 using UnityEngine;
-using TallowMere.FilenameExtensions;
 
 namespace Tallowmere2
 {

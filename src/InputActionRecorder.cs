@@ -67,7 +67,7 @@ namespace Tallowmere2
 			// constructor reads back.
 			recording.AddBytesToWriter(writer);
 			const string path = @"C:\Tallowmere2_DevStuff\InputActionRecording.bytes";
-			File.WriteAllBytes(path, writer.Data);
+			System.IO.File.WriteAllBytes(path, writer.Data);
 			Debug.Log("RECORDING FINISHED. WRITTEN TO: " + path);
 		}
 	} //class InputActionRecorder : TallowBehaviour

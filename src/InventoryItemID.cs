@@ -41,11 +41,15 @@ namespace Tallowmere2
 		/// </summary>
 		SimpleItem_WitheredBone = 2003, // DEPRECATED
 		SimpleItem_SkullToken = 2004,
+		SimpleItem_HealthPotion = 2005,
+		SimpleItem_ManaPotion = 2006,
+		SimpleItem_Potion = 2007,
 
 		Rune_RuneOfCloaking = 3000,
 		Rune_FlashOfLight = 3001,
 		Rune_BerserkerSkull = 3002,
 		Rune_GiantToe = 3003,
+		Rune_Thorns = 3004,
 
 		/// <summary>
 		/// Deprecated potions keep their numbers so older data still maps to a member.

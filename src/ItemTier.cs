@@ -264,8 +264,8 @@ namespace Tallowmere2
         {
             get
             {
-                // Undershirts and Stars are the only tiers drawn without a tier icon.
-                if (id == ItemTierID.Undershirts || id == ItemTierID.Stars)
+                // Null and Stars are the only tiers drawn without a tier icon.
+                if (id == ItemTierID.Null || id == ItemTierID.Stars)
                 {
                     return false;
                 }

@@ -75,7 +75,7 @@ namespace Tallowmere2
                             DamageBlob damageBlob = new DamageBlob(damageAmount, (InventoryItemID)6000, db.element_physical);
                             damageBlob.knockback = new Vector2(4.0f, 2.0f);
 
-                            var lastHitInfo = new LastHitInfo((InventoryItemID)6000, ElementID.Physical, FactionID.Human);
+                            var lastHitInfo = new LastHitInfo((InventoryItemID)6000, ElementID.Physical, FactionID.Light);
 
                             var transformCachePosition = (Vector2)transform.position;
 

@@ -51,7 +51,7 @@ public void SubmitSpeedrunEntry (ushort roomNumberReached, int seconds) {
 			gameStruct.CurrentPlayerStructCount,
 			LeaderboardAttackMode.TimeAttack,
 			roomNumberReached,
-			LeaderboardDateType.None,
+			LeaderboardDateType.NoDate,
 			null
 		);
 		// For Time Attack, the score itself is the elapsed seconds, so the lower time ranks first.

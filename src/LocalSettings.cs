@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using System.IO;
-using ExtensionMethods;
 using InControl;
 using UnityEngine;
 
@@ -122,7 +121,7 @@ namespace Tallowmere2 {
             // With no file, this returns early. Every field keeps its current value, ini stays
             // null, options are not rebuilt, and OnLocalSettingsFinishedImportingFromIni is not
             // called.
-            if (!File.Exists(iniPath)) {
+            if (!System.IO.File.Exists(iniPath)) {
                 Debug.LogWarning("LocalSettings.ImportSettingsFromIniFile: File.Exists is false for iniPath: " + iniPath);
                 return;
             }
@@ -340,7 +339,7 @@ namespace Tallowmere2 {
 
             // Overwrites any existing file. IO exceptions are not caught here and reach the
             // caller.
-            File.WriteAllText(IniPath, newLocalSettings.ToString());
+            System.IO.File.WriteAllText(IniPath, newLocalSettings.ToString());
         }
 
         

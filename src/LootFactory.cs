@@ -387,7 +387,7 @@ namespace Tallowmere2 {
 					);				
 				} else {
 					vesselStruct = new VesselStruct(
-						VesselIntensity.A, 
+						VesselIntensity.Weak, 
 						forceVesselExtensionID, 
 						seedFactory
 					);

@@ -57,7 +57,7 @@ namespace Tallowmere2
 		#region Interface
 		public NetID(NetIDType newNetIDType, ushort newUshortValue) { netIDType = newNetIDType; ushortValue = newUshortValue; }
 
-		public static NetID zero { get { return new NetID(NetIDType.None, 0); } }
+		public static NetID zero { get { return new NetID(NetIDType.Master, 0); } }
 
 		// Constructor matching network message struct interface.
 		public NetID(NetDataReader reader)

@@ -47,7 +47,7 @@ namespace Tallowmere2{
 			// The old merchant items are removed from this database before the inventory is
 			// replaced, so the old item ids are not left behind in it.
 			if(blob.homeMerchantRefreshedStock){
-				var newMerchantStruct = GetCreatureStruct(TagID.Merchant);
+				var newMerchantStruct = GetCreatureStruct(TagID.HomeRoomMerchant);
 				if(newMerchantStruct != null){
 					bool includeItemStruct = true;
 					newMerchantStruct.RemoveAllItemStructsFromInventoryAndNetIDDatabase(includeItemStruct); // Get rid of the old shit. Won't need it anymore.

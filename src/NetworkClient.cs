@@ -65,7 +65,7 @@ namespace Tallowmere2
         /// serverPeer is set only in OnPeerConnected, so calling this before connecting throws a
         /// NullReferenceException.
         /// </summary>
-        public void SendWriterToServer(SendOptions options)
+        public void SendWriterToServer(DeliveryMethod options)
         {
             serverPeer.Send(writer, options);
         }
@@ -106,7 +106,7 @@ namespace Tallowmere2
                     // Network.SetPendingServerStruct. Its ConnectionKey has to match the server's
                     // key or the connection is refused.
                     IServerStruct serverStruct = network.PendingServerStruct_Final;
-                    liteNetClient = new NetManager(this, serverStruct.ConnectionKey);
+                    liteNetClient = new NetManager(this);
                     liteNetClient.Start();
 
                     //SET UPDATE TIME
@@ -125,7 +125,7 @@ namespace Tallowmere2
                     int port = serverStruct.Port;
 
                     Debug.Log("NETWORK CLIENT: Connecting to " + address + ":" + port + " ...");
-                    liteNetClient.Connect(address, port);
+                    liteNetClient.Connect(address, port, serverStruct.ConnectionKey);
 
                     break;
                 }
@@ -152,18 +152,25 @@ namespace Tallowmere2
             connectionState = NetworkClientConnectionState.Connected;
             serverPeer = newServerPeer;
 
-            Debug.Log("NETWORK CLIENT: " + gameObject.name + " connected to server " + newServerPeer.EndPoint);
+            Debug.Log("NETWORK CLIENT: " + gameObject.name + " connected to server " + newServerPeer);
             _OnConnectedToServer();
         }
         protected virtual void _OnConnectedToServer()
         {
         }
-        public void OnNetworkError(NetEndPoint endPoint, int socketErrorCode)
+        public void OnNetworkError(System.Net.IPEndPoint endPoint, System.Net.Sockets.SocketError socketErrorCode)
         {
             Debug.LogError("NETWORK CLIENT: Received error " + socketErrorCode);
         }
-        public void OnNetworkReceiveUnconnected(NetEndPoint remoteEndPoint, NetDataReader reader, UnconnectedMessageType messageType)
+        public void OnNetworkReceiveUnconnected(System.Net.IPEndPoint remoteEndPoint, NetPacketReader reader, UnconnectedMessageType messageType)
         {
+        }
+        /// <summary>
+        /// A client only connects out; incoming connections are refused.
+        /// </summary>
+        public void OnConnectionRequest(ConnectionRequest request)
+        {
+            request.Reject();
         }
         public void OnNetworkLatencyUpdate(NetPeer peer, int latency)
         {

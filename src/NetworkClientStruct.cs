@@ -24,7 +24,7 @@ namespace Tallowmere2
         /// </summary>
         public string IpAddress
         {
-            get { return liteNetPeer.EndPoint.Host.ToString(); }
+            get { return liteNetPeer.Address.ToString(); }
         }
         /// <summary>
         /// Nothing stops the same instance being added twice, so callers must return each one only

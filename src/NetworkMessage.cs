@@ -38,7 +38,7 @@ namespace Tallowmere2
 			GameClient client = device.currentGameClient;
 			if (client) {
 				PrepWriter(client.writer, messageStruct);
-				client.SendWriterToServer(SendOptions.ReliableOrdered);
+				client.SendWriterToServer(DeliveryMethod.ReliableOrdered);
 			}
 		}
 
@@ -49,7 +49,7 @@ namespace Tallowmere2
 			GameServer gameServer = device.currentGameServer;
 			if (gameServer) {
 				PrepWriter(gameServer.writer, messageStruct);
-				gameServer.SendWriterToLiteNetPeer(clientStruct.liteNetPeer, SendOptions.ReliableOrdered);
+				gameServer.SendWriterToLiteNetPeer(clientStruct.liteNetPeer, DeliveryMethod.ReliableOrdered);
 			}
 		}
 
@@ -73,7 +73,7 @@ namespace Tallowmere2
 			GameServer gameServer = device.currentGameServer;
 			if (gameServer) {
 				PrepWriter(gameServer.writer, messageStruct);
-				gameServer.SendWriterToLiteNetPeer(liteNetPeer, SendOptions.ReliableOrdered);
+				gameServer.SendWriterToLiteNetPeer(liteNetPeer, DeliveryMethod.ReliableOrdered);
 			}
 		}
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Tallowmere2 {
 	public class NetworkPeer : TallowBehaviour {
-		public void OnNetworkReceive( NetPeer peerThatSentMessage, NetDataReader reader ) {
+		public void OnNetworkReceive( NetPeer peerThatSentMessage, NetPacketReader reader, byte channelNumber, DeliveryMethod deliveryMethod ) {
 			if ( reader.AvailableBytes > 0 ) {
 				NetworkMessageID networkMessageID = ( NetworkMessageID ) reader.GetByte();
 				NetworkMessage networkMessage = network.GetMessage( networkMessageID );

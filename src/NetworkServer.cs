@@ -18,7 +18,7 @@ namespace Tallowmere2 {
 
 		public void AddPeerToAllowedPeers( NetPeer netPeer ) {
 			Dictionary<long, NetworkClientStruct> networkClientStructsDictionary = dictionary_liteNetPeerIDs_networkClientStructs;
-			long id = netPeer.ConnectId;
+			long id = netPeer.Id;
 			if ( networkClientStructsDictionary.ContainsKey( id ) ) {
 				NetworkClientStruct networkClientStruct = networkClientStructsDictionary[ id ];
 				dictionary_allowedLiteNetPeerIDs_networkClientStructs.Add( id, networkClientStruct );
@@ -57,7 +57,7 @@ namespace Tallowmere2 {
 			return writer;
 		}
 
-		public void SendWriterToLiteNetPeer( NetPeer liteNetPeer, SendOptions options ) {
+		public void SendWriterToLiteNetPeer( NetPeer liteNetPeer, DeliveryMethod options ) {
 			liteNetPeer.Send( writer, options );
 		}
 
@@ -66,7 +66,7 @@ namespace Tallowmere2 {
 		public int TotalConnectedAllowedClients { get { return dictionary_allowedLiteNetPeerIDs_networkClientStructs.Count; } }
 
 		public void StartServer( int newMaxClients ) {
-			if ( state == NetworkServerState.None ) {
+			if ( state == NetworkServerState.Null ) {
 				maxClients = newMaxClients;
 				state = NetworkServerState.Starting;
 				enabled = true;
@@ -103,11 +103,11 @@ namespace Tallowmere2 {
 					if ( timer.IsDone ) {
 						
 						Debug.Log( "SERVER: " + name + " starting..." );
-						liteNetServer = new NetManager( this, maxClients, ConnectionKey );
+						liteNetServer = new NetManager( this );
 						int port = GamePort;
 						liteNetServer.Start( port );
 
-						liteNetServer.DiscoveryEnabled = DiscoveryShouldBeEnabled;
+						liteNetServer.BroadcastReceiveEnabled = DiscoveryShouldBeEnabled;
 						if ( liteNetServer.IsRunning ) {
 							device.OnServerStarted();
 							state = NetworkServerState.RunningOnThisDevice;
@@ -137,7 +137,7 @@ namespace Tallowmere2 {
 			NetworkClientStruct networkClientStruct = CreateNewNetworkClientStruct();
 			networkClientStruct.Init( newLiteNetPeer );
 			Dictionary<long, NetworkClientStruct> dict = dictionary_liteNetPeerIDs_networkClientStructs;
-			dict.Add( newLiteNetPeer.ConnectId, networkClientStruct );
+			dict.Add( newLiteNetPeer.Id, networkClientStruct );
 			_OnPeerConnected( newLiteNetPeer );
 		}
 
@@ -147,7 +147,7 @@ namespace Tallowmere2 {
 		public void OnPeerDisconnected( NetPeer disconnectedPeer, DisconnectInfo disconnectInfo ) {
 			_OnPeerDisconnected( disconnectedPeer, disconnectInfo );
 
-			long connectID = disconnectedPeer.ConnectId;
+			long connectID = disconnectedPeer.Id;
 			Dictionary<long, NetworkClientStruct> dict = dictionary_liteNetPeerIDs_networkClientStructs;
 			if ( dict.ContainsKey( connectID ) ) {
 				NetworkClientStruct clientStruct = dict[connectID];
@@ -164,18 +164,25 @@ namespace Tallowmere2 {
 
 		protected virtual void _OnPeerDisconnected( NetPeer disconnectedPeer, DisconnectInfo disconnectInfo ) {}
 
-		public void OnNetworkReceiveUnconnected( NetEndPoint remoteEndPoint, NetDataReader reader, UnconnectedMessageType messageType ) {
-			if ( messageType == UnconnectedMessageType.DiscoveryRequest ) {
+		public void OnNetworkReceiveUnconnected( System.Net.IPEndPoint remoteEndPoint, NetPacketReader reader, UnconnectedMessageType messageType ) {
+			if ( messageType == UnconnectedMessageType.Broadcast ) {
 				Debug.Log( "NETWORK SERVER: Received discovery request. Send discovery response" );
-				liteNetServer.SendDiscoveryResponse( new byte[]{ 1 }, remoteEndPoint );
+				liteNetServer.SendUnconnectedMessage( new byte[]{ 1 }, remoteEndPoint );
 			}
 		}
 
-		public void OnNetworkError( NetEndPoint endPoint, int socketErrorCode ) {
+		public void OnNetworkError( System.Net.IPEndPoint endPoint, System.Net.Sockets.SocketError socketErrorCode ) {
 			Debug.LogError( New.StringBuilder( "NETWORK SERVER ERROR: " ).Add( socketErrorCode ) );
 		}
 
 		public void OnNetworkLatencyUpdate( NetPeer peerWithNewPing, int latency ) {}
+
+		/// <summary>
+		/// Admits a client only while under maxClients and only with this server's connection key.
+		/// </summary>
+		public void OnConnectionRequest( ConnectionRequest request ) {
+			if ( liteNetServer.ConnectedPeersCount < maxClients ) { request.AcceptIfKey( ConnectionKey ); } else { request.Reject(); }
+		}
 
 		private void OnDestroy() {
 			if ( liteNetServer != null ) {

@@ -21,7 +21,7 @@ namespace Tallowmere2 {
 		}
 		
 		public static NetworkShieldStateStruct Null {
-			get { return new NetworkShieldStateStruct( NetID.zero, ShieldState.None ); }
+			get { return new NetworkShieldStateStruct( NetID.zero, ShieldState.Null ); }
 		}
 	}
 }

@@ -81,7 +81,7 @@ namespace Tallowmere2 {
                             phase = Phase.ReturningCameraToPlayer;
                             var playerPositionDuration = 2.25f;
                             var playerPosition = (Vector2)pedestal.transform.position;
-                            game.cutscene.LerpCamera(playerPosition, playerPositionDuration, SmoothStepType.Cubic);
+                            game.cutscene.LerpCamera(playerPosition, playerPositionDuration, SmoothStepType.Single);
                             timer.SetNewDuration(playerPositionDuration);
                         }
                         break;
@@ -149,7 +149,7 @@ namespace Tallowmere2 {
                 // has been picked.
                 creaturesToSlay.Remove(targetDarkCreature);
                 var Seconds = 1.75f * speedMultiplier;
-                game.cutscene.LerpCamera(targetDarkCreature.body.centerPoint, Seconds, SmoothStepType.Cubic);
+                game.cutscene.LerpCamera(targetDarkCreature.body.centerPoint, Seconds, SmoothStepType.Single);
                 phase = Phase.LerpingCameraToDarkCreature;
                 this.EnableBehaviourIfNeeded();
                 timer.SetNewDuration(Seconds);

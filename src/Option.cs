@@ -303,7 +303,7 @@ public class Option : TallowBehaviour
 	/// An option that cannot be toggled still runs OnChanged. It then re-applies and saves its
 	/// current value.
 	/// </summary>
-	public void ToggleOption(bool saveToDisk)
+	public void ToggleOption(bool saveToDisk = true)
 	{
 		if (canBeEnabled)
 		{

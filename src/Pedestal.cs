@@ -55,7 +55,7 @@ namespace Tallowmere2
                 var player = creature.player;
                 var playerStruct = player.playerStruct;
                 var playerStructNetID = playerStruct.netID;
-                var gameplayCutsceneID = GameplayCutsceneID.Pedestal;
+                var gameplayCutsceneID = ScriptedSequenceID.ActivatePedestalOffering;
                 // Online, the server runs the cutscene, and the sequence byte is sent as 0.
                 var sequenceID = (byte)0;
                 var ns = new NetworkStruct_NetID_Byte_UShort_NetID(playerStructNetID, sequenceID, (ushort)gameplayCutsceneID, objectStruct.netID);

@@ -157,7 +157,7 @@ namespace Tallowmere2
 					return false;
 
 				// If this is our first call, let our file manager know (it will use this info to manage UsageState):
-				if (asyncFileManager.usageState == UsageState.Undefined)
+				if (asyncFileManager.usageState == UsageState.NotYetSet)
 					asyncFileManager.usageState = SteamCloudIsEnabled ? UsageState.Use : UsageState.DontUse;
 
 				// Return the value:

@@ -415,7 +415,7 @@ namespace Tallowmere2
 			{
 				// The creature goes back to the pool and the reference is cleared, so the load
 				// cannot find a stale creature.
-				creature.ReturnCreatureToPool(calledOnNetworkThread: true);
+				creature.ReturnCreatureToPool(reloadingScene: true);
 				creature = null;
 			}
 		}
@@ -500,7 +500,7 @@ namespace Tallowmere2
 		{
 			if (creature)
 			{
-				creature.ReturnCreatureToPool(calledOnNetworkThread: true);
+				creature.ReturnCreatureToPool(reloadingScene: true);
 			}
 			// The creature is pooled before the struct is cleared, because the creature getter
 			// goes through playerStruct and would return null after this line.
@@ -1002,7 +1002,7 @@ namespace Tallowmere2
 							}
 							else
 							{
-								MenuFilter currentMenuFilter = canvasMenu.currentMenuFilter;
+								CanvasMenuFilter currentMenuFilter = canvasMenu.currentMenuFilter;
 								if (currentMenuFilter)
 								{
 									if (menusNavigateLeft.isHeld_repeatTickThisFrame)
@@ -1085,7 +1085,7 @@ namespace Tallowmere2
 									instantiatedShield.Lower(out bool stateChanged);
 									if (stateChanged && device.IsOnline)
 									{
-										NetworkShieldStateStruct message = new NetworkShieldStateStruct(creature.creatureStruct.netID, ShieldState.NotInHand);
+										NetworkShieldStateStruct message = new NetworkShieldStateStruct(creature.creatureStruct.netID, ShieldState.Lowered);
 										network.message_setShieldState.SendToServer(message);
 									}
 								}
@@ -1190,7 +1190,7 @@ namespace Tallowmere2
 										instantiatedShield.Lower(out shieldBroken);
 										if (shieldBroken && serverNeedsToNotifyOthers)
 										{
-											message = new NetworkShieldStateStruct(creature.creatureStruct.netID, ShieldState.NotInHand);
+											message = new NetworkShieldStateStruct(creature.creatureStruct.netID, ShieldState.Lowered);
 										}
 									}
 
@@ -1198,7 +1198,7 @@ namespace Tallowmere2
 									{
 										if (device.IsServer)
 										{
-											network.message_setShieldState.SendToClients(message, game.currentGameStruct);
+											network.message_setShieldState.SendToClients(message, game.currentGameStruct, null);
 										}
 										else if (device.IsGameClient)
 										{

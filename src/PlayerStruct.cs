@@ -204,7 +204,7 @@ namespace Tallowmere2
                 creatureNetID.AddBytesToWriter(writer);
             }
 
-            if (connectionStatus != ConnectionStatus.NotConnected)
+            if (connectionStatus != ConnectionStatus.Null)
             {
                 writer.Put(HeaderByte_ConnectionStatus);
                 writer.Put((byte)connectionStatus);
@@ -222,7 +222,7 @@ namespace Tallowmere2
                 writer.Put(steamAccountID);
             }
 
-            if (playerColorID != PlayerColorID.Null)
+            if (playerColorID != PlayerColorID.Singleplayer_Blue)
             {
                 writer.Put(HeaderByte_PlayerColorID);
                 writer.Put((byte)playerColorID);

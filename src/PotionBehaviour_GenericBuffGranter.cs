@@ -28,7 +28,7 @@ namespace Tallowmere2
 
                 return new SkillDetail[]
                 {
-                    new SkillDetail(db.GetLanguageString("COMMON_Duration"), duration.ToString())
+                    new SkillDetail(db.GetLanguageString("COMMON_Duration"), new string[] { duration.ToString() })
                 };
             }
         }

@@ -19,8 +19,8 @@ namespace Tallowmere2
 
                 return new SkillDetail[]
                 {
-                    new SkillDetail(db.GetLanguageString("COMMON_RecoveryAmount"), recoveryAmount.ToString()),
-                    new SkillDetail(db.GetLanguageString("COMMON_Duration"), duration.ToString())
+                    new SkillDetail(db.GetLanguageString("COMMON_RecoveryAmount"), new string[] { recoveryAmount.ToString() }),
+                    new SkillDetail(db.GetLanguageString("COMMON_Duration"), new string[] { duration.ToString() })
                 };
             }
         }

@@ -499,7 +499,7 @@ public class ProjectileStruct : NetworkedTallowClass
 		    parentWeaponNetID.AddBytesToWriter(writer);
 	    }
 
-	    if (speed != ProjectileSpeed.normal) {
+	    if (speed != ProjectileSpeed.Default) {
 		    writer.Put(HeaderByte_ProjectileSpeed);
 		    writer.Put((byte) speed);
 	    }

@@ -1057,7 +1057,7 @@ namespace Tallowmere2
             }
             else
             {
-                underneathProgressBar.ShowAndSetProgress(task);
+                underneathProgressBar.ShowAndSetProgress(task, null);
             }
             //
             underneathText.text = sentence;

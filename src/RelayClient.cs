@@ -19,7 +19,7 @@ namespace Tallowmere2
 				intention = newIntention;
 				timer.SetNewDuration(0.75f);
 				enabled = true;
-				Alert alert = new Alert(intention.AlertBoxTitle_Connecting, intention.AlertBoxMessage_Connecting);
+				Alert alert = new Alert(intention.AlertBoxTitle_Connecting, intention.AlertBoxMessage_Connecting, null);
 				alert.id = AlertID.ConnectingToServer;
 				alert.ShowAlert();
 			}
@@ -31,7 +31,7 @@ namespace Tallowmere2
 		
 		protected override void _OnConnectedToServer()
 		{
-			Alert handshakingAlert = new Alert(intention.AlertBoxTitle_Connecting, New.StringBuilder(GetString("Network_Handshaking")).AddThreeDots().ToString());
+			Alert handshakingAlert = new Alert(intention.AlertBoxTitle_Connecting, New.StringBuilder(GetString("Network_Handshaking")).AddThreeDots().ToString(), null);
 			// This uses the same ID as the connecting alert, so ClearAlertsWithID on disconnect
 			// also removes it.
 			handshakingAlert.id = AlertID.ConnectingToServer;

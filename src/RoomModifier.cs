@@ -274,7 +274,7 @@ namespace Tallowmere2
 		protected void PopulateIncompatibleModifiers_ProjectileSpeed(List<RoomModifier> possibleMods)
 		{
 			foreach (var mod in possibleMods) {
-				if (mod.ProjectileSpeed != ProjectileSpeed.Normal
+				if (mod.ProjectileSpeed != ProjectileSpeed.Default
 					|| mod.MeleeOnly
 					)
 				{
@@ -412,7 +412,7 @@ namespace Tallowmere2
 				}
 				else if (!prefab.IsRangedWeapon) {
 					if (mod.ProjectileSize != null
-						|| mod.ProjectileSpeed != ProjectileSpeed.Normal
+						|| mod.ProjectileSpeed != ProjectileSpeed.Default
 					) {
 						ModsToRemove.Add(mod);
 					}

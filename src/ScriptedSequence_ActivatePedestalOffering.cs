@@ -123,7 +123,7 @@ namespace Tallowmere2
 
             timer.SetNewDuration(currentCameraLerpDurationForOffering);
 
-            cutscene.LerpCamera(pedestalStruct.roomObject.transform.position, currentCameraLerpDurationForOffering, SmoothStepType.EaseInOut);
+            cutscene.LerpCamera(pedestalStruct.roomObject.transform.position, currentCameraLerpDurationForOffering, SmoothStepType.Double);
             ///
             game.gameCamera.ZoomInCameraForCutscene_Closer(currentCameraLerpDurationForOffering);
             ///
@@ -259,7 +259,7 @@ namespace Tallowmere2
               CreatureBody playerBody                = playerStructEntry.Value.CreatureStruct.creature.body;
               Vector2      ccenterPointOfPlayerBody= playerBody.centerPoint.position;
               ///
-              offering.PerformSmokeExplosion(ccenterPointOfPlayerBody);
+              offering.PerformSmokeExplosion(ccenterPointOfPlayerBody, false);
               ///
               game.screenHitFlasher.FlashBlueForOfferingReceived();
               ///
@@ -287,7 +287,7 @@ namespace Tallowmere2
                 ///
                 var debuff = new DamageProfile_Debuff(buff.debuffID, -1);
                 ///
-                crStruct.ApplyDebuff(debuff, true);
+                crStruct.ApplyDebuff(debuff, true, InventoryItemID.Null, true);
               }
             }
           }
@@ -721,7 +721,7 @@ namespace Tallowmere2
       if (offering.profile.healPlayersUponAcceptance)
       {
         // The heal is issued once, globally, on behalf of the first active human player.
-        Action_HealAllPlayerCreatures.ExecuteAction_Global(game.activeHumanPlayers[0].creature);
+        Action_HealAllPlayerCreatures.ExecuteAction_Global(game.activeHumanPlayers[0].creature, false, true);
       }
       ///
       pedestalStruct.pedestal.OnScriptedSequenceFinished();

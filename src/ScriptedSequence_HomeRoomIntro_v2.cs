@@ -4,9 +4,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Audio;
-using XInput = UnityEngine.XInput;
-using XInputDotNetPure; // Required in C#
-using ENet;
 using Tallowmere2;
 
 namespace Tallowmere2 {
@@ -126,11 +123,11 @@ namespace Tallowmere2 {
 		}
 
 		/// <summary>
-		/// Sets the door-down world event first, then resets all per-run state so the sequence can
+		/// Sets the ritual world event first, then resets all per-run state so the sequence can
 		/// start clean on a later run.
 		/// </summary>
 		public override void OnStart(Vector2 triggerWorldPoint, BlessingID blessingID, PedestalStruct pedestalStruct) {
-			WorldEvent worldEvent = new WorldEvent(WorldEventID.HomeRoomDoorDown, isActive: true);
+			WorldEvent worldEvent = new WorldEvent(WorldEventID.HomeRoomRitual, alreadyHappened: true, 0);
 			game.currentGameStruct.SetWorldEvent(worldEvent);
 
 			finalSentences = new string[] { GetString("Convo_HomeRoomIntro_C1"), GetString("Convo_HomeRoomIntro_C2"), GetString("Convo_HomeRoomIntro_C3") };
@@ -226,7 +223,7 @@ namespace Tallowmere2 {
 				case Phase_TallowmereSayingItBegins: {
 					if(step.ShouldStartNow) {
 						float duration = zoomDuration - 1.65f;
-						game.cutscene.LerpCamera(tallowmere.body.centerPoint.position, duration, SmoothStepType.EaseInAndOut);
+						game.cutscene.LerpCamera(tallowmere.body.centerPoint.position, duration, SmoothStepType.Double);
 
 						dialogueBox.ShowDialogue(tallowmere, GetString("Convo_HomeRoomIntro_A1"));
 
@@ -286,7 +283,7 @@ namespace Tallowmere2 {
 							timer.SetNewDuration(duration);
 
 							// Move camera back to waypoint:
-							game.cutscene.LerpCamera(waypoint.transform.position, duration, SmoothStepType.EaseInAndOut);
+							game.cutscene.LerpCamera(waypoint.transform.position, duration, SmoothStepType.Double);
 							// The timer is only started when the player proceeds. The flag stops
 							// the timer's earlier, finished state from ending the phase before the
 							// 1 s camera move.
@@ -358,7 +355,7 @@ namespace Tallowmere2 {
 							// Camera:
 							Vector2 dst = waypoint.transform.position;
 							dst = dst.Plus(0, 1.5f);
-							game.cutscene.LerpCamera(dst, 3.0f, SmoothStepType.EaseInAndOut);
+							game.cutscene.LerpCamera(dst, 3.0f, SmoothStepType.Double);
 
 							step.Finish();
 						}
@@ -447,7 +444,7 @@ namespace Tallowmere2 {
 							needToMoveCameraDown = false;
 
 							float duration = 2.5f;
-							game.cutscene.LerpCamera(waypoint.transform.position, duration, SmoothStepType.EaseInAndOut);
+							game.cutscene.LerpCamera(waypoint.transform.position, duration, SmoothStepType.Double);
 						}
 
 						// The phase ends when the last kitten to start has finished. That also
@@ -479,7 +476,7 @@ namespace Tallowmere2 {
 				case Phase_CameraMovesBackToTallowmere: {
 					if(step.ShouldStartNow) {
 						float duration = 1.35f;
-						game.cutscene.LerpCamera(tallowmere.body.centerPoint.position, duration, SmoothStepType.EaseInAndOut);
+						game.cutscene.LerpCamera(tallowmere.body.centerPoint.position, duration, SmoothStepType.Double);
 
 						dialogueBox.ShowDialogue(tallowmere, finalSentences[finalSentenceIndex]);
 						finalSentenceIndex++;

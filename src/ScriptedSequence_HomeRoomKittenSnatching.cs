@@ -4,9 +4,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Audio;
-using XInput = UnityEngine.XInput;
-using XInputDotNetPure; // Required in C#
-using ENet;
 using Tallowmere2;
 
 namespace Tallowmere2 {
@@ -126,15 +123,17 @@ namespace Tallowmere2 {
 						NetworkedRoomStructBlob roomStructBlob = new NetworkedRoomStructBlob(game.dungeonRoom.CurrentDungeonRoomStruct);
 
 						gibContainer.InstantiateCorpseGibs(
-							position: doorPosition,
-							isServer: false, // Only client needs dis one
-							makeSounds: true,
-							gibStruct_roomStructBlob: roomStructBlob,
-							addObjectNetID: true,
-							posiiton_BleedingSurface: new Vector2(doorPosition.x + 2, doorPosition.y),
-							extraDeathVelocityOffset: extraDoorVelocity,
-							dismembermentRootPosition: doorPosition,
-							knockbackTotalStrength: 0
+							worldPosition: doorPosition,
+							corpseWasFacingWest: false,
+							assignGibToGibStruct: true,
+							gibBlob: roomStructBlob,
+							makeGibFly: true,
+							fromPosition: new Vector2(doorPosition.x + 2, doorPosition.y),
+							corpseVelocity: extraDoorVelocity,
+							corpsePosition: doorPosition,
+							extraYForce: 0,
+							corpseWasElite: false,
+							parentCreatureBodyCenterPoint: null
 						);
 
 						// The blob is only imported when gib creation actually added entries.
@@ -281,13 +280,13 @@ namespace Tallowmere2 {
 			worldPosition.y--;
 
 			CreatureStruct creatureStruct = new CreatureStruct(game.currentGameStruct, creaturePrefab, creaturePrefab.CreatureBody, creaturePrefab.characterClass, Vector2.zero, worldPosition, uint.MaxValue,
-				extraDeathGibs: null,
-				extraDeathVelocityImpactOffset: Vector2.zero,
-				animationIsFlipped: true,
+				newGibIDsToSpawnOnDeath: null,
+				newVelocity: Vector2.zero,
+				newFacingWest: true,
 				0, 0, 0, 1,
-				countsTowardsObjectives: false, NetID.zero, 0, db.faction_dark,
-				briefSpawn: false,
-				spawnType: CreatureSpawnType.Normal
+				newIsElite: false, NetID.zero, 0, db.faction_dark,
+				newIsBoss: false,
+				newSpawnType: CreatureSpawnType.Regular
 			);
 
 			// Only kitten fetchers get the movement speed override; Ruskarro keeps his default

@@ -137,7 +137,7 @@ namespace Tallowmere2
 
                             // Reveal Kitten To Camera.
                             var middleOfTheTwoPoints = Vector2.Lerp(nearestPlayerPosition, kittenBodyPosition, 0.5f);
-                            cutscene.LerpCamera(middleOfTheTwoPoints, zoomDuration, SmoothStepType.SlightlyEased);
+                            cutscene.LerpCamera(middleOfTheTwoPoints, zoomDuration, SmoothStepType.Single);
                             dialogueBox.ShowDialogue(GetString("Cutscene_YouRescuedAKitten"));
                             sound_01_cameraZoomIn.PlaySoundEffect();
                             game.musicPlayer.audioSourceFader.FadeOut(2.0f);

@@ -206,7 +206,7 @@ namespace Tallowmere2
                     // A plain health potion gets the vessel's own flavour text. An extended vessel
                     // gets its extension flavour instead, and that part is skipped when the text
                     // is empty, so no stray space is added.
-                    if ( vesselStruct.extensionID == ExtensionID.Null )
+                    if ( vesselStruct.extensionID == VesselExtensionID.Null )
                     {
                         strBuilder.Add(vesselStruct.RegularHealthPotionFlavour).Add(game.CurrentLanguage.singleSpace).Add(GetString("Potion_PotionFlavour"));
                     }

@@ -25,7 +25,7 @@ namespace Tallowmere2
         {
             if (skillPoints.Count < maxPoints)
             {
-                if (groupType == SkillPointGroupType.Left)
+                if (groupType == SkillPointGroupType.Default)
                 {
                     // Coloured before cloning so every copy inherits the colour.
                     skillPoints[0].dot.color = db.skillPointDotColor;

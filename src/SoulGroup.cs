@@ -73,7 +73,7 @@ namespace Tallowmere2
         {
             switch (soulGroupState)
             {
-                case SoulGroupState.GroupedUp:
+                case SoulGroupState.FollowingCreature:
                 {
                     float deltaTimeCache = time.deltaTime;
 

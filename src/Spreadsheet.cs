@@ -170,7 +170,7 @@ namespace Tallowmere2
                 result++;
             }
 
-            if (extensionID != VesselExtensionID.None)
+            if (extensionID != VesselExtensionID.Null)
             {
                 // An extension adds ten percent, rounded up, and the result is made even again.
                 // For example, 20 gets 2 for 22, while 22 gets 3 for 25, which becomes 26.

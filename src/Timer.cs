@@ -66,8 +66,8 @@ namespace Tallowmere2
         {
             switch(smoothStepType)
             {
-                // SmoothStepType.None still returns a single smooth step, not the raw value.
-                case SmoothStepType.None: return PercentageDoneSmoothStep;
+                // Single returns one smooth step; any other type returns the double smooth step.
+                case SmoothStepType.Single: return PercentageDoneSmoothStep;
                 default: return PercentageDoneSmoothStepDouble;
             }
         }

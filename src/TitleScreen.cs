@@ -226,7 +226,7 @@ namespace Tallowmere2
             
             // Button order in the list matters: index 0 is Play, indices 1 to 4 are the middle
             // row, and Exit, when present, is last. Navigation depends on this layout.
-            playButton.action = new Action_ShowCanvasMenuWithCategory(ForceCategoryType.CharacterSelect);
+            playButton.action = new Action_ShowCanvasMenuWithCategory(ForceCategoryType.Play);
             buttons.Add(playButton);
             
             Button button_LoadGame, button_Options, button_Credits;
@@ -241,7 +241,7 @@ namespace Tallowmere2
             buttons.Add(button_LoadGame);
             
             button_Options = middleButtonPrefab;
-            button_Options.action = new Action_ShowCanvasMenuWithCategory(ForceCategoryType.Settings);
+            button_Options.action = new Action_ShowCanvasMenuWithCategory(ForceCategoryType.Options);
             button_Options.transform.SetAsLastSibling();
             buttons.Add(button_Options);
             

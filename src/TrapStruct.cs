@@ -122,7 +122,7 @@ namespace Tallowmere2
 		/// </summary>
 		protected override void _AddBytesToWriter(NetDataWriter writer)
 		{
-			if(positionID != TrapPositionID.Default)
+			if(positionID != TrapPositionID.Null)
 			{
 				writer.Put(HeaderByte_Trap_PositionID);
 				writer.Put((byte)(positionID));

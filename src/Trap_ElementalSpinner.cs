@@ -173,7 +173,7 @@ namespace Tallowmere2
 								DamageBlob damageBlob = new DamageBlob(trapStruct.AlterantTracker, InventoryItemID.Null, Element);
 								if(id == DungeonRoomObjectID.Trap_ElementalSpinner_Arcane)
 								{
-									DamageProfile_Debuff damageProfile	=  new DamageProfile_Debuff(DebuffID.CursedSilence_Arcane, 1.8f);
+									DamageProfile_Debuff damageProfile	=  new DamageProfile_Debuff(DebuffID.Stunned, 1.8f);
 									damageBlob.ImportDamageProfile(damageProfile);
 								}
 								else if(id == DungeonRoomObjectID.Trap_ElementalSpinner_Poison)

@@ -27,7 +27,7 @@ namespace Tallowmere2
                     Creature creature = nonAllocColliders[n].GetComponent<CreatureCollider>().creatureBody.creature;
                     // Only a stationary player creature counts: zero velocity and no pending
                     // movement.
-                    if (creature.player && creature.body.thisRigidbody.velocity == Vector2.zero && creature.body.pendingMovementDirection == MovementDirection.None)
+                    if (creature.player && creature.body.thisRigidbody.velocity == Vector2.zero && creature.body.pendingMovementDirection == Direction.None)
                     {
                         OnCreatureEnteredTrigger(creature);
                         return;

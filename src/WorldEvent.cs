@@ -12,10 +12,10 @@ namespace Tallowmere2
         public bool hasHappened;
         public ushort amount;
 
-        public WorldEvent(WorldEventID newID, bool newHasHappened, ushort newAmount)
+        public WorldEvent(WorldEventID newID, bool alreadyHappened, ushort newAmount)
         {
             id = newID;
-            hasHappened = newHasHappened;
+            hasHappened = alreadyHappened;
             amount = newAmount;
         }
 
@@ -24,7 +24,7 @@ namespace Tallowmere2
             NetIDDatabase netIDDatabase = gameStruct.netIDDatabase;
             // Room number 0 is the home room.
             DungeonRoomStruct roomStruct = netIDDatabase.GetDungeonRoomStructWithRoomNumber(0);
-            DungeonRoomObjectStruct_Door[] homeRoomDoors = netIDDatabase.GetDungeonRoomObjectStructsForRoom(roomStruct.netID, DungeonRoomObjectID.Door);
+            var homeRoomDoors = netIDDatabase.GetDungeonRoomObjectStructsForRoom(roomStruct.netID, DungeonRoomObjectID.Door);
             foreach(DungeonRoomObjectStruct_Door door in homeRoomDoors)
             {
                 if(door.doorState != DoorState.Open)
@@ -46,7 +46,7 @@ namespace Tallowmere2
                 // Resets the first nine kitten shelves; kittenShelfStructs must hold at least 9.
                 for(sbyte i = 0; i < 9; i++)
                 {
-                    gameStruct.kittenShelfStructs[i] = new KittenShelfStruct(KittenShelfState.HaventShowedKittenYet, BlessingID.Null, i);
+                    gameStruct.kittenShelfStructs[i] = new KittenShelfStruct(KittenShelfState.Hidden, BlessingID.Null, i);
                 }
                 break;
             }

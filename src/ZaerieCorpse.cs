@@ -66,12 +66,12 @@ namespace Tallowmere2
 					db2.zaerieExplosionSound.PlaySoundEffect();
 
 					// Fire damage is attributed to this creature's alterant tracker.
-					ExplosionFactory.CreateExplosion(position, ExplosionRadius, ExplosionForce, creature, null, new DamageBlob(creatureStruct.AlterantTracker, InventoryItemID.Null, db.element_fire));
+					ExplosionFactory.CreateExplosion(position, ExplosionRadius, ExplosionForce, creature, null, new DamageBlob(creatureStruct.AlterantTracker, InventoryItemID.Null, db.element_fire), 0f, ExplosionType.Generic);
 
 					// Falls back to the corpse position when the collision reports no contact
 					// points.
 					Vector2 slayPosition = collision.contactCount > 0 ? collision.GetContact(0).point : position;
-					creature.Slay(slayPosition, keepMomentum: true);
+					creature.Slay(slayPosition, forceZaerieExplosionNow: true);
 					break;
 				}
 			}
