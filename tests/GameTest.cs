@@ -23,7 +23,7 @@ namespace Tallowmere2.Tests
             foreach (Type type in typeof(Game).Assembly.GetTypes())
             {
                 FieldInfo global = type.GetField("Global", BindingFlags.Public | BindingFlags.Static);
-                if (global != null && !global.IsInitOnly && global.FieldType == type) { global.SetValue(null, null); }
+                if (global != null && !global.IsLiteral && !global.IsInitOnly && global.FieldType == type) { global.SetValue(null, null); }
             }
             Application.persistentDataPath = dataPath;
         }
