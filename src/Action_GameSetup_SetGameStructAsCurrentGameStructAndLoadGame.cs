@@ -8,11 +8,13 @@ namespace Tallowmere2
         private File savedGameFile;
         private GameStruct __gameStruct;
         private Action refreshButtonAction;
+        private LoadingSpeed loadingSpeed;
 
-        public Action_GameSetup_SetGameStructAsCurrentGameStructAndLoadGame(File newSavedGameFile, GameStruct newGameStruct)
+        public Action_GameSetup_SetGameStructAsCurrentGameStructAndLoadGame(File newSavedGameFile, GameStruct newGameStruct, LoadingSpeed newLoadingSpeed = LoadingSpeed.Regular)
         {
             savedGameFile = newSavedGameFile;
             __gameStruct = newGameStruct;
+            loadingSpeed = newLoadingSpeed;
         }
 
         public override File SavedGameFile { get => savedGameFile; }
@@ -69,7 +71,7 @@ namespace Tallowmere2
             // running game came from.
             game.lastSavedGameFileLoaded = savedGameFile;
             game.OnPlayerHasChosenToStartGame(true);
-            game.LoadSavedGameFromFile(savedGameFile, LoadingSpeed.Regular);
+            game.LoadSavedGameFromFile(savedGameFile, loadingSpeed);
         }
     }
 }

@@ -22,8 +22,6 @@ namespace Tallowmere2.Astar
 		internal void OnJobStarted() { System.Threading.Interlocked.Increment(ref jobsInProgress); }
 		internal void OnJobFinished() { System.Threading.Interlocked.Decrement(ref jobsInProgress); }
 
-		public bool IsOpen(Vector2 cell) { return openCells.Contains(cell); }
-
 		/// <summary>
 		/// The open cell nearest to a cell, or the cell itself when it is open; false for an empty
 		/// grid.

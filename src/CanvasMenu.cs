@@ -439,7 +439,8 @@ namespace Tallowmere2{public class CanvasMenu : TallowBehaviour{
 	}
 
 	/// <summary>
-	/// Forces the menu closed at once with no slide, and pops the main-menu game state.
+	/// Forces the menu closed at once with no slide, pops the main-menu game state and hard-resets
+	/// every category.
 	/// </summary>
 	public void HardReset(){
 		lastItemNetIDShownForComparison = NetID.zero;
@@ -449,6 +450,7 @@ namespace Tallowmere2{public class CanvasMenu : TallowBehaviour{
 		blackOverlay.SetInactiveIfNeeded();
 		db.gameState_usingMainMenu.RemoveFromStack();
 		if(blessingContainer) blessingContainer.isDirty = true;
+		foreach(var category in game.dict_categories.Values) category.HardReset();
 		enabled = false;
 	}
 	public void SetSmallConfirmButtonSize(float buttonAPercentage){

@@ -351,6 +351,8 @@ public class ConversationStarter : InteractableObject
                             conversation.AddStringID("Convo_BlacksmithMatthias_C2");
                             conversation.AddStringID("Convo_BlacksmithMatthias_C3");
                         }
+                        // Add action
+                        conversation.actionOnEnd = new Action_ShowBlacksmithMenu(creatureThatStartedInteraction.player);
                         break;
                     default:
                         Debug.LogError("ERROR: ConversationStarter does not have a case for creatureBody.id " + creatureBody.id, gameObject);

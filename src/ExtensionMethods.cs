@@ -740,15 +740,13 @@ namespace Tallowmere2
 				|| feedbackType == GameClientFeedbackType.Manual_BugReport;
 		}
 
+		/// <summary>
+		/// The game has one sent-successfully string, used for every type, as the submitter's own
+		/// progress string does.
+		/// </summary>
 		public static string SuccessString(this GameClientFeedbackType feedbackType)
 		{
-			Database db = Database.Global;
-			switch (feedbackType)
-			{
-				case GameClientFeedbackType.Manual_GeneralFeedback: return db._GetString("Feedback_FeedbackSentSuccessfully");
-				case GameClientFeedbackType.Manual_IdeaOrSuggestion: return db._GetString("Feedback_SuggestionSentSuccessfully");
-			}
-			return db._GetString("Feedback_BugReportSentSuccessfully");
+			return Database.Global._GetString("Feedback_BugReportSentSuccessfully");
 		}
 
 		public static Curse CursePrefab(this CurseID curseID) { return Database.Global.GetCurse(curseID); }

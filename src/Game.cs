@@ -158,6 +158,7 @@ namespace Tallowmere2
         [Header("Input")]
         public InControl.InControlManager inControlManager;
         public InputDeviceAssigner inputDeviceAssigner;
+        public TouchscreenConfigurator touchscreenConfigurator;
         public Transform inputDeviceContainer;
         public Transform controllerProfileContainer;
         [Header("Input - Assigned @ Runtime")]
@@ -363,11 +364,16 @@ namespace Tallowmere2
             controllerDebugger.OnAppAwake();
             roomInfoPanel.OnAppAwake();
             offscreenIndicatorCanvas.OnAppAwake();
+            creatureTouchAreas.OnAppAwake();
+            touchscreenConfigurator.OnAppAwake();
+            // The weapon rack's choices come from the database's character classes, rebuilt before this.
+            quasiModalCanvas.PopulateStartingWeaponActions();
 
             hud_singleplayer.OnGameAwake();
             highScoreCanvas.OnGameAwake();
             newsContainer.OnGameAwake();
             canvas_screenBounds.OnGameAwake();
+            chatPanel.OnAppStarted();
         }
 
         /// <summary>
@@ -700,8 +706,8 @@ namespace Tallowmere2
         public Language CurrentLanguage => currentLanguage ? currentLanguage : db.defaultLanguage;
 
         /// <summary>
-        /// Remembers the choice in local settings (written to disk only if asked) and refreshes the
-        /// text that was built in the old language.
+        /// Remembers the choice in local settings (written to disk only if asked), loads the
+        /// language's strings and refreshes the text that was built in the old language.
         /// </summary>
         public void SetLanguage(Language language, bool saveToDisk)
         {
@@ -715,6 +721,17 @@ namespace Tallowmere2
             LocalSettings localSettings = app.localSettings;
             localSettings.languageKey = language.localSettingsKey;
             if (saveToDisk) localSettings.WriteIniFileToDisk();
+
+            // English is each string's own text. Another language's strings come from the sheet
+            // downloaded this session when it is that language, else from the language's ini.
+            if (language.id != LanguageID.English)
+            {
+                GameState_DownloadingLanguage downloadingLanguage = db.gameState_downloadingLanguage;
+                if (downloadingLanguage.HasDownloadedALanguageThisSession && language == localSettings.LanguageToDownload)
+                    LanguageImporter.ImportNonEnglishStringsFromDictionary(downloadingLanguage.dict_stringIDs_nonEnglishStrings, LanguageImportMode.SettingNonEnglishStrings);
+                else
+                    LanguageImporter.ImportNonEnglishStringsFromIniUri(language.IniUri, LanguageImportMode.SettingNonEnglishStrings);
+            }
 
             titleScreen.OnLanguageChanged();
             titleScreen.UpdateStrings();
@@ -758,6 +775,7 @@ namespace Tallowmere2
             {
                 account = new Account(new NetDataReader(file.bytes));
                 Debug.Log("Game: Imported account from " + file.NameWithExtension);
+                platform.OnGameImportedAccountFile();
             }
             else
             {
@@ -1090,7 +1108,6 @@ namespace Tallowmere2
         {
             db.gameState_showingTitleScreen.RemoveFromStackIfNeeded();
             _canvasMenu.SlideDown(true);
-            musicPlayer.StopImmediately();
             if (currentGameStruct == null) currentGameStruct = new GameStruct();
         }
 

@@ -40,15 +40,20 @@ namespace Tallowmere2 {
 		}
 
 		/// <summary>
-		/// Game over: records the run in the account's high scores, fills the stat panels and
-		/// waits on the game-over state for the players.
+		/// Game over: records the run in the account's high scores, counts the death for the
+		/// account and its game-over tasks, fills the stat panels and waits on the game-over state
+		/// for the players.
 		/// </summary>
 		public void OnAllPlayerCreaturesDied(uint totalEnemiesSlain, ushort totalRoomsCleared, float totalSecondsPlayed) {
 			GameStruct gameStruct = game.currentGameStruct;
 			HighScore highScore = new HighScore(gameStruct.gameMode.id, (byte)gameStruct.netIDDatabase.playerStructs.Count, totalRoomsCleared,
 			                                    App.GetUnixTimestamp(), totalEnemiesSlain, totalSecondsPlayed, gameStruct.HighestCharacterLevel);
 			game.account.AddHighScore(highScore, out highScoreRowIndex);
+			game.account.totalDeaths++;
+			game.account.OnGameOver(gameStruct.gameSetupMode);
 			game.account.CommitToDisk();
+			session.LogAction(SessionActionID.AllPlayersDied);
+			platform.richPresenceModule?.SetStatus_LamentingDeath();
 
 			panel_roomsCleared.SetAmountText(NumberFormatter.FormatNumber(totalRoomsCleared));
 			panel_enemiesSlain.SetAmountText(NumberFormatter.FormatNumber(totalEnemiesSlain));

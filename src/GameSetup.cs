@@ -37,9 +37,10 @@ namespace Tallowmere2
 
         /// <summary>
         /// Builds a fresh game struct, creates the human players and the saved game file, then
-        /// loads into the dungeon. Only singleplayer and couch co-op are handled here.
+        /// loads into the dungeon. Only singleplayer and couch co-op are handled here. A quick
+        /// restart skips the home room and loads quickly, since its screen is already black.
         /// </summary>
-        public void EnterDungeonAsNewGame(GameSetupMode gameSetupMode, int totalHumanPlayers)
+        public void EnterDungeonAsNewGame(GameSetupMode gameSetupMode, int totalHumanPlayers, bool quickRestart = false)
         {
             // now we import the game file and enter the dungeon
 
@@ -62,15 +63,13 @@ namespace Tallowmere2
                     );
                 }
                 
-                // Passing false makes this a real save file rather than a test file.
-                bool createSaveGameFileForTest = false;
-                if (game.currentGameStruct.CreateSavedGameFileForNewGame(out var outNewSavedGameFile, createSaveGameFileForTest))
+                if (game.currentGameStruct.CreateSavedGameFileForNewGame(out var outNewSavedGameFile, quickRestart))
                 {
                     // The setup canvas state leaves the stack before the load action runs. If
                     // creating the save fails, the state stays on the stack.
                     db.gameState_usingGameSetupCanvas.RemoveFromStack();
 
-                    var newAction = new Action_GameSetup_SetGameStructAsCurrentGameStructAndLoadGame(outNewSavedGameFile, game.currentGameStruct);
+                    var newAction = new Action_GameSetup_SetGameStructAsCurrentGameStructAndLoadGame(outNewSavedGameFile, game.currentGameStruct, quickRestart ? LoadingSpeed.Quick : LoadingSpeed.Regular);
                     newAction.ExecuteAction();
                 }
                 else

@@ -22,25 +22,9 @@ namespace Tallowmere2
             db.gameState_returningToTitleScreen.AddToStack();
         }
 
-        /// <summary>
-        /// As GameSetup.EnterDungeonAsNewGame, but the game struct is made for a quick restart and
-        /// loads quickly, since the screen is already black.
-        /// </summary>
         public void StartNewGame()
         {
-            game.gameSetupCanvas.gameSetupMode = gameSetupMode;
-            game.currentGameStruct = new GameStruct();
-            game.currentGameStruct.OnEmptyGameStructCreated(gameSetupMode);
-            for (int playerIndex = 0; playerIndex < totalHumanPlayers; playerIndex++)
-            {
-                Player.InitHumanPlayerAndPlayerStructForBrandNewGameStruct(playerIndex, game.currentGameStruct, totalHumanPlayers);
-            }
-
-            bool quickRestart = true;
-            game.currentGameStruct.CreateSavedGameFileForNewGame(out File savedGameFile, quickRestart);
-            game.lastSavedGameFileLoaded = savedGameFile;
-            game.OnPlayerHasChosenToStartGame(true);
-            game.LoadSavedGameFromFile(savedGameFile, LoadingSpeed.Quick);
+            game.gameSetup.EnterDungeonAsNewGame(gameSetupMode, totalHumanPlayers, quickRestart: true);
         }
     }
 }

@@ -90,6 +90,8 @@ namespace Tallowmere2
             }
             device.RemoveOnlineBlockingMerchantGameStates();
             canvasMenu.HardReset();
+            // The prompt that asked to return stays up until the screen is black.
+            alertBox.HardReset();
 
             game.dungeonRoomTransitioner.Disable();
             if (game.currentGameStruct != null)

@@ -35,6 +35,8 @@ namespace Tallowmere2
 			// Keeps the body's centre-point offset so the camera lerp ends on the creature's
 			// centre rather than its transform origin.
 			spawnPosition=RespawnPosition+(Vector2)(body.centerPoint.position-body.transform.position);
+			// The Ankh that allowed this respawn is spent (Creature.CanRespawn).
+			game.currentGameStruct.SetOfferingAsUsed(OfferingID.Ankh);
 		}
 		void MoveCreatureToRespawnPosition()
 		{

@@ -1749,6 +1749,19 @@ public class GameStruct : NetworkedTallowClass, INetworkMessageStruct
         }
         return OfferingStruct.empty;
     }
+    /// <summary>
+    /// Marks an accepted offering as spent (the Ankh, once its respawn begins); the flag is saved.
+    /// </summary>
+    public void SetOfferingAsUsed(OfferingID offeringID) {
+        for(int i = 0; i < offeringStructs.Count; i++) {
+            if(offeringStructs[i].offeringID == offeringID) {
+                OfferingStruct offeringStruct = offeringStructs[i];
+                offeringStruct.hasBeenUsed = true;
+                offeringStructs[i] = offeringStruct;
+                return;
+            }
+        }
+    }
     public bool CurseHasBeenAdded(CurseID curseID) {
         return hashSet_curseIDs.Contains(curseID);
     }

@@ -8,8 +8,7 @@ namespace Tallowmere2
 	/// <summary>
 	/// Reads an ini file: one "key = value" per line, split at the first '='. Lines starting with ';'
 	/// or '#' are comments and "[section]" lines are skipped, since all keys share one table. Keys and
-	/// values are trimmed, and a value wholly inside double quotes loses the quotes. A later line with
-	/// the same key wins.
+	/// values are trimmed. A later line with the same key wins.
 	/// </summary>
 	public class Ini
 	{
@@ -99,10 +98,6 @@ namespace Tallowmere2
 
 					string key = line.Substring(0, equalsIndex).Trim();
 					string value = line.Substring(equalsIndex + 1).Trim();
-					if (value.Length >= 2 && value[0] == '"' && value[value.Length - 1] == '"')
-					{
-						value = value.Substring(1, value.Length - 2);
-					}
 
 					if (key.Length > 0)
 					{

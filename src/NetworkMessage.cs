@@ -93,6 +93,8 @@ namespace Tallowmere2
 			NetPeer							sender
 		) {
 			Debug.LogWarning("WARNING: " + networkMessage.GetType().Name + ": " + error + ". relatedNetID: " + relatedNetID);
+			// The sender is told, so its pending purchase or sale state is removed.
+			network.message_merchantTransactionFailed.SendToLiteNetPeer(sender, new NetworkStruct_Byte_NetID((byte)error, relatedNetID));
 		}
 	}
 }

@@ -12,7 +12,17 @@ namespace Tallowmere2 {
 					Debug.LogWarning( "WARNING: NetworkPeer.OnNetworkReceive >> message not found for messageID " + networkMessageID );
 					return;
 				}
-				GameStruct gameStruct = game.currentGameStruct;
+				// A relay server plays one game per peer; any other peer plays the current game.
+				GameStruct gameStruct = null;
+				if ( IsRelayServer ) {
+					ThisRelayServer.netPeers_gameStructs.TryGetValue( peerThatSentMessage, out gameStruct );
+				} else {
+					gameStruct = game.currentGameStruct;
+				}
+				if ( gameStruct == null && networkMessage is INetworkMessage_SenderMustHaveGameStruct ) {
+					Debug.LogWarning( "WARNING: NetworkPeer.OnNetworkReceive >> dropped " + networkMessageID + " because its sender has no GameStruct" );
+					return;
+				}
 				networkMessage.ProcessReceivedPacket( this, peerThatSentMessage, reader, gameStruct );
 			} else {
 				Debug.LogWarning( "WARNING: NETWORK: Received packet that had 0 bytes." );

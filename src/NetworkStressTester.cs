@@ -217,8 +217,6 @@ namespace Tallowmere2
 			{
 				writer.Reset();
 				writer.Put(network.message_stressTesting.HeaderByte);
-				// A running count, so a capture of the traffic shows the order and any gaps.
-				writer.Put(messagesSent);
 				client.serverPeer.Send(writer, DeliveryMethod.ReliableOrdered);
 				messagesSent++;
 			}

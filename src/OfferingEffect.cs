@@ -23,7 +23,9 @@ namespace Tallowmere2
 		}
 
 		/// <summary>
-		/// Attack power swords raise attack power by 5 per rank; heart pieces raise max health.
+		/// Attack power swords raise attack power per rank; heart pieces raise max health. No other
+		/// file gives the amounts: these are stand-in values on the scale of the weapon +5 attack
+		/// power and shield +10 max health upgrades (OfferingID 212, 213).
 		/// </summary>
 		public static void RebuildForDatabase(Database db)
 		{

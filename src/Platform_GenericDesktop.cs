@@ -14,5 +14,10 @@ namespace Tallowmere2
 
 
 		public override string ClientPlatformIDForHeartbeats { get { return "itch"; } }
+
+		/// <summary>
+		/// Nothing to sign in to: the start is finished at once.
+		/// </summary>
+		public override void StartStartingForStartup () { hasFinishedStartingForStartup = true; }
 	}
 }

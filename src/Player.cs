@@ -1043,6 +1043,18 @@ namespace Tallowmere2
 				return;
 			}
 
+			// Quick save and load, offline only as the pause menu's save is.
+			if (device.IsOffline && quickSave.isDown && gameState.allowQuickSave)
+			{
+				db.gameState_quickSaving.AddToStack();
+				return;
+			}
+			if (device.IsOffline && quickLoad.isDown && gameState.allowQuickLoad)
+			{
+				db.gameState_quickLoading.AddToStack();
+				return;
+			}
+
 			if (creature)
 			{
 				bool allowsPlayerCreatureInput = gameState.allowPlayerCreatureInput && !creature.IsIncapacitated && creature.IsAlive;

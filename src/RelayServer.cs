@@ -13,5 +13,10 @@ namespace Tallowmere2
 	{
 		// Dictionary of gameStructs
 		public Dictionary<NetPeer, GameStruct> netPeers_gameStructs = new Dictionary<NetPeer, GameStruct>();
+
+		public override bool IsRelayServer => true;
+		public override RelayServer ThisRelayServer => this;
+		// Clients reach relay servers with the relay key (RelayServerStruct, GameHeartbeat).
+		protected override string ConnectionKey => network.RelayServerConnectionKey;
 	}
 }

@@ -104,7 +104,8 @@ namespace Tallowmere2
 		}
 
 		/// <summary>
-		/// Warns once per session that the achievements shown come from the account file only.
+		/// Warns once per session that the achievements shown come from the account file only, and
+		/// that progress might not reach Steam.
 		/// </summary>
 		public void ShowAlertIfStatsHaveNotBeenReceived()
 		{
@@ -114,7 +115,7 @@ namespace Tallowmere2
 			}
 
 			hasShownStatsNotReceivedAlert = true;
-			Alert.ShowSimpleAlert(GetString("COMMON_Warning"), GetString("Achievement_StatsHaveNotBeenReceived"));
+			Alert.ShowSimpleAlert(GetString("COMMON_Warning"), GetString("Steam_DataMightNotBeSaved"));
 		}
 	}
 }

@@ -163,9 +163,10 @@ namespace Tallowmere2
 		}
 
 		/// <summary>
-		/// The nearest living light-faction creature straight ahead of the trap (within one cell of
-		/// its facing line and the profile's sight distance) with no block in between. Side-wall
-		/// traps cannot see a creature holding a temporary item that blocks them.
+		/// The nearest living creature that triggers traps (its faction's TriggersTraps: light and
+		/// neutral) straight ahead of the trap (within one cell of its facing line and the game's
+		/// eyesight distance) with no block in between. Side-wall traps cannot see a creature
+		/// holding a temporary item that blocks them.
 		/// </summary>
 		protected Creature GetNearestCreatureInSight()
 		{
@@ -181,27 +182,31 @@ namespace Tallowmere2
 			bool isHorizontal = facing.y == 0f;
 			Vector2 eye = projectileSpawnPoint ? (Vector2)projectileSpawnPoint.position : (Vector2)transform.position;
 			float halfWidth = DungeonRoom.Scale * 0.5f;
+			float sightDistance = game.MaxEyesightDistance;
 
 			Creature nearest = null;
 			float nearestDistance = float.MaxValue;
-			foreach(Creature creature in db.faction_light.creaturesInRoom)
+			foreach(Faction faction in db.factions)
 			{
-				if(!creature || !creature.IsAlive || !creature.body)
-					continue;
-				if(isHorizontal && creature.IsHoldingItemThatBlocksHorizontalLineOfSightTraps)
-					continue;
+				foreach(Creature creature in faction.creaturesInRoom)
+				{
+					if(!creature || !creature.TriggersTraps || !creature.IsAlive || !creature.body)
+						continue;
+					if(isHorizontal && creature.IsHoldingItemThatBlocksHorizontalLineOfSightTraps)
+						continue;
 
-				Vector2 target = creature.body.centerPoint.position;
-				Vector2 delta = target - eye;
-				float along = Vector2.Dot(delta, facing);
-				float across = Mathf.Abs(isHorizontal ? delta.y : delta.x);
-				if(along <= 0f || along > profile.sightDistance || across > halfWidth || along >= nearestDistance)
-					continue;
-				if(Physics2D.LinecastNonAlloc(eye, target, game.nonAllocRaycastHits, 256) > 0)
-					continue;
+					Vector2 target = creature.body.centerPoint.position;
+					Vector2 delta = target - eye;
+					float along = Vector2.Dot(delta, facing);
+					float across = Mathf.Abs(isHorizontal ? delta.y : delta.x);
+					if(along <= 0f || along > sightDistance || across > halfWidth || along >= nearestDistance)
+						continue;
+					if(Physics2D.LinecastNonAlloc(eye, target, game.nonAllocRaycastHits, 256) > 0)
+						continue;
 
-				nearest = creature;
-				nearestDistance = along;
+					nearest = creature;
+					nearestDistance = along;
+				}
 			}
 			return nearest;
 		}

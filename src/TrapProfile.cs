@@ -5,7 +5,7 @@ namespace Tallowmere2
 {
 	/// <summary>
 	/// Designer-set data for one kind of trap: where it may be placed, how fast it spins and, for
-	/// traps that shoot, how far it sees and how long it waits between shots.
+	/// traps that shoot, how long it waits between shots.
 	/// </summary>
 	public class TrapProfile : TallowBehaviour
 	{
@@ -22,7 +22,6 @@ namespace Tallowmere2
 		public bool reservesColumnOrRow;
 
 		[Header("Shooting Traps")]
-		public float sightDistance = 20f;
-		public float cooldownDuration = 2f;
+		public float cooldownDuration;
 	}
 }
