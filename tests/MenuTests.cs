@@ -1,0 +1,249 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using InControl;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+using static Tallowmere2.Tests.MenusInputScene;
+
+namespace Tallowmere2.Tests
+{
+    /// <summary>
+    /// Builds what the scene would hold for the menu and input tests: a component on its own
+    /// object, with the scene references its code reaches filled in by fresh components.
+    /// </summary>
+    internal static class MenusInputScene
+    {
+        /// <summary>
+        /// depth 1 fills the component's references; each level deeper also fills theirs.
+        /// Objects are woken (Awake) only once their references are in, as a loaded scene is.
+        /// </summary>
+        public static T Make<T>(int depth = 1) where T : Component => (T)Make(typeof(T), depth, typeof(T).Name);
+
+        static Component Make(Type type, int depth, string name)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            Component component = type == typeof(Transform) ? go.transform : go.AddComponent(type);
+            Fill(component, depth);
+            go.SetActive(true);
+            return component;
+        }
+
+        /// <summary>Fills the still-empty scene references of a game object or class.</summary>
+        public static void Fill(object obj, int depth)
+        {
+            if (depth <= 0) return;
+            for (Type k = obj.GetType(); k != null && k.Assembly == typeof(Game).Assembly; k = k.BaseType)
+            {
+                foreach (FieldInfo f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+                    if (!typeof(Object).IsAssignableFrom(f.FieldType) || (Object)f.GetValue(obj)) continue;
+                    Object value = Create(f.FieldType, depth - 1, f.Name);
+                    if (value) f.SetValue(obj, value);
+                }
+            }
+        }
+
+        static Object Create(Type type, int depth, string name)
+        {
+            if (type == typeof(GameObject)) return new GameObject(name);
+            if (type.IsAbstract) return null;
+            if (typeof(Component).IsAssignableFrom(type)) return Make(type, type.Assembly == typeof(Game).Assembly ? depth : 0, name);
+            if (typeof(ScriptableObject).IsAssignableFrom(type)) return (Object)typeof(ScriptableObject).GetMethod("CreateInstance").MakeGenericMethod(type).Invoke(null, null);
+            return null;
+        }
+
+        /// <summary>A child object under parent carrying a component of type T.</summary>
+        public static T Child<T>(Transform parent, int depth = 0) where T : Component
+        {
+            T component = Make<T>(depth);
+            component.transform.SetParent(parent);
+            return component;
+        }
+    }
+
+    public abstract class MenusInputTest : GameTest, IDisposable
+    {
+        protected readonly List<string> exceptions = new List<string>();
+        readonly List<InControl.InputDevice> attachedDevices = new List<InControl.InputDevice>();
+        protected App app;
+        protected Device device;
+        protected Database db;
+        protected Game game;
+
+        protected MenusInputTest()
+        {
+            Application.logMessageReceived += OnLog;
+        }
+
+        void OnLog(string text, string trace, LogType type)
+        {
+            if (type == LogType.Exception) exceptions.Add(trace);
+        }
+
+        public new void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+            foreach (InControl.InputDevice d in attachedDevices) InputManager.DetachDevice(d);
+            base.Dispose();
+        }
+
+        /// <summary>
+        /// The scene's singletons as Startup wakes them, with a player prefab that carries one
+        /// input action per InputActionID, and the data folder the host provides.
+        /// </summary>
+        protected void BuildScene()
+        {
+            Directory.CreateDirectory(dataPath);
+            app = Make<App>(1);
+            App.Global = app;
+            device = Make<Device>(1);
+            Device.Global = device;
+            db = Make<Database>(1);
+            Fill(db.database2, 1);
+            Fill(db.soundEffectInstancePrefab, 1);
+            Fill(db.playerPrefab, 1);
+            Database.Global = db;
+            game = Make<Game>(1);
+            Fill(game._alertBox, 1);
+            Fill(game._canvasMenu, 2);
+            Fill(game._canvasMenu.leftPanel.menuItemPrefab, 2);
+            game._canvasMenu.leftPanel.menuItemPrefab.inventoryItemIconObject = null;
+            game._canvasMenu.leftPanel.menuItemPrefab.categoryItem = null;
+            game._canvasMenu.leftPanel.menuItemPrefab.newGameContainer.gameObject.SetActive(false);
+            game._canvasMenu.leftPanel.menuItemPrefab.savedGameContainer.gameObject.SetActive(false);
+            Fill(game.systemPlayer, 1);
+            Fill(game.titleScreen, 1);
+            foreach (Component part in new Component[] { game.gameCamera, game.chatPanel, game.cornerUIToggler, game.canvas_screenBounds, game.bigRoomName, game.contextMenu, game.devConsole })
+                Fill(part, 1);
+            game.systemPlayer.type = PlayerType.SystemPlayer;
+            // Hidden until opened, as in the scene.
+            game.miniPauseMenu.gameObject.SetActive(false);
+            game._alertBox.gameObject.SetActive(false);
+            game._canvasMenu.widthEnforcer.enabled = false;
+            game._canvasMenu.currentMenuFilter = null;
+            game.devConsole.canvas.gameObject.SetActive(false);
+            Game.Global = game;
+
+            foreach (InputActionID id in Enum.GetValues(typeof(InputActionID)))
+            {
+                if (id == InputActionID.Null) continue;
+                Child<InputAction>(db.playerPrefab.inputActionContainer, 1).id = id;
+            }
+            db.playerPrefab.RebuildInputActionListAndDictionary();
+        }
+
+        /// <summary>
+        /// A connected gamepad as Platform wraps one: the game's device copied from its prefab,
+        /// with one button per control, linked to an InControl device.
+        /// </summary>
+        protected InputDevice ConnectGamepad(InControl.InputDevice icDevice, params (InputDeviceButtonID id, InputControlType control)[] buttons)
+        {
+            InputDevice prefab = Make<InputDevice>(0);
+            prefab.usesGlyphs = true;
+            foreach (var (id, control) in buttons)
+            {
+                InputDeviceButton button = Child<InputDeviceButton>(prefab.transform);
+                button.buttonProfile = Make<InputDeviceButtonProfile>(0);
+                button.buttonProfile.buttonID = id;
+                button.buttonProfile.inControlInputControlTypes = new[] { control };
+                icDevice.AddControl(control);
+            }
+            InputDevice inputDevice = prefab.InstantiateCopy();
+            inputDevice.inControlInputDevice = icDevice;
+            InputManager.AttachDevice(icDevice);
+            attachedDevices.Add(icDevice);
+            return inputDevice;
+        }
+    }
+
+    public class MenuTests : MenusInputTest
+    {
+        T RegisterCategory<T>() where T : Category
+        {
+            T category = Child<T>(game.categoryContainer);
+            game.dict_categories.Add(category.ID, category);
+            return category;
+        }
+
+        [Fact]
+        public void OptionsMenuOpensOnItsFirstEntryAndMovesDownAndUpRound()
+        {
+            BuildScene();
+            RegisterCategory<Category_MainMenu>();
+            Category_Options options = RegisterCategory<Category_Options>();
+            RegisterCategory<Category_Language>();
+            RegisterCategory<Category_AudioOptions>();
+            RegisterCategory<Category_VideoOptions>();
+            RegisterCategory<Category_CosmeticOptions>();
+            RegisterCategory<Category_AdvancedOptions>();
+            Fill(db.categoryItemGroup_options, 1);
+            Fill(db.database2.tabGroup_options, 1);
+            options.OnAwake();
+            CanvasMenu menu = game._canvasMenu;
+            // The left column fits a page of items, as the scene lays it out.
+            menu.leftColumn_topLeftPoint.position = new Vector3(0f, 4f, 0f);
+            menu.leftColumn_bottomLeftPoint.position = new Vector3(0f, -4f, 0f);
+            menu.groupDiv_topLeftPoint.position = new Vector3(0f, 0.5f, 0f);
+            menu.leftPanel.menuItemPrefab.topLeftPoint.position = new Vector3(0f, 0.5f, 0f);
+            db.gameState_usingMainMenu.allowMenuNavigation = true;
+
+            new Action_ShowCanvasMenuWithCategory(options).ExecuteAction();
+            Assert.Equal(db.gameState_usingMainMenu, game.GameState);
+            PlayerLoop.RunFrames(60);
+            Assert.True(menu.IsActive);
+            Assert.Equal(options, menu.CurrentCategory);
+            Assert.Equal(0, options.CurrentSelectedItemIndex);
+
+            menu.moveDown = true;
+            PlayerLoop.RunFrame();
+            Assert.Equal(1, options.CurrentSelectedItemIndex);
+            // Up from the first entry wraps round to the last.
+            menu.moveUp = true;
+            PlayerLoop.RunFrame();
+            menu.moveUp = true;
+            PlayerLoop.RunFrame();
+            Assert.Equal(options.Items.Count - 1, options.CurrentSelectedItemIndex);
+        }
+
+        [Fact]
+        public void AlertsQueueBehindTheShownOneAndOneIDIsNeverQueuedTwice()
+        {
+            BuildScene();
+            AlertBox alertBox = game._alertBox;
+            Alert first = new Alert("1", "", alertBox.action_dismissAlert_ok);
+            Alert exit = new Alert("2", "", alertBox.action_dismissAlert_ok) { id = AlertID.ExitApp };
+            Alert exitAgain = new Alert("3", "", alertBox.action_dismissAlert_ok) { id = AlertID.ExitApp };
+            Alert generic = new Alert("4", "", alertBox.action_dismissAlert_ok);
+
+            first.ShowAlert();
+            exit.ShowAlert();
+            exitAgain.ShowAlert();
+            generic.ShowAlert();
+            Assert.Equal(first, alertBox.currentAlert);
+            Assert.Equal(new[] { exitAgain, generic }, alertBox.pendingAlerts);
+            Assert.True(db.gameState_viewingAlertBox.IsOnStack);
+
+            // Forward confirms the alert's only action: the next queued alert is shown.
+            PlayerLoop.RunFrame();
+            game.systemPlayer.menusGoForward.isUp = true;
+            alertBox.ProcessInputForPlayer(game.systemPlayer);
+            Assert.Equal(exitAgain, alertBox.currentAlert);
+
+            // Clearing an ID takes it off the screen and out of the queue.
+            alertBox.ClearAlertsWithID(AlertID.ExitApp);
+            Assert.Equal(generic, alertBox.currentAlert);
+            Assert.Empty(alertBox.pendingAlerts);
+
+            alertBox.DismissCurrentAlert();
+            PlayerLoop.RunFrames(30);
+            Assert.Equal(AlertBoxState.Hidden, alertBox.State);
+            Assert.False(alertBox.gameObject.activeSelf);
+            Assert.False(db.gameState_viewingAlertBox.IsOnStack);
+        }
+    }
+}
