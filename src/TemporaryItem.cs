@@ -73,7 +73,8 @@ namespace Tallowmere2
 
 		/// <summary>
 		/// A full throw sends the item well forward; putting it down for a shield, a potion or a
-		/// new item drops it just ahead; a dying carrier lets it pop straight up.
+		/// new item drops it just ahead; a dying carrier lets it pop straight up. No other file gives
+		/// the speeds: these are stand-in values.
 		/// </summary>
 		public static Vector2 GetVelocityForThrow(TemporaryItemThrowEvent throwEvent, bool facingWest)
 		{
