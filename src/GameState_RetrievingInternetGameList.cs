@@ -27,7 +27,7 @@ namespace Tallowmere2
             finished = false;
             gameHeartbeats.Clear();
 
-            webRequest = UnityWebRequest.Get(New.StringBuilder(GameHeartbeatsUrl).Add("?Version=").Add(app.version.GetString_XXX(false)).Add("&Platform=").Add(platform.ClientPlatformIDForHeartbeats).ToString());
+            webRequest = UnityWebRequest.Get(GameHeartbeatsUrl);
             // Seconds; a stalled request then reports an error.
             webRequest.timeout = 7;
             webRequest.SendWebRequest();

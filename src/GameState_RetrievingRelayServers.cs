@@ -32,7 +32,7 @@ namespace Tallowmere2
             // With UseDevCommandServers nothing is downloaded; Update takes the database's list.
             if (app.localSettings.useDevCommandServers) return;
 
-            webRequest = UnityWebRequest.Get(New.StringBuilder(RelayServersUrl).Add("?Version=").Add(app.version.GetString_XXX(false)).Add("&Platform=").Add(platform.ClientPlatformIDForHeartbeats).ToString());
+            webRequest = UnityWebRequest.Get(RelayServersUrl);
             // Seconds; a stalled request then reports an error.
             webRequest.timeout = 7;
             webRequest.SendWebRequest();

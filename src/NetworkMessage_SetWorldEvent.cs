@@ -7,7 +7,7 @@ namespace Tallowmere2 {
 
 		// ================================ MESSAGE PROCESSING ================================
 		public override void ProcessReceivedPacket( NetworkPeer recipient, NetPeer sender, NetDataReader reader, GameStruct gameStruct ) {
-			
+			gameStruct.SetWorldEvent( new WorldEvent( reader ) );
 		}
 	}
 }

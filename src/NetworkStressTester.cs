@@ -57,28 +57,11 @@ namespace Tallowmere2
 		{
 			get
 			{
-				int connected = 0;
-				foreach (ExtraClient client in extraClients)
-				{
-					if (client.hasSentHandshake)
-					{
-						connected++;
-					}
-				}
-
 				StringBuilder sb = new StringBuilder();
 				sb.Append("Extra clients: ").Append(totalExtraClients);
-				if (isRunning)
-				{
-					sb.Append(" (").Append(connected).Append(" connected)");
-				}
 				sb.Append("\nMessages per frame: ").Append(numberOfMessagesToSendPerFrame);
 				sb.Append("\nDelay between sends: ").Append(delayBetweenSends.ToString("0.0")).Append("s");
 				sb.Append("\nMessages sent: ").Append(messagesSent);
-				if (device.IsOffline)
-				{
-					sb.Append("\n\nStart or join an online game to run the stress test.");
-				}
 				return sb.ToString();
 			}
 		}

@@ -14,6 +14,7 @@ namespace Tallowmere2
 
 
 		public override string ClientPlatformIDForHeartbeats { get { return "itch"; } }
+		public override string AccountDisplayName { get { return accountDisplayName.theString; } }
 
 		/// <summary>
 		/// Nothing to sign in to: the start is finished at once.

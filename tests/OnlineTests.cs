@@ -43,7 +43,8 @@ namespace Tallowmere2.Tests
             app = Add<App>("App");
             app.version = Add<Version>("Version");
             app.version.versionStruct.bigNumber = 1;
-            app.platform_genericDesktop = Add<Platform_GenericDesktop>("Platform_GenericDesktop");
+            app.platform_genericDesktop = Wire(Add<Platform_GenericDesktop>("Platform_GenericDesktop"), "accountDisplayName");
+            app.platform_genericDesktop.accountDisplayName.theString = "Desktop Player";
             app.OnAwake();
 
             device = Add<Device>("Device");
@@ -356,6 +357,7 @@ namespace Tallowmere2.Tests
             Assert.Same(scene.network.clientIntention_connectingToRelayServerAsHost, handshakeStruct.clientIntention);
             Assert.Equal("Test Dungeon", handshakeStruct.gameName);
             Assert.Equal("secret", handshakeStruct.password);
+            Assert.Equal("Desktop Player", handshakeStruct.newPlayerJoiningAccountDisplayName);
             Assert.Equal(0, reader.AvailableBytes);
 
             // A chat line from another player of the game, passed on by the relay server, is shown.
@@ -395,6 +397,12 @@ namespace Tallowmere2.Tests
 
             Assert.True(scene.FramesUntil(() => onTheRelay.Name == "New Name"), scene.Exceptions);
             Assert.Equal("Old Name", onThisDevice.Name);
+
+            // A world event the peer's host sets is kept in the peer's game.
+            scene.remote.Send(scene.network.message_setWorldEvent, new WorldEvent(WorldEventID.HomeRoomRitual, alreadyHappened: true, 3));
+            Assert.True(scene.FramesUntil(() => peersGame.GetWorldEvent(WorldEventID.HomeRoomRitual).amount == 3), scene.Exceptions);
+            Assert.True(peersGame.GetWorldEvent(WorldEventID.HomeRoomRitual).hasHappened);
+            Assert.False(scene.game.currentGameStruct.GetWorldEvent(WorldEventID.HomeRoomRitual).hasHappened);
             Assert.Equal("", scene.Exceptions);
         }
 
@@ -411,6 +419,33 @@ namespace Tallowmere2.Tests
             Assert.False(scene.db.gameState_handshakingWithServer.IsOnStack);
             Assert.Equal(scene.db._GetString("DisconnectReason_UnableToConnect"), scene.CurrentAlert.title);
             Assert.Contains(LiteNetLib.DisconnectReason.ConnectionRejected.ToSentence(), scene.CurrentAlert.description);
+            Assert.Equal("", scene.Exceptions);
+        }
+
+        [Fact]
+        public void JoiningAGameWithAPassword_SendsTheTypedOne_AndARefusalShowsItsReason()
+        {
+            scene = new OnlineScene();
+            scene.SetString("DisconnectReason_IncorrectPassword", "Incorrect password.");
+            scene.remote = RemotePeer.RelayServer(OnlineScene.FreePort(), scene.network.RelayServerConnectionKey);
+            var relayServer = new RelayServerStruct { address = "127.0.0.1", port = (ushort)scene.remote.port };
+            var heartbeat = new GameHeartbeat(new GameStruct { gameName = "Locked" }, relayServer, "1.0.0", "right");
+            // What the password prompt leaves once the player has typed and confirmed.
+            scene.network.customString_joinGame_password.theString = "wrong";
+            new Action_JoinInternetGame(heartbeat, false).ExecuteAction();
+
+            Assert.True(scene.FramesUntil(() => scene.relayClient.IsConnectedToServer && scene.remote.received.Count == 1), scene.Exceptions);
+            var reader = new NetDataReader(scene.remote.received[0]);
+            reader.GetByte();
+            var handshake = new NetworkHandshakeStruct(reader);
+            Assert.Same(scene.network.clientIntention_connectingToRelayServerAsClient, handshake.clientIntention);
+            Assert.Equal("wrong", handshake.password);
+
+            // The relay server refuses it, giving its reason in the disconnect's data.
+            scene.remote.manager.DisconnectPeer(scene.remote.peer, new[] { (byte)DisconnectReason.IncorrectPassword });
+            Assert.True(scene.FramesUntil(() => scene.relayClient.connectionState == NetworkClientConnectionState.NotConnected), scene.Exceptions);
+            Assert.True(scene.device.IsOffline);
+            Assert.EndsWith("Incorrect password.", scene.CurrentAlert.description);
             Assert.Equal("", scene.Exceptions);
         }
 
