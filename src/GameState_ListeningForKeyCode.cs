@@ -51,10 +51,12 @@ namespace Tallowmere2
             }
 
             // Only keys with a name in the database can be bound; the first one down wins, with
-            // the modifiers held at that moment.
+            // the modifiers held at that moment. Actions marked so refuse the arrow keys.
+            bool preventArrowKeys = db.playerPrefab.GetInputAction(keyCodeBinding.inputActionID).preventArrowKeysFromBeingAssigned;
             foreach (KeyCode keyCode in db.dict_keyCodes_customKeyCodes.Keys)
             {
                 if (keyCode == KeyCode.Escape || IsModifier(keyCode) || !keyCode.IsDown()) continue;
+                if (preventArrowKeys && (keyCode == KeyCode.UpArrow || keyCode == KeyCode.DownArrow || keyCode == KeyCode.LeftArrow || keyCode == KeyCode.RightArrow)) continue;
 
                 comboKeyCodes.Clear();
                 foreach (KeyCode modifierKeyCode in ModifierKeyCodes)

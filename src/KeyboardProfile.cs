@@ -148,8 +148,9 @@ namespace Tallowmere2
 		{
 			keyCodeBindings.Clear();
 
-			// This default list fixes each action's reset keys. Several keys are shared by actions
-			// used in different contexts, as on the controller.
+			// This default list fixes each action's reset keys. No other file gives them: these are
+			// stand-in keys. Several keys are shared by actions used in different contexts, as on the
+			// controller.
 			keyCodeBindings.Add(new KeyCodeBinding(InputActionID.ToggleControlsPanel, Key(KeyCode.F1), null));
 
 			keyCodeBindings.Add(new KeyCodeBinding(InputActionID.Creature_MoveWest, Key(KeyCode.A), Key(KeyCode.LeftArrow)));

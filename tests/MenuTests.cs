@@ -211,6 +211,76 @@ namespace Tallowmere2.Tests
         }
 
         [Fact]
+        public void ShoulderTabsStepThroughTheTabGroupAndWrapAtBothEnds()
+        {
+            BuildScene();
+            Category_Language language = RegisterCategory<Category_Language>();
+            Category_AudioOptions audio = RegisterCategory<Category_AudioOptions>();
+            Category_VideoOptions video = RegisterCategory<Category_VideoOptions>();
+            TabGroup tabGroup = db.database2.tabGroup_options;
+            Fill(tabGroup, 1);
+            foreach (Category category in new Category[] { language, audio, video })
+            {
+                TabProfile tab = Make<TabProfile>(1);
+                tab.tabID = category.ParentTabID;
+                tab.childCategory = category;
+                tabGroup.tabProfiles.Add(tab);
+            }
+            CanvasMenu menu = game._canvasMenu;
+            db.gameState_usingMainMenu.allowMenuNavigation = true;
+            new Action_ShowCanvasMenuWithCategory(audio).ExecuteAction();
+            PlayerLoop.RunFrames(60);
+            Assert.Equal(audio, menu.CurrentCategory);
+
+            var steps = new (bool next, Category expected)[] { (true, video), (true, language), (false, video), (false, audio) };
+            foreach (var (next, expected) in steps)
+            {
+                if (next) menu.tabNext = true; else menu.tabPrevious = true;
+                PlayerLoop.RunFrame();
+                Assert.Equal(expected, menu.CurrentCategory);
+            }
+        }
+
+        [Fact]
+        public void AchievementFilterRowIsReachedFromTheTopOfTheListAndStepsRoundBothWays()
+        {
+            BuildScene();
+            db.dict_simpleItemProfiles.Add(InventoryItemID.SimpleItem_SkullToken, Make<InventoryItemProfile>(0));
+            game.account = Account.NewAccount();
+            CategoryItemGroup group = Make<CategoryItemGroup>(1);
+            Task one = new Task(TaskID.OneOff_HealFromLadyT, null, null, null, TaskType.OneOff, 1, InventoryItemID.Null, ElementID.Null, CreatureBodyID.Null, 0, GameSetupMode.Null, RarityID.Null, ItemTierID.Null);
+            Task two = new Task(TaskID.OneOff_Rescue9Kittens, null, null, null, TaskType.OneOff, 1, InventoryItemID.Null, ElementID.Null, CreatureBodyID.Null, 0, GameSetupMode.Null, RarityID.Null, ItemTierID.Null);
+            foreach (Task task in new[] { one, two })
+            {
+                TaskProfile profile = Make<TaskProfile>(1);
+                profile.taskID = task.id;
+                profile.categoryItemGroup = group;
+                db.dict_taskProfiles.Add(task.id, profile);
+                db.list_tasks.Add(task);
+            }
+            Category_Achievements achievements = RegisterCategory<Category_Achievements>();
+            achievements.OnAwake();
+            Fill(db.database2.tabGroup_progress, 1);
+            CanvasMenu menu = game._canvasMenu;
+            db.gameState_usingMainMenu.allowMenuNavigation = true;
+            new Action_ShowCanvasMenuWithCategory(achievements).ExecuteAction();
+            PlayerLoop.RunFrames(60);
+            Assert.Equal(2, menu.currentMenuFilters.Count);
+            Assert.Equal(2, achievements.Items.Count);
+
+            // Up from the first entry focuses the filter row; left and right step round it.
+            menu.moveUp = true;
+            PlayerLoop.RunFrame();
+            Assert.Equal(menu.currentMenuFilters[0], menu.currentMenuFilter);
+            menu.filters_navigateLeft = true;
+            PlayerLoop.RunFrame();
+            Assert.Equal(menu.currentMenuFilters[1], menu.currentMenuFilter);
+            menu.filters_navigateRight = true;
+            PlayerLoop.RunFrame();
+            Assert.Equal(menu.currentMenuFilters[0], menu.currentMenuFilter);
+        }
+
+        [Fact]
         public void AlertsQueueBehindTheShownOneAndOneIDIsNeverQueuedTwice()
         {
             BuildScene();
