@@ -103,10 +103,10 @@ namespace Tallowmere2
 
 		public static string WrapWithColor(this string theString, Color color) { return Wrap(theString, color.ToColorTag()); }
 
-		public static string WrapAsGreen(this string theString) { return Wrap(theString, CanvasMenu.GreenColorTag); }
-		public static string WrapAsRed(this string theString) { return Wrap(theString, CanvasMenu.RedColorTag); }
-		public static string WrapAsGrey(this string theString) { return Wrap(theString, CanvasMenu.GreyColorTag); }
-		public static string WrapAsYellow(this string theString) { return Wrap(theString, CanvasMenu.YellowColorTag); }
+		public static string WrapAsGreen(this string theString) { return CanvasMenu.WrapStringAsGreen(theString); }
+		public static string WrapAsRed(this string theString) { return CanvasMenu.WrapStringAsRed(theString); }
+		public static string WrapAsGrey(this string theString) { return CanvasMenu.WrapStringAsGrey(theString); }
+		public static string WrapAsYellow(this string theString) { return CanvasMenu.WrapStringAsYellow(theString); }
 		public static string WrapAsOrangeWarning(this string theString) { return Wrap(theString, CanvasMenu.OrangeColorTag); }
 		public static string WrapAsWhite(this string theString) { return Wrap(theString, WhiteColorTag); }
 		public static string WrapAsBlue(this string theString) { return Wrap(theString, BlueColorTag); }
@@ -284,7 +284,6 @@ namespace Tallowmere2
 
 		#region Vectors and bounds
 
-		public static Vector2 Plus(this Vector2 vector, Vector2 other) { return new Vector2(vector.x + other.x, vector.y + other.y); }
 		public static Vector2 Plus(this Vector2 vector, float x, float y) { return new Vector2(vector.x + x, vector.y + y); }
 		/// <summary>An offset along x only.</summary>
 		public static Vector2 Plus(this Vector2 vector, float x) { return new Vector2(vector.x + x, vector.y); }

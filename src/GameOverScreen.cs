@@ -64,11 +64,8 @@ namespace Tallowmere2 {
 
 			soundProfile_skullReveal.PlaySoundEffect();
 			db2.gameState_gameOverScreen.AddToStack();
-			hideWhenShown = false;
-			canvas.enabled = true;
+			BeginShowingCanvas(1.5f, false);
 			state = YouHaveDiedState.InitialDelay;
-			timer.SetNewDuration(1.5f);
-			enabled = true;
 		}
 
 		/// <summary>

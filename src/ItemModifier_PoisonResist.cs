@@ -86,9 +86,7 @@ namespace Tallowmere2
         {
             get
             {
-                // Builds the coloured +X text inline rather than calling FormatAmountAsPlusX, but
-                // the output still replaces the "[x]" placeholder.
-                return New.StringBuilder(GetString("Modifier_XPoisonResist")).Replace("[x]", db.color_modifierDivNumber.ToColorTag() + "+" + amount.ToString() + "</color>").ToString();
+                return New.StringBuilder(GetString("Modifier_XPoisonResist")).Replace("[x]", FormatAmountAsPlusX(amount)).ToString();
             }
         }
 
