@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Http;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -11,7 +13,8 @@ namespace Tallowmere2.Tests
 {
     /// <summary>
     /// Base of every test: an empty scene, no game singletons, and a fresh folder for
-    /// Application.persistentDataPath, removed afterwards.
+    /// Application.persistentDataPath, removed afterwards. Web requests go to a proxy on a closed
+    /// port of this machine, so they fail here, before any name lookup.
     /// </summary>
     public abstract class GameTest : IDisposable
     {
@@ -26,6 +29,7 @@ namespace Tallowmere2.Tests
                 if (global != null && !global.IsLiteral && !global.IsInitOnly && global.FieldType == type) { global.SetValue(null, null); }
             }
             Application.persistentDataPath = dataPath;
+            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
         }
 
         public void Dispose()

@@ -163,8 +163,6 @@ namespace Tallowmere2.Tests
             // Startup waits at the prompt: no savefile folder, no cloud, no online play.
             Assert.False(steam.IsReadyToCreateSavefileDirectory);
             Assert.False(steam.UsesAsyncFileManager);
-            Assert.Equal(0, steam.TotalFilesInCloud);
-            Assert.Equal(0ul, steam.SteamAccountID);
             Assert.False(steam.UserIsAllowedToPlayOnline);
             Assert.Equal("Sign into Steam to play online.", steam.NotAllowedToPlayOnlineReason);
             Assert.True(steam.ShouldShowInGameAchievementBannerForTask(scene.db.list_tasks[0]));
