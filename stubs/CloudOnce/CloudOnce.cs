@@ -24,7 +24,6 @@ namespace CloudOnce
 
         public T Result { get; }
         public string Error { get; }
-        public bool HasError { get { return !string.IsNullOrEmpty(Error); } }
     }
 }
 

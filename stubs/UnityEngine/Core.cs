@@ -2,7 +2,6 @@
 // Object (Unity's null semantics, Instantiate as a clone, Destroy), GameObject, Component, Behaviour,
 // MonoBehaviour. The messages (Awake, OnEnable, Start, Update...) are sent by PlayerLoop (Loop.cs).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -187,18 +186,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in components) if (c is T t && !c.destroyed) l.Add(t); return l.ToArray(); }
         public Component[] GetComponents(Type type) { var l = new List<Component>(); foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) l.Add(c); return l.ToArray(); }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            if (includeInactive || activeInHierarchy) { var c = GetComponent<T>(); if (c != null) return c; }
-            foreach (var child in m_Transform.children) { var c = child.gameObjectInternal.GetComponentInChildren<T>(includeInactive); if (c != null) return c; }
-            return default;
-        }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            if (includeInactive || activeInHierarchy) { var c = GetComponent(type); if (c != null) return c; }
-            foreach (var child in m_Transform.children) { var c = child.gameObjectInternal.GetComponentInChildren(type, includeInactive); if (c != null) return c; }
-            return null;
-        }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { var l = new List<T>(); CollectInChildren(includeInactive, l); return l.ToArray(); }
         void CollectInChildren<T>(bool includeInactive, List<T> results)
         {
@@ -243,7 +230,7 @@ namespace UnityEngine
             m_Transform.SetParentInternal(null);
             foreach (var go in list)
             {
-                foreach (var c in go.components) { c.destroyed = true; if (c is MonoBehaviour mb) PlayerLoop.StopAll(mb); }
+                foreach (var c in go.components) c.destroyed = true;
                 go.destroyed = true;
                 SceneRegistry.Remove();
             }
@@ -270,7 +257,6 @@ namespace UnityEngine
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
         public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => m_GameObject.GetComponentInParent<T>(includeInactive);
         public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_GameObject.GetComponentsInParent<T>(includeInactive);
@@ -278,7 +264,7 @@ namespace UnityEngine
         internal void DestroyComponentNow()
         {
             if (destroyed) return;
-            if (this is MonoBehaviour mb) { PlayerLoop.Disable(mb); PlayerLoop.SendDestroy(mb); PlayerLoop.StopAll(mb); SceneRegistry.Remove(); }
+            if (this is MonoBehaviour mb) { PlayerLoop.Disable(mb); PlayerLoop.SendDestroy(mb); SceneRegistry.Remove(); }
             destroyed = true;
             m_GameObject?.components.Remove(this);
         }
@@ -301,11 +287,6 @@ namespace UnityEngine
         // Lifecycle state kept by PlayerLoop.
         internal bool awoken, enabledSent, started, destroySent;
         internal PlayerLoop.Messages messages;
-
-        public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) => PlayerLoop.StopCoroutine(this, routine);
-        public void StopCoroutine(IEnumerator routine) => PlayerLoop.StopCoroutine(this, routine);
-        public void StopAllCoroutines() => PlayerLoop.StopAll(this);
     }
 
     public class ScriptableObject : Object

@@ -1,15 +1,13 @@
-// Stand-in for the Unity engine (UnityEngine core module): the host loop, Time, coroutines and yield instructions.
+// Stand-in for the Unity engine (UnityEngine core module): the host loop, Time and AsyncOperation.
 //
 // PlayerLoop is the stand-in's host loop, the part of Unity that drives the scripts. A console program or a test
 // calls PlayerLoop.RunFrame() (one frame of FrameDuration unscaled seconds, 1/60 by default), RunFrame(seconds)
-// or RunFrames(n). Each frame: Time advances; Start for behaviours not started yet; FixedUpdate steps (and
-// WaitForFixedUpdate); Update; coroutines (yield null, WaitForSeconds, WaitUntil/While, ...);
-// LateUpdate; WaitForEndOfFrame; then the objects given to Destroy are destroyed. Awake/OnEnable are sent when a
+// or RunFrames(n). Each frame: Time advances; Start for behaviours not started yet; FixedUpdate steps; Update;
+// LateUpdate; then the objects given to Destroy are destroyed. Awake/OnEnable are sent when a
 // component is added to an active object or its object becomes active; OnDisable/OnDestroy likewise.
 // Messages are found by reflection at any access level, as Unity does. Application.Quit sets QuitRequested
 // (and sends OnApplicationQuit once); Reset() destroys every object and restarts the clocks.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq.Expressions;
@@ -46,14 +44,11 @@ namespace UnityEngine
                 {
                     Time.BeginFixedStep();
                     Each(m => m.fixedUpdate, needStarted: true);
-                    StepCoroutines(Wait.FixedUpdate);
                     Time.inFixedTimeStep = false;
                 }
                 StartPending();
                 Each(m => m.update, needStarted: true);
-                StepCoroutines(Wait.Frame);
                 Each(m => m.lateUpdate, needStarted: true);
-                StepCoroutines(Wait.EndOfFrame);
                 EndOfFrame();
             }
             finally { InFrame = false; }
@@ -78,7 +73,7 @@ namespace UnityEngine
             foreach (var go in SceneRegistry.Objects()) if (go.transform.parentInternal == null) Object.DestroyImmediate(go);
             SceneRegistry.Compact();
             Transform.roots.Clear();
-            coroutines.Clear(); endOfFrame.Clear(); delayed.Clear();
+            endOfFrame.Clear(); delayed.Clear();
             Time.Reset();
             QuitRequested = false; quitSent = false;
         }
@@ -87,7 +82,7 @@ namespace UnityEngine
         internal sealed class Messages
         {
             public Action<MonoBehaviour> awake, onEnable, onDisable, update, fixedUpdate, lateUpdate, onDestroy, onApplicationQuit;
-            public Func<MonoBehaviour, object> start;
+            public Action<MonoBehaviour> start;
         }
         static readonly Dictionary<Type, Messages> messageCache = new Dictionary<Type, Messages>();
         internal static Messages Get(MonoBehaviour mb)
@@ -101,15 +96,8 @@ namespace UnityEngine
                     awake = Action(t, "Awake"), onEnable = Action(t, "OnEnable"), onDisable = Action(t, "OnDisable"),
                     update = Action(t, "Update"), fixedUpdate = Action(t, "FixedUpdate"), lateUpdate = Action(t, "LateUpdate"),
                     onDestroy = Action(t, "OnDestroy"), onApplicationQuit = Action(t, "OnApplicationQuit"),
+                    start = Action(t, "Start"),
                 };
-                var st = FindMethod(t, "Start");
-                if (st != null)
-                {
-                    var p = Expression.Parameter(typeof(MonoBehaviour));
-                    Expression call = Expression.Call(Expression.Convert(p, st.DeclaringType), st);
-                    call = st.ReturnType == typeof(void) ? Expression.Block(call, Expression.Constant(null)) : Expression.Convert(call, typeof(object));
-                    m.start = Expression.Lambda<Func<MonoBehaviour, object>>(call, p).Compile();
-                }
                 messageCache[t] = m;
             }
             return mb.messages = m;
@@ -166,7 +154,7 @@ namespace UnityEngine
             }
             else
             {
-                if (mb.enabledSent) { Disable(mb); StopAll(mb); }
+                if (mb.enabledSent) Disable(mb);
             }
         }
         internal static void Disable(MonoBehaviour mb)
@@ -188,9 +176,7 @@ namespace UnityEngine
             {
                 if (mb.started || !Runs(mb)) continue;
                 mb.started = true;
-                var s = Get(mb).start;
-                if (s == null) continue;
-                try { if (s(mb) is IEnumerator e) StartCoroutine(mb, e); } catch (Exception ex) { Debug.LogException(ex, mb); }
+                Call(mb, Get(mb).start);
             }
         }
         static void Each(Func<Messages, Action<MonoBehaviour>> pick, bool needStarted)
@@ -220,153 +206,9 @@ namespace UnityEngine
             }
             SceneRegistry.Compact();
         }
-
-        // ---- coroutines
-        internal enum Wait { None, Frame, Seconds, FixedUpdate, EndOfFrame, Until, Coroutine, Done }
-        static readonly List<Coroutine> coroutines = new List<Coroutine>();
-
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
-        {
-            if (routine == null) throw new NullReferenceException("routine is null");
-            if (!mb.gameObject.activeInHierarchy)
-            {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
-                return null;
-            }
-            var co = new Coroutine { owner = mb, routine = routine };
-            co.stack.Push(routine);
-            coroutines.Add(co);
-            Step(co);
-            return co;
-        }
-        internal static void StopCoroutine(MonoBehaviour mb, Coroutine co) { if (co != null && co.owner == (object)mb) Finish(co); }
-        internal static void StopCoroutine(MonoBehaviour mb, IEnumerator routine)
-        {
-            foreach (var co in coroutines.ToArray()) if (co.owner == (object)mb && co.routine == routine) Finish(co);
-        }
-        internal static void StopAll(MonoBehaviour mb)
-        {
-            foreach (var co in coroutines.ToArray()) if (co.owner == (object)mb) Finish(co);
-        }
-        static void Finish(Coroutine co) { co.wait = Wait.Done; coroutines.Remove(co); }
-
-        /// <summary>Runs the coroutine until its next yield and records what it waits for.</summary>
-        static void Step(Coroutine co)
-        {
-            co.lastStepFrame = Time.frameCount;
-            while (co.wait != Wait.Done)
-            {
-                IEnumerator top = co.stack.Peek();
-                bool moved;
-                try { moved = top.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e, co.owner); Finish(co); return; }
-                if (co.wait == Wait.Done) return;
-                if (!moved)
-                {
-                    co.stack.Pop();
-                    if (co.stack.Count == 0) { Finish(co); return; }
-                    continue;
-                }
-                object y = top.Current;
-                co.waitOn = y;
-                switch (y)
-                {
-                    case null: co.wait = Wait.Frame; return;
-                    case WaitForSeconds w: co.wait = Wait.Seconds; co.resumeAt = Time.time + w.seconds; return;
-                    case WaitForFixedUpdate: co.wait = Wait.FixedUpdate; return;
-                    case WaitForEndOfFrame: co.wait = Wait.EndOfFrame; return;
-                    case Coroutine c: if (c.wait == Wait.Done) continue; co.wait = Wait.Coroutine; return;
-                    case AsyncOperation op: if (op.isDone) continue; co.wait = Wait.Until; return;
-                    case CustomYieldInstruction cy: if (!cy.keepWaiting) continue; co.wait = Wait.Until; return;
-                    case IEnumerator nested: co.stack.Push(nested); continue;
-                    default: co.wait = Wait.Frame; return;
-                }
-            }
-        }
-        static bool Ready(Coroutine co, Wait phase)
-        {
-            switch (co.wait)
-            {
-                case Wait.Frame: return phase == Wait.Frame && co.lastStepFrame != Time.frameCount;
-                case Wait.Seconds: return phase == Wait.Frame && Time.time >= co.resumeAt && co.lastStepFrame != Time.frameCount;
-                case Wait.FixedUpdate: return phase == Wait.FixedUpdate;
-                case Wait.EndOfFrame: return phase == Wait.EndOfFrame;
-                case Wait.Coroutine: return phase == Wait.Frame && ((Coroutine)co.waitOn).wait == Wait.Done;
-                case Wait.Until:
-                    if (phase != Wait.Frame) return false;
-                    return co.waitOn is AsyncOperation op ? op.isDone : !((CustomYieldInstruction)co.waitOn).keepWaiting;
-                default: return false;
-            }
-        }
-        static void StepCoroutines(Wait phase)
-        {
-            foreach (var co in coroutines.ToArray())
-            {
-                if (co.wait == Wait.Done) continue;
-                if (!Object.Alive(co.owner) || !co.owner.gameObject.activeInHierarchy) { Finish(co); continue; }
-                if (Ready(co, phase)) Step(co);
-            }
-        }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
-    {
-        internal MonoBehaviour owner;
-        internal IEnumerator routine;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal PlayerLoop.Wait wait;
-        internal object waitOn;
-        internal float resumeAt;
-        internal int lastStepFrame;
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-    /// <summary>Waits on the host loop's unscaled clock (Time.unscaledTime).</summary>
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float until = -1f;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (until < 0f) until = Time.unscaledTime + waitTime;
-                if (Time.unscaledTime < until) return true;
-                until = -1f; return false;
-            }
-        }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
-
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal volatile bool done;
         internal float m_Progress;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine core, input, JSON and scene modules; UnityEngine.Events,
-// .SceneManagement, .Serialization, .SocialPlatforms, .Assertions): attributes, Debug, Application, PlayerPrefs,
+// .SceneManagement, .Serialization, .SocialPlatforms, .Assertions): attributes, Debug, Application,
 // Input (nothing pressed), Cursor, SystemInfo, Resources (no assets), scenes and events.
 using System;
 using System.Collections.Generic;
@@ -44,7 +44,6 @@ namespace UnityEngine
         public static void LogError(object message, Object context) => Write(LogType.Error, message, context);
         public static void LogException(Exception exception) => LogException(exception, null);
         public static void LogException(Exception exception, Object context) => Emit(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.ToString());
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args), null);
         public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed", null); }
         public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message, null); }
 
@@ -137,22 +136,6 @@ namespace UnityEngine
         /// <summary>Sets PlayerLoop.QuitRequested; the host loop decides when to stop.</summary>
         public static void Quit() => PlayerLoop.QuitRequested = true;
         public static void OpenURL(string url) { }
-    }
-
-    /// <summary>Kept in memory for the run.</summary>
-    public static class PlayerPrefs
-    {
-        static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
-        public static void SetInt(string key, int value) => prefs[key] = value;
-        public static void SetFloat(string key, float value) => prefs[key] = value;
-        public static void SetString(string key, string value) => prefs[key] = value;
-        public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static bool HasKey(string key) => prefs.ContainsKey(key);
-        public static void DeleteKey(string key) => prefs.Remove(key);
-        public static void DeleteAll() => prefs.Clear();
-        public static void Save() { }
     }
 
     // ---- input: no keyboard, mouse, touch or axis input reaches the stand-in.
@@ -312,18 +295,13 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
-    public abstract class UnityEventBase
-    {
-        public void RemoveAllListeners() => Clear();
-        internal abstract void Clear();
-    }
+    public abstract class UnityEventBase { }
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        internal override void Clear() => listeners.Clear();
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
     }
     [Serializable]
@@ -332,7 +310,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
         public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        internal override void Clear() => listeners.Clear();
         public void Invoke(T0 arg0) { foreach (var l in listeners.ToArray()) l(arg0); }
     }
 }

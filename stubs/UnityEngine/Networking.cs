@@ -43,7 +43,6 @@ namespace UnityEngine.Networking
         volatile bool sent, done, aborted;
         volatile string m_Error;
         int m_Result;
-        long m_ResponseCode;
 
         UnityWebRequest(string url, string method, byte[] body, string contentType)
         {
@@ -59,7 +58,6 @@ namespace UnityEngine.Networking
         /// <summary>Null without an error; Unity's wording for the usual failures.</summary>
         public string error => m_Error;
         public Result result => (Result)Volatile.Read(ref m_Result);
-        public long responseCode => Interlocked.Read(ref m_ResponseCode);
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET", null, null);
         /// <summary>The fields are sent url-encoded (application/x-www-form-urlencoded).</summary>
@@ -96,7 +94,6 @@ namespace UnityEngine.Networking
                 }
                 using var resp = await client.SendAsync(msg, token).ConfigureAwait(false);
                 byte[] data = await resp.Content.ReadAsByteArrayAsync(token).ConfigureAwait(false);
-                Interlocked.Exchange(ref m_ResponseCode, (long)resp.StatusCode);
                 if (downloadHandler != null) { downloadHandler.m_Data = data; downloadHandler.m_Done = true; }
                 if ((int)resp.StatusCode >= 400)
                 {

@@ -22,6 +22,7 @@ namespace UnityEngine
         public static int height => current.height;
         public static bool fullScreen { get; set; } = true;
         public static Resolution currentResolution => current;
+        /// <summary>Stands in for the display's modes: a fixed list.</summary>
         public static Resolution[] resolutions => new[]
         {
             new Resolution { width = 1280, height = 720, refreshRate = 60 },

@@ -72,7 +72,6 @@ namespace UnityEngine
         // ---- hierarchy
         public Transform parent { get => parentInternal; set => SetParent(value, true); }
         public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
         bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentInternal) if (ReferenceEquals(t, p)) return true; return false; }
 
