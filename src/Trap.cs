@@ -16,7 +16,8 @@ namespace Tallowmere2
 		public TrapProfile profile;
 		public Transform projectileSpawnPoint;
 		/// <summary>
-		/// Damage and shooting only happen while this sprite is on screen.
+		/// Shooting (and the elemental spinner's damage) only happens while this sprite is on screen;
+		/// ProcessCollision's damage doesn't check it.
 		/// </summary>
 		public SpriteRenderer visibilitySprite;
 		public AlterantRebuilder alterantRebuilder;
