@@ -359,6 +359,7 @@ namespace Tallowmere2
             titleScreen.SetOrigValues();
             titleScreen.OnAppAwake();
             _canvasMenu.OnAppAwake();
+            contextMenu.InitAsContextMenu();
             achievementBannerCanvas.OnAppAwake();
             controlsPanel.OnAppAwake();
             controllerDebugger.OnAppAwake();
