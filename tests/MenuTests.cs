@@ -111,15 +111,22 @@ namespace Tallowmere2.Tests
             game = Make<Game>(1);
             Fill(game._alertBox, 1);
             Fill(game._canvasMenu, 2);
-            Fill(game._canvasMenu.leftPanel.menuItemPrefab, 2);
-            game._canvasMenu.leftPanel.menuItemPrefab.inventoryItemIconObject = null;
-            game._canvasMenu.leftPanel.menuItemPrefab.categoryItem = null;
-            game._canvasMenu.leftPanel.menuItemPrefab.newGameContainer.gameObject.SetActive(false);
-            game._canvasMenu.leftPanel.menuItemPrefab.savedGameContainer.gameObject.SetActive(false);
             Fill(game.systemPlayer, 1);
             Fill(game.titleScreen, 1);
             foreach (Component part in new Component[] { game.gameCamera, game.chatPanel, game.cornerUIToggler, game.canvas_screenBounds, game.bigRoomName, game.contextMenu, game.devConsole })
                 Fill(part, 1);
+            // Each panel's item template sits under that panel, as in the scene.
+            foreach (CanvasMenuItemPanel panel in new[] { game._canvasMenu.leftPanel, game.contextMenu })
+            {
+                CanvasMenuItem template = panel.menuItemPrefab;
+                template.transform.SetParent(panel.transform);
+                template.parentPanel = panel;
+                Fill(template, 2);
+                template.inventoryItemIconObject = null;
+                template.categoryItem = null;
+                template.newGameContainer.gameObject.SetActive(false);
+                template.savedGameContainer.gameObject.SetActive(false);
+            }
             game.systemPlayer.type = PlayerType.SystemPlayer;
             // Hidden until opened, as in the scene.
             game.miniPauseMenu.gameObject.SetActive(false);
@@ -127,6 +134,8 @@ namespace Tallowmere2.Tests
             game._canvasMenu.widthEnforcer.enabled = false;
             game._canvasMenu.currentMenuFilter = null;
             game.devConsole.canvas.gameObject.SetActive(false);
+            // As Game.OnAwake does; that needs the whole scene (title screen, canvases, categories).
+            game.contextMenu.InitAsContextMenu();
             Game.Global = game;
 
             foreach (InputActionID id in Enum.GetValues(typeof(InputActionID)))
@@ -242,19 +251,19 @@ namespace Tallowmere2.Tests
         }
 
         [Fact]
-        public void AchievementFilterRowIsReachedFromTheTopOfTheListAndStepsRoundBothWays()
+        public void AchievementFilterRowIsReachedFromTheTopOfTheListStepsRoundBothWaysAndFiltersThroughItsContextMenu()
         {
             BuildScene();
             db.dict_simpleItemProfiles.Add(InventoryItemID.SimpleItem_SkullToken, Make<InventoryItemProfile>(0));
             game.account = Account.NewAccount();
-            CategoryItemGroup group = Make<CategoryItemGroup>(1);
+            CategoryItemGroup groupOne = Make<CategoryItemGroup>(1), groupTwo = Make<CategoryItemGroup>(1);
             Task one = new Task(TaskID.OneOff_HealFromLadyT, null, null, null, TaskType.OneOff, 1, InventoryItemID.Null, ElementID.Null, CreatureBodyID.Null, 0, GameSetupMode.Null, RarityID.Null, ItemTierID.Null);
             Task two = new Task(TaskID.OneOff_Rescue9Kittens, null, null, null, TaskType.OneOff, 1, InventoryItemID.Null, ElementID.Null, CreatureBodyID.Null, 0, GameSetupMode.Null, RarityID.Null, ItemTierID.Null);
             foreach (Task task in new[] { one, two })
             {
                 TaskProfile profile = Make<TaskProfile>(1);
                 profile.taskID = task.id;
-                profile.categoryItemGroup = group;
+                profile.categoryItemGroup = task == one ? groupOne : groupTwo;
                 db.dict_taskProfiles.Add(task.id, profile);
                 db.list_tasks.Add(task);
             }
@@ -262,7 +271,14 @@ namespace Tallowmere2.Tests
             achievements.OnAwake();
             Fill(db.database2.tabGroup_progress, 1);
             CanvasMenu menu = game._canvasMenu;
+            // A picked filter's legend slides along its curve; the right panel lists the selected
+            // task through its div pools.
+            Fill(menu.filterPrefab.legendPositionLerper, 1);
+            menu.filterPrefab.legendPositionLerper.curve = new AnimationCurve();
+            menu.modifierUIGroup.divPool_generic = new ModifierUIDivPool { divPrefab = Make<ModifierUIDiv>(1) };
+            menu.modifierUIGroup.divPool_horizontalLines = new ModifierUIDivPool { divPrefab = Make<ModifierUIDiv>(1) };
             db.gameState_usingMainMenu.allowMenuNavigation = true;
+            db.database2.gameState_usingContextMenu.allowMenuNavigation = true;
             new Action_ShowCanvasMenuWithCategory(achievements).ExecuteAction();
             PlayerLoop.RunFrames(60);
             Assert.Equal(2, menu.currentMenuFilters.Count);
@@ -278,6 +294,31 @@ namespace Tallowmere2.Tests
             menu.filters_navigateRight = true;
             PlayerLoop.RunFrame();
             Assert.Equal(menu.currentMenuFilters[0], menu.currentMenuFilter);
+
+            // Forward opens the row's context menu on the current filter (all groups); the next
+            // one down leaves the first group's task only.
+            menu.goForward = true;
+            PlayerLoop.RunFrame();
+            Assert.Equal(db.database2.gameState_usingContextMenu, game.GameState);
+            Assert.True(game.contextMenu.IsActive);
+            Assert.Equal(3, game.contextMenu.currentMenuItems.Count);
+            menu.moveDown = true;
+            PlayerLoop.RunFrame();
+            menu.goForward = true;
+            PlayerLoop.RunFrame();
+            Assert.False(game.contextMenu.IsActive);
+            Assert.Equal(groupOne, Assert.Single(achievements.Items).itemGroup);
+
+            // Completed, last of the status filters, leaves nothing: no task is done yet.
+            menu.filters_navigateRight = true;
+            PlayerLoop.RunFrame();
+            menu.goForward = true;
+            PlayerLoop.RunFrame();
+            menu.moveUp = true;
+            PlayerLoop.RunFrame();
+            menu.goForward = true;
+            PlayerLoop.RunFrame();
+            Assert.Empty(achievements.Items);
         }
 
         [Fact]
