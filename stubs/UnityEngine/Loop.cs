@@ -36,6 +36,7 @@ namespace UnityEngine
             try
             {
                 Time.BeginFrame(unscaledDeltaTime);
+                Input.BeginFrame();
                 SceneManagement.SceneManager.StepOperations();
                 while (posted.TryDequeue(out var a))
                 {
@@ -72,7 +73,7 @@ namespace UnityEngine
         internal static void Post(Action a) => posted.Enqueue(a);
         static readonly System.Collections.Concurrent.ConcurrentQueue<Action> posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
 
-        /// <summary>Destroys every object and restarts the clocks and the quit flag (for tests that need a clean scene).</summary>
+        /// <summary>Destroys every object and restarts the clocks, the input and the quit flag (for tests that need a clean scene).</summary>
         public static void Reset()
         {
             foreach (var go in SceneRegistry.Objects()) if (go.transform.parentInternal == null) Object.DestroyImmediate(go);
@@ -81,6 +82,7 @@ namespace UnityEngine
             coroutines.Clear(); endOfFrame.Clear(); delayed.Clear();
             Time.Reset();
             QuitRequested = false; quitSent = false;
+            Input.Reset();
         }
 
         // ---- messages

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine core, input, JSON and scene modules; UnityEngine.Events,
 // .SceneManagement, .Serialization, .SocialPlatforms, .Assertions): attributes, Debug, Application, PlayerPrefs,
-// Input (nothing pressed), Cursor, SystemInfo, Resources (no assets), scenes and events.
+// Input (keys and mouse as its driver sets them), Cursor, SystemInfo, Resources (no assets), scenes and events.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -155,29 +155,59 @@ namespace UnityEngine
         public static void Save() { }
     }
 
-    // ---- input: no keyboard, mouse, touch or axis input reaches the stand-in.
+    // ---- input: the keyboard and mouse are set by the stand-in's driver (a test, the host); no touch or axis input.
     public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
     public struct Touch
     {
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
+    /// <summary>
+    /// The driver presses and releases keys (mouse button n is KeyCode.Mouse0 + n, as in Unity), types text and
+    /// moves the mouse; each frame reads what was done before it began. A key is down on the first frame after it
+    /// is pressed, held until it is released, up on the first frame after that; typed text lasts one frame.
+    /// </summary>
     public static class Input
     {
-        public static bool anyKeyDown => false;
-        public static Vector3 mousePosition => Vector3.zero;
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>(), released = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> frameHeld = new HashSet<KeyCode>(), frameDown = new HashSet<KeyCode>(), frameUp = new HashSet<KeyCode>();
+        static string typed = "", frameTyped = "";
+        static Vector3 pointer, framePointer;
+
+        public static void PressKey(KeyCode key) { if (held.Add(key)) pressed.Add(key); }
+        public static void ReleaseKey(KeyCode key) { if (held.Remove(key)) released.Add(key); }
+        public static void TypeText(string text) => typed += text;
+        public static void MoveMouse(Vector3 position) => pointer = position;
+
+        /// <summary>Called by PlayerLoop as a frame begins.</summary>
+        internal static void BeginFrame()
+        {
+            frameHeld.Clear(); frameHeld.UnionWith(held);
+            frameDown.Clear(); frameDown.UnionWith(pressed); pressed.Clear();
+            frameUp.Clear(); frameUp.UnionWith(released); released.Clear();
+            frameTyped = typed; typed = "";
+            framePointer = pointer;
+        }
+        internal static void Reset()
+        {
+            held.Clear(); pressed.Clear(); released.Clear(); typed = ""; pointer = Vector3.zero;
+            BeginFrame();
+        }
+
+        public static bool anyKeyDown => frameDown.Count > 0;
+        public static Vector3 mousePosition => framePointer;
         public static bool mousePresent => true;
         public static Vector2 mouseScrollDelta => Vector2.zero;
         public static int touchCount => 0;
         public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
-        public static bool GetKey(KeyCode key) => false;
-        public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
+        public static bool GetKey(KeyCode key) => frameHeld.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => frameDown.Contains(key);
+        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
+        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
+        public static bool GetMouseButtonUp(int button) => frameUp.Contains(KeyCode.Mouse0 + button);
         public static float GetAxis(string axisName) => 0f;
         public static float GetAxisRaw(string axisName) => 0f;
-        public static string inputString => "";
+        public static string inputString => frameTyped;
     }
 
     public enum KeyCode
