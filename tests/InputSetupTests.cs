@@ -144,7 +144,7 @@ namespace Tallowmere2.Tests
         }
 
         [Fact]
-        public void KeyBindingsMenuListsRemappableKeysPromptsForOneAtATimeAndResetRestoresTheDefaults()
+        public void KeyBindingsMenuListsRemappableKeysBindsAPressedKeyAndResetRestoresTheDefaults()
         {
             BuildScene();
             Player player = Object.Instantiate(db.playerPrefab);
@@ -168,15 +168,28 @@ namespace Tallowmere2.Tests
             Assert.IsType<Action_ResetOptionGroup>(actions[actions.Count - 1]);
 
             // Confirming a binding listens for a key; another entry can't open a second prompt meanwhile.
-            KeyCodeBinding moveUp = player.keyboardProfile.GetKeyCodeBinding(InputActionID.Menus_MoveUp);
-            PromptFor(moveUp).ExecuteAction();
+            KeyCodeBinding chat = player.keyboardProfile.GetKeyCodeBinding(InputActionID.Chat_OpenPanel);
+            PromptFor(chat).ExecuteAction();
             PlayerLoop.RunFrames(20);
             Assert.True(db.gameState_listeningForKeyCode.IsOnStack);
             Assert.True(game._alertBox.IsShowingAlertWithID(AlertID.ListeningForKeyCode));
             PromptFor(player.keyboardProfile.GetKeyCodeBinding(InputActionID.Menus_MoveDown)).ExecuteAction();
-            Assert.Same(moveUp, db.gameState_listeningForKeyCode.keyCodeBinding);
+            Assert.Same(chat, db.gameState_listeningForKeyCode.keyCodeBinding);
+
+            // A named key pressed is bound; an arrow key, which this action refuses, is not.
+            foreach (KeyCode key in new[] { KeyCode.UpArrow, KeyCode.Y }) db.dict_keyCodes_customKeyCodes.Add(key, Make<CustomKeyCode>(1));
+            db.playerPrefab.GetInputAction(InputActionID.Chat_OpenPanel).preventArrowKeysFromBeingAssigned = true;
+            Input.PressKey(KeyCode.UpArrow);
+            PlayerLoop.RunFrames(2);
+            Assert.True(db.gameState_listeningForKeyCode.IsOnStack);
+            Input.ReleaseKey(KeyCode.UpArrow);
+            Input.PressKey(KeyCode.Y);
+            PlayerLoop.RunFrame();
+            Assert.Equal(new[] { KeyCode.Y }, chat.mainKeyCodeCombo.keyCodes);
+            Assert.False(db.gameState_listeningForKeyCode.IsOnStack);
 
             // The reset entry puts the keys back and saves the profile.
+            KeyCodeBinding moveUp = player.keyboardProfile.GetKeyCodeBinding(InputActionID.Menus_MoveUp);
             moveUp.mainKeyCodeCombo = new KeyCodeCombo(KeyCode.W);
             moveUp.altKeyCodeCombo = new KeyCodeCombo(KeyCode.I);
             actions[actions.Count - 1].ExecuteAction();

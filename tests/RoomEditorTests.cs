@@ -2,14 +2,15 @@ using System.Collections.Generic;
 using LiteNetLib.Utils;
 using UnityEngine;
 using Xunit;
+using static Tallowmere2.Tests.MenusInputScene;
 
 namespace Tallowmere2.Tests
 {
     /// <summary>
-    /// The room editor: the cells carved into a room and the bytes they travel in, and the save
-    /// menu's name check.
+    /// The room editor: the cells carved into a room under the mouse and the bytes they travel
+    /// in, and the save menu's name check.
     /// </summary>
-    public class RoomEditorTests : GameTest
+    public class RoomEditorTests : MenusInputTest
     {
         [Fact]
         public void CarvedRoom_GoesToBytesAndBackWithTheSameCells()
@@ -41,6 +42,46 @@ namespace Tallowmere2.Tests
             writer.Put(new Vector2(1, 1));
             var broken = new DungeonRoomStruct(new NetDataReader(writer.CopyData()));
             Assert.Empty(broken.wallVectors);
+        }
+
+        [Fact]
+        public void EditorStartedByItsAction_CarvesAndRestoresTheCellUnderTheHeldMouse()
+        {
+            BuildScene();
+            Fill(game._dungeonRoomEditor, 2);
+            Fill(game.dungeonRoom, 2);
+            // The room's skin, whose block and wall prefabs go back to its pools.
+            DungeonRoomSkin skin = game.dungeonRoom.skin;
+            skin.blockPrefab.skin = skin.wallPrefab.skin = skin.skirtingPrefab.parentSkin = skin;
+            skin.blockPrefab.thisCollider = skin.blockPrefab.gameObject.AddComponent<BoxCollider2D>();
+            Fill(app.currentPlatform, 1);
+            app.currentPlatform.defaultCameraSizeProfile.defaultSize = 10f;
+            DungeonRoomEditor editor = game._dungeonRoomEditor;
+            // The editor's panel sits in the screen's top left corner, as the scene lays it out.
+            editor.fullCornerPanelRectTransform.sizeDelta = new Vector2(2f, 2f);
+            editor.fullCornerPanelRectTransform.position = new Vector3(-7f, 4f, 0f);
+            // The editor edits the game's current room, room 0.
+            game.currentGameStruct = new GameStruct();
+            game.currentGameStruct.CurrentDungeonRoomNetID = EventsScene.AddRoom(game.currentGameStruct, 0).netID;
+
+            new Action_DungeonRoomEditor_StartCreatingRoom().ExecuteAction();
+            PlayerLoop.RunFrame();
+            Assert.Same(db.gameState_dungeonRoomEditor_creatingRoom, game.GameState);
+            Dictionary<Vector2, Vector2> walls = editor.room.CurrentDungeonRoomStruct.wallVectors;
+            Assert.Empty(walls);
+
+            // The mouse held over world point (4, -2), cell (2, -1), carves it; after the restore
+            // button's action it restores it.
+            Input.MoveMouse(game.MainUnityCamera.WorldToScreenPoint(new Vector3(4.3f, -2.2f, 0f)));
+            Input.PressKey(KeyCode.Mouse0);
+            PlayerLoop.RunFrame();
+            Assert.Equal(new[] { new Vector2(2, -1) }, walls.Keys);
+            Assert.Equal(8, editor.room.blockVectors.Count);
+            editor.restoreWallsButton.action.ExecuteAction();
+            PlayerLoop.RunFrame();
+            Assert.Empty(walls);
+            Assert.Empty(editor.room.blockVectors);
+            Assert.DoesNotContain(exceptions, e => e.Contains("DungeonRoomEditor"));
         }
 
         [Fact]
