@@ -2,7 +2,7 @@
 //
 // PlayerLoop is the stand-in's host loop, the part of Unity that drives the scripts. A console program or a test
 // calls PlayerLoop.RunFrame() (one frame of FrameDuration unscaled seconds, 1/60 by default), RunFrame(seconds)
-// or RunFrames(n). Each frame: Time advances; Start for behaviours not started yet; FixedUpdate steps; Update;
+// or RunFrames(n). Each frame: Time advances and Input takes what its driver did; Start for behaviours not started yet; FixedUpdate steps; Update;
 // LateUpdate; then the objects given to Destroy are destroyed. Awake/OnEnable are sent when a
 // component is added to an active object or its object becomes active; OnDisable/OnDestroy likewise.
 // Messages are found by reflection at any access level, as Unity does. Application.Quit sets QuitRequested
@@ -34,6 +34,7 @@ namespace UnityEngine
             try
             {
                 Time.BeginFrame(unscaledDeltaTime);
+                Input.BeginFrame();
                 SceneManagement.SceneManager.StepOperations();
                 while (posted.TryDequeue(out var a))
                 {
@@ -67,7 +68,7 @@ namespace UnityEngine
         internal static void Post(Action a) => posted.Enqueue(a);
         static readonly System.Collections.Concurrent.ConcurrentQueue<Action> posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
 
-        /// <summary>Destroys every object and restarts the clocks and the quit flag (for tests that need a clean scene).</summary>
+        /// <summary>Destroys every object and restarts the clocks, the input and the quit flag (for tests that need a clean scene).</summary>
         public static void Reset()
         {
             foreach (var go in SceneRegistry.Objects()) if (go.transform.parentInternal == null) Object.DestroyImmediate(go);
@@ -76,6 +77,7 @@ namespace UnityEngine
             endOfFrame.Clear(); delayed.Clear();
             Time.Reset();
             QuitRequested = false; quitSent = false;
+            Input.Reset();
         }
 
         // ---- messages
