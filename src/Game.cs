@@ -1103,13 +1103,19 @@ namespace Tallowmere2
 
         /// <summary>
         /// The editor takes over the screen from the title screen and the menu it was launched
-        /// from. It empties the room through a game struct, so one is made if none exists.
+        /// from. It empties and carves the current room of a game struct, so one is made, with a
+        /// blank room 0 as its current room, if none exists.
         /// </summary>
         public void OnDungeonEditorStarted()
         {
             db.gameState_showingTitleScreen.RemoveFromStackIfNeeded();
             _canvasMenu.SlideDown(true);
-            if (currentGameStruct == null) currentGameStruct = new GameStruct();
+            if (currentGameStruct != null) return;
+            currentGameStruct = new GameStruct();
+            DungeonRoomStruct roomStruct = new DungeonRoomStruct(0);
+            roomStruct.AssignNewNetID(currentGameStruct.netIDDatabase, NetIDType.Master);
+            currentGameStruct.netIDDatabase.InsertDungeonRoomStruct(roomStruct);
+            currentGameStruct.CurrentDungeonRoomNetID = roomStruct.netID;
         }
 
         /// <summary>

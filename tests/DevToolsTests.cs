@@ -95,13 +95,17 @@ namespace Tallowmere2.Tests
             PlayerLoop.RunFrame();
         }
 
-        /// <summary>The key opens the bar (its own frame is held back); the words typed are searched the next frame.</summary>
+        /// <summary>
+        /// The key opens the bar (its own frame is held back); the words typed reach Input as the
+        /// next frame begins, and the player's input reads and searches them in the frame after.
+        /// </summary>
         void Open(string typed)
         {
             player.toggleDevBar.isDown = true;
             Frame();
             player.toggleDevBar.isDown = false;
-            devBar.inputPrompt.ApplyNewText(typed);
+            Input.TypeText(typed);
+            Frame();
             Frame();
         }
 

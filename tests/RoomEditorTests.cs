@@ -60,9 +60,8 @@ namespace Tallowmere2.Tests
             // The editor's panel sits in the screen's top left corner, as the scene lays it out.
             editor.fullCornerPanelRectTransform.sizeDelta = new Vector2(2f, 2f);
             editor.fullCornerPanelRectTransform.position = new Vector3(-7f, 4f, 0f);
-            // The editor edits the game's current room, room 0.
-            game.currentGameStruct = new GameStruct();
-            game.currentGameStruct.CurrentDungeonRoomNetID = EventsScene.AddRoom(game.currentGameStruct, 0).netID;
+            // No game is under way, as at the title screen.
+            game.currentGameStruct = null;
 
             new Action_DungeonRoomEditor_StartCreatingRoom().ExecuteAction();
             PlayerLoop.RunFrame();

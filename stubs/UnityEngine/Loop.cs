@@ -2,9 +2,10 @@
 //
 // PlayerLoop is the stand-in's host loop, the part of Unity that drives the scripts. A console program or a test
 // calls PlayerLoop.RunFrame() (one frame of FrameDuration unscaled seconds, 1/60 by default), RunFrame(seconds)
-// or RunFrames(n). Each frame: Time advances and Input takes what its driver did; Start for behaviours not started yet; FixedUpdate steps; Update;
-// LateUpdate; then the objects given to Destroy are destroyed. Awake/OnEnable are sent when a
-// component is added to an active object or its object becomes active; OnDisable/OnDestroy likewise.
+// or RunFrames(n). Each frame: Time advances and Input takes what its driver did; Start for behaviours not
+// started yet; FixedUpdate steps; Update; LateUpdate; then the objects given to Destroy are destroyed.
+// Awake/OnEnable are sent when a component is added to an active object or its object becomes active;
+// OnDisable/OnDestroy likewise.
 // Messages are found by reflection at any access level, as Unity does. Application.Quit sets QuitRequested
 // (and sends OnApplicationQuit once); Reset() destroys every object and restarts the clocks.
 using System;
