@@ -60,6 +60,7 @@ namespace Tallowmere2.Tests
             db2.tabGroup_merchant = Add<TabGroup>("TabGroup_Merchant");
             db2.gameState_purchasingItemFromMerchantOnline = State<GameState_PurchasingItemFromMerchantOnline>();
             db2.gameState_sellingItemToMerchantOnline = State<GameState_SellingItemToMerchantOnline>();
+            db2.gameState_viewingHighScoreCanvas = State<GameState>();
             db.gameState_network_startingServer = State<GameState>();
             db.gameState_handshakingWithServer = State<GameState_HandshakingWithServer>();
             db.gameState_initialisingAsNetworkHost = State<GameState_InitialisingAsNetworkHost>();
@@ -75,6 +76,19 @@ namespace Tallowmere2.Tests
             db.defaultLanguage.id = LanguageID.English;
             db.playerPrefab = Add<Player>("Player Prefab", false);
             db.playerPrefab.customCreaturePrefab = Add<CreaturePrefab>("Custom Creature Prefab", false);
+            db.playerPrefab.customCreaturePrefab.id = CreaturePrefabID.Custom;
+            db.dict_creaturePrefabs.Add(CreaturePrefabID.Custom, db.playerPrefab.customCreaturePrefab);
+            var body = Add<CreatureBody>("Catbeast", false);
+            body.id = CreatureBodyID.Catbeast;
+            db.dict_creatureBodies.Add(body.id, body);
+            db.faction_light = Add<Faction_Light>("Faction_Light");
+            db.faction_light.id = FactionID.Light;
+            var gameMode = Add<GameMode>("MainStory");
+            gameMode.id = GameModeID.MainStory;
+            db.gameModes.Add(db.dict_gameModes[gameMode.id] = gameMode);
+            var difficulty = Add<DifficultyMode>("Softcore");
+            difficulty.id = DifficultyModeID.Softcore;
+            db.difficultyModes.Add(db.dict_difficultyModes[difficulty.id] = difficulty);
             foreach (ChatPanelMessageType type in new[] { ChatPanelMessageType.System, ChatPanelMessageType.PlayerMessage })
             {
                 var profile = Add<ChatPanelMessageProfile>(type + " Profile");
@@ -92,6 +106,7 @@ namespace Tallowmere2.Tests
             game.systemPlayer.toggleDevBar = Off(Add<InputAction>("Toggle Dev Bar"));
             game.optionContainer = new GameObject("Options").transform;
             game.gameSetupCanvas = Add<GameSetupCanvas>("GameSetupCanvas");
+            game.highScoreCanvas = Add<HighScoreCanvas>("HighScoreCanvas", false);
             // The players' input is not read here.
             Player player = Off(Add<Player>("Player 1"));
             player.goldSyncer = Off(Add<PlayerGoldSyncer>("Gold Syncer"));
@@ -115,6 +130,11 @@ namespace Tallowmere2.Tests
             db.soundEffectInstancePrefab = Wire(Add<SoundEffectInstance>("Sound Effect Instance", false), "audioSource");
             game._canvasMenu = Wire(Add<CanvasMenu>("CanvasMenu", false), "backButton", "confirmButton");
             game.cutscene = Off(Add<Cutscene>("Cutscene"));
+            game.notificationSystem = Wire(Add<NotificationSystem>("NotificationSystem", false), "canvas", "divPrefab");
+            Wire(game.notificationSystem.divPrefab, "image", "text_title", "textComponent", "hiddenTextComponent", "canvasGroup", "rectTransform",
+                "topLeftPoint", "bottomLeftPoint", "image_titleBackground_top", "image_titleBackground_bottom", "image_bottomGlow", "whiteOverlay");
+            game.notificationSystem.divPrefab.transform.SetParent(game.notificationSystem.canvas.transform);
+            game.notificationSystem.gameObject.SetActive(true);
             game.inputPreventer = Off(Add<InputPreventer>("InputPreventer"));
 
             chatPanel = game.chatPanel = Wire(Add<ChatPanel>("ChatPanel"), "customString", "inputPrompt", "rowContainer", "text_keyCode_chat");
@@ -195,12 +215,17 @@ namespace Tallowmere2.Tests
             return true;
         }
 
-        /// <summary>The other program at the far end (a relay server or another player), polled once a frame.</summary>
+        /// <summary>The other program at the far end (a silent relay server or another player), polled once a frame.</summary>
         public RemotePeer remote;
+
+        /// <summary>The relay stand-in on 127.0.0.1, polled once a frame as its program polls it.</summary>
+        public RelayStandIn.Relay relay;
+        public int relayPort;
 
         void Frame()
         {
             PlayerLoop.RunFrame();
+            relay?.PollEvents();
             remote?.manager.PollEvents();
             Thread.Sleep(2);
         }
@@ -230,13 +255,30 @@ namespace Tallowmere2.Tests
             game.ConnectToRelayServer(network.clientIntention_connectingToRelayServerAsHost);
         }
 
-        /// <summary>Hosts on a relay server that another program runs here, and waits until it has received the handshake.</summary>
-        public byte[] HostOnARemoteRelayServer()
+        /// <summary>Starts the relay stand-in on a free port of 127.0.0.1.</summary>
+        public void StartTheRelay()
         {
-            remote = RemotePeer.RelayServer(FreePort(), network.RelayServerConnectionKey);
-            ConnectAsHost(remote.port);
-            Assert.True(FramesUntil(() => relayClient.IsConnectedToServer && remote.received.Count == 1), Exceptions);
-            return remote.received[0];
+            relay = new RelayStandIn.Relay();
+            relayPort = FreePort();
+            Assert.True(relay.Start(relayPort));
+        }
+
+        /// <summary>Hosts on the relay stand-in and waits until the game it confirms is this device's current game.</summary>
+        public GameStruct HostOnTheRelay()
+        {
+            StartTheRelay();
+            ConnectAsHost(relayPort);
+            Assert.True(FramesUntil(() => game.currentGameStruct.gameName != null), Exceptions);
+            return game.currentGameStruct;
+        }
+
+        /// <summary>Another client on the relay, in place of the one before; waits until it is connected.</summary>
+        public RemotePeer ConnectToTheRelay()
+        {
+            remote?.Dispose();
+            remote = RemotePeer.Client(relayPort, network.RelayServerConnectionKey);
+            Assert.True(FramesUntil(() => remote.peer != null), Exceptions);
+            return remote;
         }
 
         public Alert CurrentAlert => game._alertBox.currentAlert;
@@ -245,24 +287,22 @@ namespace Tallowmere2.Tests
 
         public LiteNetLib.NetPeer PeerOnTheRelayServer => relayServer.dictionary_liteNetPeerIDs_networkClientStructs.Values.Single().liteNetPeer;
 
-        /// <summary>The exceptions the frames logged.</summary>
-        public string Exceptions => string.Join("\n", exceptions);
+        /// <summary>
+        /// The exceptions the frames logged, but those of a game's rooms: the relay stand-in's games
+        /// have none, so loading one stops at its first room, and a player joining it has no room
+        /// for their creature.
+        /// </summary>
+        public string Exceptions => string.Join("\n", exceptions.Where(trace => !ThrownIn(trace, typeof(Game), nameof(Game._LoadSavedGameFromGameStruct))
+            && !ThrownIn(trace, typeof(Creature), nameof(Creature.InstantiateCreature))));
+
+        static bool ThrownIn(string trace, Type type, string method) =>
+            trace.Split('\n').First(line => line.TrimStart().StartsWith("at ")).Contains(" " + type.FullName + "." + method + "(");
 
         public PlayerStruct AddPlayer(GameStruct gameStruct, ushort id, string name)
         {
             var playerStruct = new PlayerStruct(new NetID(NetIDType.Master, id), name, default, 0, gameStruct.netIDDatabase.playerStructs);
             gameStruct.netIDDatabase.playerStructs.Add(playerStruct.netID, playerStruct);
             return playerStruct;
-        }
-
-        /// <summary>
-        /// What the relay server's answer to the handshake ends: the wait for it, and the
-        /// connecting alert once the game it sends has loaded (not loaded here).
-        /// </summary>
-        public void HandshakeAnswered()
-        {
-            db.gameState_handshakingWithServer.RemoveFromStack();
-            game._alertBox.ClearAlertsWithID(AlertID.ConnectingToServer);
         }
 
         /// <summary>Gives the string ID its English text, as the language table does.</summary>
@@ -280,7 +320,7 @@ namespace Tallowmere2.Tests
 
     /// <summary>
     /// Another program at the far end of the connection, on LiteNetLib as the game: a relay server
-    /// (this build holds the client's side of the handshake only), or another player's client.
+    /// that only takes what it is sent (it never answers), or another player's client.
     /// </summary>
     internal sealed class RemotePeer : IDisposable
     {
@@ -288,6 +328,8 @@ namespace Tallowmere2.Tests
         public readonly List<byte[]> received = new List<byte[]>();
         public LiteNetLib.NetPeer peer;
         public LiteNetLib.DisconnectInfo? disconnected;
+        /// <summary>What the far end gave with the disconnect (a relay's reason).</summary>
+        public byte[] disconnectData;
         public int port;
 
         RemotePeer(string acceptedKey)
@@ -295,7 +337,7 @@ namespace Tallowmere2.Tests
             var listener = new LiteNetLib.EventBasedNetListener();
             listener.ConnectionRequestEvent += request => request.AcceptIfKey(acceptedKey);
             listener.PeerConnectedEvent += newPeer => peer = newPeer;
-            listener.PeerDisconnectedEvent += (_, info) => disconnected = info;
+            listener.PeerDisconnectedEvent += (_, info) => { disconnected = info; disconnectData = info.AdditionalData?.GetRemainingBytes(); };
             listener.NetworkReceiveEvent += (_, reader, _, _) => { received.Add(reader.GetRemainingBytes()); reader.Recycle(); };
             manager = new LiteNetLib.NetManager(listener);
         }
@@ -324,6 +366,22 @@ namespace Tallowmere2.Tests
             peer.Send(writer, LiteNetLib.DeliveryMethod.ReliableOrdered);
         }
 
+        /// <summary>A handshake with the relay as the game's clients send it: hosting, or joining the given game.</summary>
+        public void Handshake(NetworkClientIntention intention, NetID gameNetID, string password, string name)
+        {
+            var handshake = new NetworkHandshakeStruct("1.0.0", PlatformID.Null, intention, 0, password, default, 0)
+                { existingGameNetID = gameNetID, newPlayerJoiningAccountDisplayName = name };
+            Send(Network.Global.message_handshakeWithRelayServer, handshake);
+        }
+
+        /// <summary>The relay's answer to the handshake, the first message received.</summary>
+        public NetworkConfirmation_OkayToJoinGame Confirmation()
+        {
+            var reader = new NetDataReader(received[0]);
+            Assert.Equal(Network.Global.message_handshakeWithRelayServer.HeaderByte, reader.GetByte());
+            return new NetworkConfirmation_OkayToJoinGame(reader);
+        }
+
         public void Dispose() => manager.Stop();
     }
 
@@ -334,41 +392,62 @@ namespace Tallowmere2.Tests
         public new void Dispose()
         {
             scene?.remote?.Dispose();
+            scene?.relay?.Stop();
             base.Dispose();
         }
 
         [Fact]
-        public void HostingOnARelayServer_HandshakesThenPlaysItsMessagesAndShowsThePing()
+        public void HostingOnTheRelay_ThenAPlayerJoins_ChatsAndLeaves()
+        {
+            scene = new OnlineScene();
+            GameStruct game = scene.HostOnTheRelay();
+
+            // The relay made the game of the host's game name, with this device's player as its host.
+            Assert.Equal("Test Dungeon", game.gameName);
+            PlayerStruct host = game.netIDDatabase.playerStructs.Values.Single();
+            Assert.Equal("Desktop Player", host.Name);
+            Assert.True(host.IsHostForGame(game));
+            Assert.Same(host, scene.game._humanPlayers_internal[0].playerStruct);
+
+            // A second client names a game: one the relay doesn't have, or the wrong password, is refused with its reason.
+            NetworkClientIntention joining = scene.network.clientIntention_connectingToRelayServerAsClient;
+            byte[] Refusal(NetID gameNetID, string password)
+            {
+                scene.ConnectToTheRelay().Handshake(joining, gameNetID, password, "Other");
+                Assert.True(scene.FramesUntil(() => scene.remote.disconnected != null), scene.Exceptions);
+                return scene.remote.disconnectData;
+            }
+            Assert.Equal(new[] { (byte)DisconnectReason.GameDoesNotExist }, Refusal(new NetID(NetIDType.Master, 99), "secret"));
+            Assert.Equal(new[] { (byte)DisconnectReason.IncorrectPassword }, Refusal(game.netID, "wrong"));
+
+            // With the host's password, the relay confirms the game to the joiner and tells the host.
+            scene.ConnectToTheRelay().Handshake(joining, game.netID, "secret", "Other");
+            Assert.True(scene.FramesUntil(() => scene.remote.received.Count == 1 && game.netIDDatabase.playerStructs.Count == 2), scene.Exceptions);
+            NetworkConfirmation_OkayToJoinGame confirmation = scene.remote.Confirmation();
+            Assert.Equal((game.netID, host.netID), (confirmation.gameStruct.netID, confirmation.gameStruct.hostPlayerNetID));
+            Assert.Equal("Other", confirmation.gameStruct.netIDDatabase.GetPlayerStruct(confirmation.newPlayerNetID).Name);
+            Assert.Equal("Other", game.netIDDatabase.GetPlayerStruct(confirmation.newPlayerNetID).Name);
+
+            // A chat line passes through the relay to the host's chat panel.
+            scene.remote.Send(scene.network.message_createChatMessage, new ChatPanelMessageStruct(ChatPanelMessageType.PlayerMessage, confirmation.newPlayerNetID, "hello"));
+            Assert.True(scene.FramesUntil(() => scene.ChatLines.Contains("hello")), scene.Exceptions);
+
+            // The joiner leaves: the relay tells the host, which takes its player out of the game.
+            scene.remote.Dispose();
+            Assert.True(scene.FramesUntil(() => game.netIDDatabase.playerStructs.Count == 1), scene.Exceptions);
+            Assert.Equal("", scene.Exceptions);
+        }
+
+        [Fact]
+        public void AnOnlineHost_ColoursThePingBarWithTheLatencyToTheRelay()
         {
             scene = new OnlineScene();
             SystemInfoPanel systemInfoPanel = scene.game.systemInfoPanel;
             typeof(SystemInfoPanel).GetField("pingColor_green", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(systemInfoPanel, Color.green);
             var pingBar = (Image)typeof(SystemInfoPanel).GetField("pingBar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(systemInfoPanel);
-            byte[] handshake = scene.HostOnARemoteRelayServer();
+            scene.HostOnTheRelay();
 
-            Assert.Same(scene.relayClient, scene.device.currentGameClient);
-            Assert.True(scene.device.IsOnline);
-            Assert.True(scene.db.gameState_handshakingWithServer.IsOnStack);
-            // What the relay server reads: the host's version, intention, game name and password.
-            var reader = new NetDataReader(handshake);
-            Assert.Equal(scene.network.message_handshakeWithRelayServer.HeaderByte, reader.GetByte());
-            var handshakeStruct = new NetworkHandshakeStruct(reader);
-            Assert.Equal("1.0.0", handshakeStruct.versionString);
-            Assert.Same(scene.network.clientIntention_connectingToRelayServerAsHost, handshakeStruct.clientIntention);
-            Assert.Equal("Test Dungeon", handshakeStruct.gameName);
-            Assert.Equal("secret", handshakeStruct.password);
-            Assert.Equal("Desktop Player", handshakeStruct.newPlayerJoiningAccountDisplayName);
-            Assert.Equal(0, reader.AvailableBytes);
-
-            // A chat line from another player of the game, passed on by the relay server, is shown.
-            PlayerStruct other = scene.AddPlayer(scene.game.currentGameStruct, 2, "Other");
-            scene.remote.Send(scene.network.message_createChatMessage, new ChatPanelMessageStruct(ChatPanelMessageType.PlayerMessage, other.netID, "hello"));
-
-            Assert.True(scene.FramesUntil(() => scene.ChatLines.Contains("hello")), scene.Exceptions);
-            Assert.Equal("hello", scene.chatPanel.currentRows.Single().text_nameAndMessage_visible.text);
-
-            // The latency to the relay server colours the ping bar (green up to 100 ms).
-            scene.HandshakeAnswered();
+            // Green up to 100 ms.
             Assert.True(scene.FramesUntil(() => pingBar.color == Color.green), scene.Exceptions);
             Assert.Equal("", scene.Exceptions);
         }
@@ -427,22 +506,17 @@ namespace Tallowmere2.Tests
         {
             scene = new OnlineScene();
             scene.SetString("DisconnectReason_IncorrectPassword", "Incorrect password.");
-            scene.remote = RemotePeer.RelayServer(OnlineScene.FreePort(), scene.network.RelayServerConnectionKey);
-            var relayServer = new RelayServerStruct { address = "127.0.0.1", port = (ushort)scene.remote.port };
-            var heartbeat = new GameHeartbeat(new GameStruct { gameName = "Locked" }, relayServer, "1.0.0", "right");
+            // Another player hosts a game with a password on the relay; the game list names it.
+            scene.StartTheRelay();
+            scene.ConnectToTheRelay().Handshake(scene.network.clientIntention_connectingToRelayServerAsHost, NetID.zero, "right", "Other");
+            Assert.True(scene.FramesUntil(() => scene.remote.received.Count == 1), scene.Exceptions);
+            var relayServer = new RelayServerStruct { address = "127.0.0.1", port = (ushort)scene.relayPort };
+            var heartbeat = new GameHeartbeat(scene.remote.Confirmation().gameStruct, relayServer, "1.0.0", "right");
             // What the password prompt leaves once the player has typed and confirmed.
             scene.network.customString_joinGame_password.theString = "wrong";
             new Action_JoinInternetGame(heartbeat, false).ExecuteAction();
 
-            Assert.True(scene.FramesUntil(() => scene.relayClient.IsConnectedToServer && scene.remote.received.Count == 1), scene.Exceptions);
-            var reader = new NetDataReader(scene.remote.received[0]);
-            reader.GetByte();
-            var handshake = new NetworkHandshakeStruct(reader);
-            Assert.Same(scene.network.clientIntention_connectingToRelayServerAsClient, handshake.clientIntention);
-            Assert.Equal("wrong", handshake.password);
-
-            // The relay server refuses it, giving its reason in the disconnect's data.
-            scene.remote.manager.DisconnectPeer(scene.remote.peer, new[] { (byte)DisconnectReason.IncorrectPassword });
+            // The relay refuses it, giving its reason in the disconnect's data.
             Assert.True(scene.FramesUntil(() => scene.relayClient.connectionState == NetworkClientConnectionState.NotConnected), scene.Exceptions);
             Assert.True(scene.device.IsOffline);
             Assert.EndsWith("Incorrect password.", scene.CurrentAlert.description);
@@ -453,7 +527,10 @@ namespace Tallowmere2.Tests
         public void AHandshakeLeftUnanswered_Disconnects()
         {
             scene = new OnlineScene();
-            scene.HostOnARemoteRelayServer();
+            scene.remote = RemotePeer.RelayServer(OnlineScene.FreePort(), scene.network.RelayServerConnectionKey);
+            scene.ConnectAsHost(scene.remote.port);
+            // Connected in the frame that sends the handshake, which starts the wait for the answer.
+            Assert.True(scene.FramesUntil(() => scene.relayClient.IsConnectedToServer), scene.Exceptions);
             PlayerLoop.RunFrame(4.9f);
             Assert.True(scene.relayClient.IsConnectedToServer);
 
@@ -682,8 +759,7 @@ namespace Tallowmere2.Tests
             scene = new OnlineScene();
             scene.SetString("Afk_YouHaveBeenIdleForXMinutes", "Idle for [x] minutes.");
             scene.SetString("Afk_YouHaveBeenDisconnectedDueToInactivity", "Disconnected for idling.");
-            scene.HostOnARemoteRelayServer();
-            scene.HandshakeAnswered();
+            scene.HostOnTheRelay();
 
             // Counted from going online, a moment ago.
             PlayerLoop.RunFrame(238f);
@@ -697,8 +773,8 @@ namespace Tallowmere2.Tests
 
             Assert.Equal(NetworkClientConnectionState.NotConnected, scene.relayClient.connectionState);
             Assert.True(scene.device.IsOffline);
-            Assert.Equal("Disconnected for idling.", scene.CurrentAlert.description);
-            Assert.True(scene.FramesUntil(() => scene.remote.disconnected != null), scene.Exceptions);
+            Assert.Equal("Disconnected for idling.", scene.game._alertBox.pendingAlerts.Last().description);
+            Assert.True(scene.FramesUntil(() => scene.relay.ConnectedPeersCount == 0), scene.Exceptions);
             Assert.Equal("", scene.Exceptions);
         }
 
@@ -706,24 +782,21 @@ namespace Tallowmere2.Tests
         public void StressTest_ExtraClientsJoinTheGameAndSend_UntilTheDeviceGoesOffline()
         {
             scene = new OnlineScene();
-            scene.HostOnARemoteRelayServer();
-            scene.HandshakeAnswered();
+            GameStruct game = scene.HostOnTheRelay();
+            // Another player of the game, to see what the extra clients send.
+            scene.ConnectToTheRelay().Handshake(scene.network.clientIntention_connectingToRelayServerAsClient, game.netID, "secret", "Other");
+            Assert.True(scene.FramesUntil(() => scene.remote.received.Count == 1), scene.Exceptions);
             NetworkStressTester.Create();
             NetworkStressTester tester = NetworkStressTester.Global;
             tester.totalExtraClients = 2;
             tester.OnAdvancedOptionsChanged();
 
-            Assert.True(scene.FramesUntil(() => scene.remote.manager.ConnectedPeersCount == 3
+            // Each extra client joins the host's game, then sends.
+            Assert.True(scene.FramesUntil(() => scene.remote.received.Count(bytes => bytes[0] == scene.network.message_playerJoinedGame.HeaderByte) == 2
                 && scene.remote.received.Count(bytes => bytes.Length == 1 && bytes[0] == scene.network.message_stressTesting.HeaderByte) >= 2), scene.Exceptions);
-            // Each extra client first joins the host's game.
-            byte[][] handshakes = scene.remote.received.Where(bytes => bytes[0] == scene.network.message_handshakeWithRelayServer.HeaderByte).ToArray();
-            Assert.Equal(3, handshakes.Length);
-            var reader = new NetDataReader(handshakes[2]);
-            reader.GetByte();
-            Assert.Same(scene.network.clientIntention_connectingToRelayServerAsClient, new NetworkHandshakeStruct(reader).clientIntention);
 
             new Action_Disconnect(DisconnectReason.Null).ExecuteAction();
-            Assert.True(scene.FramesUntil(() => scene.remote.manager.ConnectedPeersCount == 0), scene.Exceptions);
+            Assert.True(scene.FramesUntil(() => scene.relay.ConnectedPeersCount == 1), scene.Exceptions);
             Assert.False(tester.isRunning);
             Assert.Equal("", scene.Exceptions);
         }
