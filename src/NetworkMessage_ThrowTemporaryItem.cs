@@ -8,8 +8,12 @@ namespace Tallowmere2 {
 
 		// ================================ MESSAGE PROCESSING ================================
 		public override void ProcessReceivedPacket( NetworkPeer recipient, NetPeer sender, NetDataReader reader, GameStruct gameStruct ) {
+			ThrowTemporaryItem( new NetworkStruct_NetID_Byte_GibStruct( reader ), gameStruct );
+		}
+
+		// The thrower's own game calls this too: the throw is sent to the others only.
+		public void ThrowTemporaryItem( NetworkStruct_NetID_Byte_GibStruct networkStruct, GameStruct gameStruct ) {
 			NetIDDatabase netIDDatabase = gameStruct.netIDDatabase;
-			NetworkStruct_NetID_Byte_GibStruct networkStruct = new NetworkStruct_NetID_Byte_GibStruct( reader );
 
 			NetID creatureNetID = networkStruct.netID;
 			CreatureStruct equipperStruct = netIDDatabase.GetCreatureStruct( creatureNetID );

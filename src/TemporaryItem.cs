@@ -113,20 +113,32 @@ namespace Tallowmere2
 		}
 
 		/// <summary>
-		/// Runs each frame in place of the main item's update while the item is held: offline, the
-		/// attack button of a player's creature throws it.
+		/// Runs each frame in place of the main item's update while the item is held: the attack
+		/// button of a player's creature throws it. Online, a creature this device controls sends the
+		/// throw, with a new struct for the item's gib, and its own game does what the message does.
 		/// </summary>
 		public void OnCreatureBodyUpdate(CreatureBody body)
 		{
 			Creature creature = body.creature;
-			if(!creature || !creature.player || device.IsOnline)
+			if(!creature || !creature.player || !body.attackIsDown)
 				return;
 
-			if(body.attackIsDown)
+			if(device.IsOnline)
 			{
-				CreateGibAndThrowGib_OfflineOnly(body, TemporaryItemThrowEvent.FullThrow);
-				creature.creatureStruct.UnassignTemporaryItem(true);
+				if(!creature.IsControlledByDevice)
+					return;
+				GameStruct gameStruct = game.currentGameStruct;
+				GibStruct gibStruct = new GibStruct(gibPrefab, true, null);
+				gibStruct.AssignNewNetID(gameStruct.netIDDatabase, gibStruct.AppropriateNetIDType);
+				gibStruct.parentDungeonRoomNetID = gameStruct.CurrentDungeonRoomNetID;
+				var info = new NetworkStruct_NetID_Byte_GibStruct(creature.creatureStruct.netID, (byte)TemporaryItemThrowEvent.FullThrow, gibStruct);
+				network.message_throwTemporaryItem.SendToServer(info);
+				network.message_throwTemporaryItem.ThrowTemporaryItem(info, gameStruct);
+				return;
 			}
+
+			CreateGibAndThrowGib_OfflineOnly(body, TemporaryItemThrowEvent.FullThrow);
+			creature.creatureStruct.UnassignTemporaryItem(true);
 		}
 	}
 }

@@ -439,6 +439,76 @@ namespace Tallowmere2.Tests
         }
 
         [Fact]
+        public void OnlineAHeldKeysThrowIsSentToTheOthers_AndAReceivedThrowMakesItsHolderDropIt()
+        {
+            scene = new OnlineScene();
+            GameStruct game = scene.HostOnTheRelay();
+            scene.ConnectToTheRelay().Handshake(scene.network.clientIntention_connectingToRelayServerAsClient, game.netID, "secret", "Other");
+            Assert.True(scene.FramesUntil(() => scene.remote.received.Count == 1 && game.netIDDatabase.playerStructs.Count == 2), scene.Exceptions);
+            NetID otherNetID = scene.remote.Confirmation().newPlayerNetID;
+
+            // A key, the gib it turns back into, and the room that gibs go into.
+            var gibs = new GameObject("Gibs").AddComponent<GibContainer>();
+            var keyGib = new GameObject("Key Gib").AddComponent<Gib>();
+            keyGib.id = GibID.Key_Yellow;
+            keyGib.thisRigidbody = keyGib.gameObject.AddComponent<Rigidbody2D>();
+            keyGib.transform.SetParent(gibs.transform);
+            gibs.RebuildForDatabase(scene.db);
+            scene.game.dungeonRoom = new GameObject("DungeonRoom").AddComponent<DungeonRoom>();
+            scene.game.dungeonRoom.enabled = false;
+            scene.game.dungeonRoom.gibContainer = scene.game.dungeonRoom.transform;
+            var key = new GameObject("Key").AddComponent<TemporaryItem>();
+            key.id = TemporaryItemID.Key;
+            key.gibPrefab = keyGib;
+            // Each player's creature, in the room, holding the key.
+            Creature Holding(PlayerStruct playerStruct, Player player)
+            {
+                var gameObject = new GameObject(playerStruct.Name);
+                gameObject.SetActive(false);
+                Creature creature = gameObject.AddComponent<Creature>();
+                creature.body = gameObject.AddComponent<CreatureBody>();
+                creature.body.creature = creature;
+                creature.body.hopper = gameObject.AddComponent<CreatureBodyHopper>();
+                creature.body.temporaryItemPoint = creature.transform;
+                creature.body.flipper = gameObject.AddComponent<Flipper>();
+                creature.ai = gameObject.AddComponent<CreatureAI>();
+                creature.ai.enabled = false;
+                creature.player = player;
+                creature.creatureStruct = playerStruct.CreatureStruct;
+                creature.creatureStruct.creature = creature;
+                creature.creatureStruct.currentTemporaryItemPrefab = key;
+                creature.HoldTemporaryItemIfNeeded();
+                return creature;
+            }
+            Player player = scene.game._humanPlayers_internal[0];
+            player.attack = new GameObject("Attack").AddComponent<InputAction>();
+            Creature host = Holding(player.playerStruct, player);
+            Creature other = Holding(game.netIDDatabase.GetPlayerStruct(otherNetID), null);
+
+            // The host's attack throws its key: its own game drops it, and the others are sent the throw.
+            host.body.attackIsDown = true;
+            host.instantiatedTemporaryItem.OnCreatureBodyUpdate(host.body);
+            Assert.Null(host.instantiatedTemporaryItem);
+            byte throwHeader = scene.network.message_throwTemporaryItem.HeaderByte;
+            Assert.True(scene.FramesUntil(() => scene.remote.received.Any(bytes => bytes[0] == throwHeader)), scene.Exceptions);
+            var reader = new NetDataReader(scene.remote.received.Last(bytes => bytes[0] == throwHeader));
+            reader.GetByte();
+            var thrown = new NetworkStruct_NetID_Byte_GibStruct(reader);
+            Assert.Equal(host.creatureStruct.netID, thrown.netID);
+            Assert.Equal((byte)TemporaryItemThrowEvent.FullThrow, thrown.Byte);
+            Assert.Equal(GibID.Key_Yellow, thrown.gibStruct.id);
+            Assert.NotNull(game.netIDDatabase.GetGibStruct(thrown.gibStruct.netID));
+
+            // The other player's throw, passed on by the relay, makes its creature drop the key here.
+            thrown.netID = other.creatureStruct.netID;
+            thrown.gibStruct.netID = new NetID(NetIDType.Temp, 99);
+            scene.remote.Send(scene.network.message_throwTemporaryItem, thrown);
+            Assert.True(scene.FramesUntil(() => !other.instantiatedTemporaryItem), scene.Exceptions);
+            Assert.NotNull(game.netIDDatabase.GetGibStruct(thrown.gibStruct.netID));
+            Assert.Equal("", scene.Exceptions);
+        }
+
+        [Fact]
         public void AnOnlineHost_ColoursThePingBarWithTheLatencyToTheRelay()
         {
             scene = new OnlineScene();
