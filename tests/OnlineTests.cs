@@ -281,6 +281,14 @@ namespace Tallowmere2.Tests
             return remote;
         }
 
+        /// <summary>A second client, the test's own, joins the hosted game with its password; waits until the relay has confirmed it and the host knows of it.</summary>
+        public NetworkConfirmation_OkayToJoinGame JoinTheHostedGame(GameStruct hosted)
+        {
+            ConnectToTheRelay().Handshake(network.clientIntention_connectingToRelayServerAsClient, hosted.netID, "secret", "Other");
+            Assert.True(FramesUntil(() => remote.received.Count == 1 && hosted.netIDDatabase.playerStructs.Count == 2), Exceptions);
+            return remote.Confirmation();
+        }
+
         public Alert CurrentAlert => game._alertBox.currentAlert;
 
         public bool ServerHasTheClient => relayServer.dictionary_liteNetPeerIDs_networkClientStructs.Count == 1;
@@ -421,9 +429,7 @@ namespace Tallowmere2.Tests
             Assert.Equal(new[] { (byte)DisconnectReason.IncorrectPassword }, Refusal(game.netID, "wrong"));
 
             // With the host's password, the relay confirms the game to the joiner and tells the host.
-            scene.ConnectToTheRelay().Handshake(joining, game.netID, "secret", "Other");
-            Assert.True(scene.FramesUntil(() => scene.remote.received.Count == 1 && game.netIDDatabase.playerStructs.Count == 2), scene.Exceptions);
-            NetworkConfirmation_OkayToJoinGame confirmation = scene.remote.Confirmation();
+            NetworkConfirmation_OkayToJoinGame confirmation = scene.JoinTheHostedGame(game);
             Assert.Equal((game.netID, host.netID), (confirmation.gameStruct.netID, confirmation.gameStruct.hostPlayerNetID));
             Assert.Equal("Other", confirmation.gameStruct.netIDDatabase.GetPlayerStruct(confirmation.newPlayerNetID).Name);
             Assert.Equal("Other", game.netIDDatabase.GetPlayerStruct(confirmation.newPlayerNetID).Name);
@@ -443,9 +449,7 @@ namespace Tallowmere2.Tests
         {
             scene = new OnlineScene();
             GameStruct game = scene.HostOnTheRelay();
-            scene.ConnectToTheRelay().Handshake(scene.network.clientIntention_connectingToRelayServerAsClient, game.netID, "secret", "Other");
-            Assert.True(scene.FramesUntil(() => scene.remote.received.Count == 1 && game.netIDDatabase.playerStructs.Count == 2), scene.Exceptions);
-            NetID otherNetID = scene.remote.Confirmation().newPlayerNetID;
+            NetID otherNetID = scene.JoinTheHostedGame(game).newPlayerNetID;
 
             // A key, the gib it turns back into, and the room that gibs go into.
             var gibs = new GameObject("Gibs").AddComponent<GibContainer>();
@@ -854,8 +858,7 @@ namespace Tallowmere2.Tests
             scene = new OnlineScene();
             GameStruct game = scene.HostOnTheRelay();
             // Another player of the game, to see what the extra clients send.
-            scene.ConnectToTheRelay().Handshake(scene.network.clientIntention_connectingToRelayServerAsClient, game.netID, "secret", "Other");
-            Assert.True(scene.FramesUntil(() => scene.remote.received.Count == 1), scene.Exceptions);
+            scene.JoinTheHostedGame(game);
             NetworkStressTester.Create();
             NetworkStressTester tester = NetworkStressTester.Global;
             tester.totalExtraClients = 2;
