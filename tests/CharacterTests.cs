@@ -135,13 +135,6 @@ namespace Tallowmere2.Tests
             vessel.potionBehaviour = vessel.gameObject.AddComponent<PotionBehaviour_Vessel>();
             db.dict_simpleItemProfiles.Add(InventoryItemID.Vessel, vessel);
         }
-
-        public static SeedFactory Seed(int seed)
-        {
-            var sf = new SeedFactory();
-            sf.Init(seed);
-            return sf;
-        }
     }
 
     public class CharacterTests : GameTest
@@ -183,7 +176,7 @@ namespace Tallowmere2.Tests
             var scene = new CharacterScene();
             var combo = new RarityTierCombo(RarityTierComboID.Null, scene.tier1, scene.rarity3);
             ShieldStruct shield = scene.NewShield(30, scene.rarity3);
-            SeedFactory seed = CharacterScene.Seed(5);
+            SeedFactory seed = EventsScene.Seed(5);
             foreach (ItemModifier prototype in scene.db.dict_itemModifiers.Values)
             {
                 shield.AddOrReplaceItemModifier(prototype.NewFromRolling(combo, seed));
@@ -218,8 +211,8 @@ namespace Tallowmere2.Tests
             {
                 ShieldStruct a = scene.NewShield(30, scene.rarity3);
                 ShieldStruct b = scene.NewShield(30, scene.rarity3);
-                a.RollItemModifiers(CharacterScene.Seed(seed));
-                b.RollItemModifiers(CharacterScene.Seed(seed));
+                a.RollItemModifiers(EventsScene.Seed(seed));
+                b.RollItemModifiers(EventsScene.Seed(seed));
 
                 Assert.Equal(4, a.itemModifiers.Count);
                 Assert.Equal(a.itemModifiers.Keys, b.itemModifiers.Keys);
@@ -252,8 +245,8 @@ namespace Tallowmere2.Tests
                 player.AcquireOrEquipInventoryItemStruct(item);
                 return item;
             }
-            SimpleItemStruct potion = Give(new SimpleItemStruct(new VesselStruct(VesselIntensity.Weak, VesselExtensionID.Null, CharacterScene.Seed(1))));
-            Give(new SimpleItemStruct(new VesselStruct(VesselIntensity.Weak, VesselExtensionID.Null, CharacterScene.Seed(1))));
+            SimpleItemStruct potion = Give(new SimpleItemStruct(new VesselStruct(VesselIntensity.Weak, VesselExtensionID.Null, EventsScene.Seed(1))));
+            Give(new SimpleItemStruct(new VesselStruct(VesselIntensity.Weak, VesselExtensionID.Null, EventsScene.Seed(1))));
             SimpleItemStruct other = Give(new SimpleItemStruct(InventoryItemID.SimpleItem_RuneShard));
             Assert.Equal(2, potion.Quantity);
             Assert.Single(player.inventoryStruct.GetPotionStructs(iddb));
@@ -272,7 +265,7 @@ namespace Tallowmere2.Tests
 
             player.currentHealth = 4;
             RoomModifier.RebuildRoomModifiersForDatabase(scene.db);
-            scene.room.AddRoomModifierAndRollCustomData(scene.db.GetRoomModifier(RoomModifierID.NoHealing), CharacterScene.Seed(1));
+            scene.room.AddRoomModifierAndRollCustomData(scene.db.GetRoomModifier(RoomModifierID.NoHealing), EventsScene.Seed(1));
             Assert.False(potion.CanBeConsumedRightNow(false, out why));
             Assert.Equal(ConsumptionAvailability.RoomDoesNotAllowHealing, why);
         }
@@ -284,7 +277,7 @@ namespace Tallowmere2.Tests
             CreatureStruct player = scene.AddCreature(CreatureBodyID.CrescentWarrior, 0, "P1");
             player.AlterantTracker.maxHealth = 20;
             player.currentHealth = 3;
-            player.seedFactory_rewards = CharacterScene.Seed(1);
+            player.seedFactory_rewards = EventsScene.Seed(1);
             Journal journal = player.Journal;
 
             // Level 1 needs 10 souls.

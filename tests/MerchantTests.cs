@@ -141,7 +141,7 @@ namespace Tallowmere2.Tests
             CreatureStruct merchant = AddMerchant();
             CreatureStruct player = AddPlayer(1000);
             NetIDDatabase iddb = scene.gameStruct.netIDDatabase;
-            var stock = new SimpleItemStruct(new VesselStruct(VesselIntensity.Weak, VesselExtensionID.Null, CharacterScene.Seed(1)));
+            var stock = new SimpleItemStruct(new VesselStruct(VesselIntensity.Weak, VesselExtensionID.Null, EventsScene.Seed(1)));
             stock.AssignNewNetID(iddb, NetIDType.Master);
             iddb.InsertInventoryItemStruct(stock);
             stock.Quantity = 99;
