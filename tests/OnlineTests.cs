@@ -296,9 +296,9 @@ namespace Tallowmere2.Tests
         public LiteNetLib.NetPeer PeerOnTheRelayServer => relayServer.dictionary_liteNetPeerIDs_networkClientStructs.Values.Single().liteNetPeer;
 
         /// <summary>
-        /// The exceptions the frames logged, but those of a game's rooms: the relay stand-in's games
-        /// have none, so loading one stops at its first room, and a player joining it has no room
-        /// for their creature.
+        /// The exceptions the frames logged, but those of a game's rooms: the scene has none of a
+        /// room's objects, so loading a game stops at the transition to its first room, and a
+        /// player joining it has no room for their creature.
         /// </summary>
         public string Exceptions => string.Join("\n", exceptions.Where(trace => !ThrownIn(trace, typeof(Game), nameof(Game._LoadSavedGameFromGameStruct))
             && !ThrownIn(trace, typeof(Creature), nameof(Creature.InstantiateCreature))));
@@ -416,6 +416,7 @@ namespace Tallowmere2.Tests
             Assert.Equal("Desktop Player", host.Name);
             Assert.True(host.IsHostForGame(game));
             Assert.Same(host, scene.game._humanPlayers_internal[0].playerStruct);
+            Assert.Equal(0, game.CurrentDungeonRoomStruct.RoomNumber);
 
             // A second client names a game: one the relay doesn't have, or the wrong password, is refused with its reason.
             NetworkClientIntention joining = scene.network.clientIntention_connectingToRelayServerAsClient;
@@ -433,6 +434,7 @@ namespace Tallowmere2.Tests
             Assert.Equal((game.netID, host.netID), (confirmation.gameStruct.netID, confirmation.gameStruct.hostPlayerNetID));
             Assert.Equal("Other", confirmation.gameStruct.netIDDatabase.GetPlayerStruct(confirmation.newPlayerNetID).Name);
             Assert.Equal("Other", game.netIDDatabase.GetPlayerStruct(confirmation.newPlayerNetID).Name);
+            Assert.Equal(0, confirmation.gameStruct.CurrentDungeonRoomStruct.RoomNumber);
 
             // A chat line passes through the relay to the host's chat panel.
             scene.remote.Send(scene.network.message_createChatMessage, new ChatPanelMessageStruct(ChatPanelMessageType.PlayerMessage, confirmation.newPlayerNetID, "hello"));

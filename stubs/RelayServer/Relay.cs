@@ -1,8 +1,9 @@
 // Stand-in for the relay server program that online co-op goes through, which is not among the
-// game's files. It runs no game: no rooms, creatures, merchant or any other server answer. It
-// keeps the games that hosts make, admits players into them, and passes on what each peer sends
-// to the other peers of its game, on 127.0.0.1 only. Handshakes, games, players and the messages
-// it makes are the game's own structs.
+// game's files. It runs no game: a game it makes has one blank room 0, its current room, and no
+// creatures, merchant or any other server answer. It keeps the games that hosts make, admits
+// players into them, and passes on what each peer sends to the other peers of its game, on
+// 127.0.0.1 only. Handshakes, games, rooms, players and the messages it makes are the game's own
+// structs.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -65,6 +66,11 @@ namespace RelayStandIn
                 Database db = Database.Global;
                 gameStruct = new GameStruct { gameName = handshake.gameName, password = handshake.password, gameMode = db.gameModes[0], difficultyMode = db.difficultyModes[0] };
                 gameStruct.AssignNewNetID(gameNetIDs, NetIDType.Master);
+                // A blank room 0 as its current room, as Game.OnDungeonEditorStarted makes one; nothing is made in it.
+                DungeonRoomStruct roomStruct = new DungeonRoomStruct(0);
+                roomStruct.AssignNewNetID(gameStruct.netIDDatabase, NetIDType.Master);
+                gameStruct.netIDDatabase.InsertDungeonRoomStruct(roomStruct);
+                gameStruct.CurrentDungeonRoomNetID = roomStruct.netID;
                 games.Add(gameStruct);
             }
             else
