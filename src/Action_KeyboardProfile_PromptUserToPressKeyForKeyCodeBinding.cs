@@ -14,7 +14,7 @@ namespace Tallowmere2{
 
 
 		public override string Title=>new StringBuilder( keyCodeBinding.ActionName ).Add( game.CurrentLanguage.colon ).ToString();
-		public override string RightPanelTitle=>new StringBuilder( Title ).Add( " ").Add( keyCodeBinding.mainKeyCodeCombo.GetLocalisedName( doWrapping:false ).WrapAsWhite() ).ToString();
+		public override string RightPanelTitle=>new StringBuilder( Title ).Add( " ").Add( ( keyCodeBinding.mainKeyCodeCombo==null ? new StringBuilder( "<" ).Add( GetString("COMMON_Unassigned") ).Add( ">" ).ToString() : keyCodeBinding.mainKeyCodeCombo.GetLocalisedName( doWrapping:false ) ).WrapAsWhite() ).ToString();
 		public override bool UsesRightAlignedText=>true;
 		public override string RightAlignedText{
 			get{
@@ -37,7 +37,7 @@ namespace Tallowmere2{
 					// localised text, not colour tags.
 					bool _doWrapping=false;
 					var defaultBinding=keyCodeBinding.DefaultKeyCodeBinding.mainKeyCodeCombo.GetLocalisedName( doWrapping:_doWrapping );
-					var currentBinding=keyCodeBinding.mainKeyCodeCombo.GetLocalisedName( doWrapping:_doWrapping );
+					var currentBinding=keyCodeBinding.mainKeyCodeCombo==null ? null : keyCodeBinding.mainKeyCodeCombo.GetLocalisedName( doWrapping:_doWrapping );
 
 					// The comparison is on localised names, so two combos with the same display
 					// name count as unchanged.

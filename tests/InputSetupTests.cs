@@ -197,6 +197,18 @@ namespace Tallowmere2.Tests
             Assert.Equal(new[] { KeyCode.W }, moveUp.altKeyCodeCombo.keyCodes);
             Assert.True(player.keyboardProfile.ShouldBeSavedToDisk);
             Assert.True(System.IO.File.Exists(Path.Combine(dataPath, "Options.t2")), string.Join("\n", exceptions));
+
+            // A key the options file left unassigned reads so on the right panel when its entry is highlighted.
+            KeyCodeBinding controlsPanel = player.keyboardProfile.GetKeyCodeBinding(InputActionID.ToggleControlsPanel);
+            controlsPanel.mainKeyCodeCombo = null;
+            // The right panel's pools hold their templates, as in the scene; opening the menu highlights the first entry.
+            Fill(game._canvasMenu.modifierUIGroup.divPool_generic, 1);
+            Fill(game._canvasMenu.modifierUIGroup.divPool_horizontalLines, 1);
+            new Action_ShowCanvasMenuWithCategory(category).ExecuteAction();
+            PlayerLoop.RunFrames(60);
+            Assert.Same(PromptFor(controlsPanel), category.SelectedItem.Action);
+            Assert.Contains("<" + db._GetString("COMMON_Unassigned") + ">", game._canvasMenu.rightPanelTitleText.text);
+            Assert.Contains("F1", game._canvasMenu.rightPanelDescriptionText.text);
         }
     }
 }
