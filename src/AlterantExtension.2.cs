@@ -296,9 +296,9 @@ namespace Tallowmere2
 
         public static void DoKatanaTeleport(Creature creature, Vector2 fromPosition, Vector2 toPosition, float facePositionX)
         {
-            // Facing is derived from the landing spot versus the face position, and the same flag
-            // goes to the server and to the trail.
-            bool facingLeft = (facePositionX > toPosition.x);
+            // Facing is derived from the landing spot versus the face position. The trail takes
+            // this flag; the server takes its inverse, which it reads as facing right.
+            bool facingLeft = (facePositionX < toPosition.x);
 
             // Notify server.
             CreatureStruct creatureStruct = creature.creatureStruct;
@@ -306,7 +306,7 @@ namespace Tallowmere2
             // teleport.
             if (Device.Global.IsOnline && creature.IsControlledByDevice)
             {
-                var netStruct = new NetworkStruct_NetID_Vector2_Bool(creatureStruct.netID, toPosition, facingLeft);
+                var netStruct = new NetworkStruct_NetID_Vector2_Bool(creatureStruct.netID, toPosition, !facingLeft);
                 Network.Global.message_makeCreatureDoKatanaTeleport.SendToServer(netStruct);
             }
 
