@@ -33,8 +33,9 @@ namespace Tallowmere2
 
         public void QueueForRebuilding(AlterantRebuildFilter newFilter)
         {
-            // A newer queue request replaces the pending filter instead of merging with it.
-            filter = new AlterantRebuildFilter(newFilter);
+            // A newer queue request merges its flags into the pending filter.
+            filter.makeCurrentHealthEqualMaxHealth |= newFilter.makeCurrentHealthEqualMaxHealth;
+            filter.updateHudForEverything |= newFilter.updateHudForEverything;
             this.EnableBehaviourIfNeeded();
         }
 
