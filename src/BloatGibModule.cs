@@ -49,6 +49,11 @@ namespace Tallowmere2
             }
         }
 
+        private bool IsIgnoredCreature(Creature creature)
+        {
+            return creature && Physics2D.GetIgnoreCollision(circleCollider, creature.body.MainCreatureCollider.thisCollider);
+        }
+
         private void ResetPurpleParticleTimer()
         {
             // 20 per second gives one purple particle every 0.05 s; green at 8 per second gives
@@ -131,6 +136,9 @@ namespace Tallowmere2
                             //skip this collider if the creature is not alive...
                             if (!potentialHitCreature.IsAlive) { continue; }
 
+                            //skip creatures whose collision with the blob is ignored (players)...
+                            if (IsIgnoredCreature(potentialHitCreature)) { continue; }
+
                             //shield block check...
                             //...shield and ready to hit, hit...
                             if (potentialHitCreature.CanBlockDamageFromXPosition(currentPosition.x) && timer_hitDelay.IsDone)
@@ -157,6 +165,9 @@ namespace Tallowmere2
                             if (timer_hitDelay.IsDone)
                             {
                                 hitShield = leCollider.GetComponent<Shield>();
+
+                                //skip shields of creatures whose collision with the blob is ignored (players)...
+                                if (IsIgnoredCreature(hitShield.ParentCreature)) { continue; }
 
                                 //no need to null check here...
                                 //collision checks are using a specific layer just for shields...

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine 2D physics module): no physics engine. Bodies and colliders hold what is
-// set on them; a body's position and rotation are its transform's. Physics2D queries find nothing.
+// set on them; a body's position and rotation are its transform's. Physics2D queries find nothing; pairs of
+// colliders set to ignore each other are remembered.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -108,7 +110,13 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = -5;
         public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
         public static void SyncTransforms() { }
-        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true) { }
+        static readonly HashSet<(Collider2D, Collider2D)> ignoredPairs = new HashSet<(Collider2D, Collider2D)>();
+        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true)
+        {
+            if (ignore) { ignoredPairs.Add((collider1, collider2)); ignoredPairs.Add((collider2, collider1)); }
+            else { ignoredPairs.Remove((collider1, collider2)); ignoredPairs.Remove((collider2, collider1)); }
+        }
+        public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2) => ignoredPairs.Contains((collider1, collider2));
         public static bool IsTouching(Collider2D collider1, Collider2D collider2) => false;
         public static int CircleCast(Vector2 origin, float radius, Vector2 direction, ContactFilter2D contactFilter, RaycastHit2D[] results, float distance = float.PositiveInfinity) => 0;
         public static int CircleCastNonAlloc(Vector2 origin, float radius, Vector2 direction, RaycastHit2D[] results, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) => 0;
