@@ -173,6 +173,7 @@ public class CanvasMenuItem : TallowBehaviour {
 			if (Has.Length(colorString)) {
 				sb.Insert(index, colorString);
 				sb.Add("</color>");
+				textComponent.text = sb.ToString();
 			}
 
 			if (hadNewLine) {
@@ -299,6 +300,9 @@ public class CanvasMenuItem : TallowBehaviour {
 						isShowingStandardText = false;
 					} else
 						newGameContainer.SetInactiveIfNeeded();
+
+					if (!a.ShowSavedGame)
+						savedGameContainer.SetInactiveIfNeeded();
 
 					SetHeight(a.MenuItemHeight);
 
