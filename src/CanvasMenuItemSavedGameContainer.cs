@@ -118,12 +118,12 @@ namespace Tallowmere2
 			int i = 0;
             foreach ( var kvp in playerStructs)
 			{
+				if( i >= 4 ) break;
 				var creatureStruct = kvp.Value.CreatureStruct;
 				if( creatureStruct == null ) {
 					Debug.LogWarning("WARNING: CanvasMenuItemSavedGameContainer.SetLabelsAndValues: creatureStruct is null");
 				} else {
-					// Assumes no more than four players; a fifth would index past the portrait
-					// array.
+					// Only the first four players are shown; later entries are skipped above.
 					portraits[i].image.sprite = creatureStruct.creatureBodyPrefab.profile.squarePortrait;
 				}
 				i++;
