@@ -66,9 +66,9 @@ namespace Tallowmere2
             isDirty = false;
             ClearItems();
             List<File> tempSavedGameFiles = app.fileSystem.SavedGameFiles;
-            // The descending comparer puts the highest timestamp, the most recent save, first.
-            SortedList<int, File> savedGameFilesSortedByTimeLastSaved = new SortedList<int, File>(new Comparer_Descending<int>());
-            foreach(File file in tempSavedGameFiles) // first, load GameStructs from bytes in a File and store them in a SortedList
+            // Sorting descending puts the highest timestamp, the most recent save, first.
+            List<KeyValuePair<int, File>> savedGameFilesSortedByTimeLastSaved = new List<KeyValuePair<int, File>>();
+            foreach(File file in tempSavedGameFiles) // first, load GameStructs from bytes in a File and store them in a list
             {
                 try
                 {
@@ -76,7 +76,7 @@ namespace Tallowmere2
                     // others still load.
                     GameStruct gameStruct = GameStruct.NewFromUncompressedBytes(file.bytes);
                     if(gameStruct.hasBeenSet)
-                        savedGameFilesSortedByTimeLastSaved.Add(gameStruct.timestamp_lastSaved,file);
+                        savedGameFilesSortedByTimeLastSaved.Add(new KeyValuePair<int, File>(gameStruct.timestamp_lastSaved,file));
                     else
                         Debug.LogWarning("WARNING: Failed to create gameStruct from bytes for File " + file.NameWithExtension);
                 }
@@ -85,7 +85,7 @@ namespace Tallowmere2
                     Debug.LogWarning("WARNING: Failed to create gameStruct from bytes for File " + file.NameWithExtension + ". Reason: " + e.ToString());
                 }
             }
-            foreach(KeyValuePair<int,File> i in savedGameFilesSortedByTimeLastSaved) // then, create category items for each of the GameStructs
+            foreach(KeyValuePair<int,File> i in savedGameFilesSortedByTimeLastSaved.OrderByDescending(p => p.Key)) // then, create category items for each of the GameStructs
             {
                 File                    file = i.Value;
                 GameStruct      gameStruct = GameStruct.NewFromUncompressedBytes(file.bytes);

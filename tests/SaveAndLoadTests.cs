@@ -85,7 +85,8 @@ namespace Tallowmere2.Tests
         {
             BuildSaveScene();
             FileSystem fileSystem = app.fileSystem;
-            foreach (int lastSaved in new[] { 2000, 1000 })
+            // The last two are saved in the same second.
+            foreach (int lastSaved in new[] { 2000, 1000, 1000 })
             {
                 GameStruct gameStruct = NewGameStruct();
                 gameStruct.ApplyGameStructVersion();
@@ -94,18 +95,19 @@ namespace Tallowmere2.Tests
             }
             // A save cut short is not offered, and the load refuses it.
             byte[] whole = System.IO.File.ReadAllBytes(SavefilePath(1));
-            System.IO.File.WriteAllBytes(SavefilePath(3), whole[..(whole.Length - 1)]);
+            System.IO.File.WriteAllBytes(SavefilePath(4), whole[..(whole.Length - 1)]);
             fileSystem.LoadFilesFromDiskOrCloud();
-            Assert.Equal(3, fileSystem.SavedGameFiles.Count);
+            Assert.Equal(4, fileSystem.SavedGameFiles.Count);
 
             Category_Play_Load load = game.category_play_load;
             load.RebuildCategoryItemsForSavedGames();
 
-            Assert.Equal(2, load.TotalItems);
+            Assert.Equal(3, load.TotalItems);
             var newest = (Action_GameSetup_SetGameStructAsCurrentGameStructAndLoadGame)load.Items[0].Action;
             var older = (Action_GameSetup_SetGameStructAsCurrentGameStructAndLoadGame)load.Items[1].Action;
             Assert.Equal(1, newest.GameStruct.savefileID);
             Assert.Equal(2, older.GameStruct.savefileID);
+            Assert.Equal(3, ((Action_GameSetup_SetGameStructAsCurrentGameStructAndLoadGame)load.Items[2].Action).GameStruct.savefileID);
 
             older.ExecuteAction();
             Assert.Equal(2, game.currentGameStruct.savefileID);
@@ -113,7 +115,7 @@ namespace Tallowmere2.Tests
             Assert.True(db.gameState_transitioningToDungeonRoom.IsOnStack);
 
             GameStruct running = game.currentGameStruct;
-            game.LoadSavedGameFromFile(fileSystem.SavedGameFiles[2], LoadingSpeed.Regular);
+            game.LoadSavedGameFromFile(fileSystem.SavedGameFiles[3], LoadingSpeed.Regular);
             Assert.Same(running, game.currentGameStruct);
         }
 
