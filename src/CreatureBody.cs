@@ -321,7 +321,7 @@ namespace Tallowmere2
 			Vector2 from = centerPoint.position;
 			Vector2 to = from.PlusX(xOffset);
 			
-			int numHit = Physics2D.LinecastNonAlloc(from, to, results, 512);
+			int numHit = Physics2D.LinecastNonAlloc(from, to, results, 256);
 			
 			// Returns -1 when nothing lies within xOffset. Otherwise it returns the shortest hit
 			// distance over both the center-height line and the foot-height creature line.
