@@ -1355,7 +1355,7 @@ namespace Tallowmere2
             bool wasDeathstrike;
 
             // Calculate Final Damage
-            if (CanBeAffectedByDeathstrike(fromCreature) && damageBlob.isDeathstrike) // Handle deathstrike
+            if (damageBlob.isDeathstrike && CanBeAffectedByDeathstrike(fromCreature)) // Handle deathstrike
             {
                 // A deathstrike deals exactly the remaining health and skips resistances.
                 finalAmount = currentHealth;

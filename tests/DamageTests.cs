@@ -32,6 +32,10 @@ namespace Tallowmere2.Tests
             db.soundEffectInstancePrefab = sound.AddComponent<SoundEffectInstance>();
             db.soundEffectInstancePrefab.audioSource = sound.AddComponent<AudioSource>();
             db.database2.soundEffect_poisonTick = root.AddComponent<SoundEffectProfile>();
+            db.deathstrikeSound = root.AddComponent<SoundEffectProfile>();
+            game.flashOfLightParticles = root.AddComponent<ParticleSystem>();
+            typeof(Game).GetField("deathstrikeParticles", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(game, root.AddComponent<ParticleSystem>());
+            game.queuedCreatureSlayer = root.AddComponent<QueuedCreatureSlayer>();
             db.element_physical = root.AddComponent<Element_Physical>();
             db.element_physical.id = ElementID.Physical;
             db.element_fire = root.AddComponent<Element_Fire>();
@@ -82,6 +86,13 @@ namespace Tallowmere2.Tests
             for (; seconds > 0f; seconds -= 0.25f) { PlayerLoop.RunFrame(0.25f); }
         }
 
+        /// <summary>Runs its hits once, inside the physics step, where the game's collisions deliver them.</summary>
+        sealed class PhysicsStep : MonoBehaviour
+        {
+            public System.Action hits;
+            void FixedUpdate() { hits?.Invoke(); hits = null; }
+        }
+
         void Hit(CreatureStruct target, DamageBlob blob)
         {
             Assert.True(target.ReceiveDamage(null, Vector2.zero, blob, null, new LastHitInfo(InventoryItemID.Null, blob.ElementID, FactionID.Light)));
@@ -107,7 +118,8 @@ namespace Tallowmere2.Tests
         [Fact]
         public void RolledCritDoublesTheHitAndAddsExtraCritDamageUnlessDeathstrikeWins()
         {
-            AlterantTracker at = NewEnemy(100).AlterantTracker;
+            CreatureStruct attacker = NewEnemy(100);
+            AlterantTracker at = attacker.AlterantTracker;
             at.baseAttackPower = 50;
             game.seedFactory_generic.Init(7);
             DamageBlob plain = new DamageBlob(at, InventoryItemID.Null, db.element_fire);
@@ -129,6 +141,17 @@ namespace Tallowmere2.Tests
             Assert.True(deathstrike.isDeathstrike);
             Assert.False(deathstrike.isCrit);
             Assert.Equal(plain.amount, deathstrike.amount);
+
+            // A plain hit first does not use up the attacker's deathstrike on that target.
+            CreatureStruct target = NewEnemy(1000);
+            var lastHit = new LastHitInfo(InventoryItemID.Null, ElementID.Fire, FactionID.Dark);
+            new GameObject("physics").AddComponent<PhysicsStep>().hits = () =>
+            {
+                target.ReceiveDamage(attacker.creature, Vector2.zero, plain, null, lastHit);
+                target.ReceiveDamage(attacker.creature, Vector2.zero, deathstrike, null, lastHit);
+            };
+            Wait(0.25f);
+            Assert.Equal(0u, target.currentHealth);
         }
 
         [Fact]
