@@ -18,11 +18,10 @@ namespace Tallowmere2
 
 		public void SetStringAndTrimIfNeeded(string newString)
 		{
-			// Null or empty strings skip trimming. A maxLength of 0 trims any non-empty string to
-			// empty.
+			// Null or empty strings skip trimming. A maxLength of 0 means no limit.
 			if (Has.Length(newString))
 			{
-				if (newString.Length > maxLength)
+				if (maxLength > 0 && newString.Length > maxLength)
 				{
 					newString = newString.Substring(0, maxLength);
 				}
@@ -52,13 +51,13 @@ namespace Tallowmere2
 		}
 
 		/// <summary>
-		/// Parses the displayed string, which for password fields is the starred form.
+		/// Parses the stored string, not the starred form shown for password fields.
 		/// </summary>
 		public int Int
 		{
 			get
 			{
-				return int.Parse(StringToDisplay);
+				return int.Parse(theString);
 			}
 		}
 

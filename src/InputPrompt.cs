@@ -146,7 +146,7 @@ namespace Tallowmere2
 			{
 				return false;
 			}
-			return currentLength < customString.maxLength;
+			return customString.maxLength == 0 || currentLength < customString.maxLength;
 		}
 
 		public void ApplyInputToCustomString()
