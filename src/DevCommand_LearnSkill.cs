@@ -31,7 +31,9 @@ namespace Tallowmere2
 				List<Player> activeHumanPlayers = game.activeHumanPlayers;
 				foreach (Player player in activeHumanPlayers)
 				{
-					// No creature check here, unlike the other player commands.
+					// Players without a live creature are skipped.
+					if (player.creature == null)
+						continue;
 					player.creature.creatureStruct.LearnOrUpgradeSkill(skillID);
 				}
 			}

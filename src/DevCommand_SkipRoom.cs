@@ -20,7 +20,9 @@ namespace Tallowmere2
 
 			foreach (Player player in game.activeHumanPlayers)
 			{
-				// Assumes every player has a creature.
+				// Players without a live creature are skipped.
+				if (player.creature == null)
+					continue;
 				player.creature.body.transform.position = position;
 			}
 		}
