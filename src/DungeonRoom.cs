@@ -410,7 +410,10 @@ namespace Tallowmere2
                 {
                     foreach (var kvp in extraWallVectors)
                     {
-                        finalWallVectors.Add(kvp, kvp);
+                        if (!finalWallVectors.ContainsKey(kvp))
+                        {
+                            finalWallVectors.Add(kvp, kvp);
+                        }
                     }
                 }
             }
