@@ -191,6 +191,7 @@ namespace Tallowmere2 {
                 // The preview object is removed from the room's list so a rebuild does not treat
                 // it as placed.
                 room.instantiatedDungeonRoomObjects.Remove(dungeonRoomObjectBeingMoved);
+                dungeonRoomObjectPlacementIsValid = false;
                 dungeonRoomObjectContainer.gameObject.SetActive(false);
                 RefreshGameObjects();
 			}
@@ -203,11 +204,12 @@ namespace Tallowmere2 {
 		}
 
 		void HideSquareGlow () {
-			// Assumes wallPrefabBeingMoved exists whenever the glow is shown; it is created in
-			// Update for the wall modes.
+			// wallPrefabBeingMoved may not exist yet; it is created in Update for the wall modes.
 			if (squareGlow.gameObject.activeSelf) {
 				squareGlow.gameObject.SetActive(false);
-				wallPrefabBeingMoved.gameObject.SetActive(false);
+				if (wallPrefabBeingMoved) {
+					wallPrefabBeingMoved.gameObject.SetActive(false);
+				}
 			}
         }
 
