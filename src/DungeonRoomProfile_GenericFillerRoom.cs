@@ -123,8 +123,8 @@ namespace Tallowmere2
 			int totalCreatures = allowPairDueToModifier ? 2 : 1;
 			CreatureBody creatureBody = creaturePrefab.CreatureBody;
 			InventoryItemID forcedWeaponID = roomStruct.Modifier_ForceWeaponID;
-			// charClass is taken from the prefab picked at the top, before any forced-weapon swap
-			// below. A swapped prefab therefore keeps the first prefab's class and enemy type.
+			// charClass is taken from the final prefab, after any forced-weapon swap below, so a
+			// swapped prefab brings its own class and enemy type.
 			CharacterClass charClass;
 			if (creaturePrefab.IsSuicidal == false)
 			{
@@ -189,6 +189,7 @@ namespace Tallowmere2
 				if (count > 0)
 				{
 					creaturePrefab = nonAllocCreaturePrefabs[sf.GetRandomInt(0, count)];
+					charClass = creaturePrefab.characterClass;
 				}
 				else
 				{
