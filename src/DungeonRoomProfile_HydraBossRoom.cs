@@ -87,10 +87,10 @@ namespace Tallowmere2
 	            blob.objectStructs.Add(trapStruct_east);
 	        }
 			// North Wall
-			for(int xx = 0; xx < xMax + 1; xx++)
+			for(int xx = 0; xx < xMax; xx++)
 			{
-	            // Runs xMax + 1 = 13 times along row xMin - 1 = 4, so the last trap sits at column
-	            // 12, one past the grid.
+	            // Runs xMax = 12 times along row xMin - 1 = 4, so the last trap sits at column
+	            // 11, the last column of the grid.
 	            var trapStruct_north = new TrapStruct(spikeTrap, new Vector2(xx, xMin - 1), TrapPositionID.Ceiling, seedFactory);
 	            blob.objectStructs.Add(trapStruct_north);
 			}

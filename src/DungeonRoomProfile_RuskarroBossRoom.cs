@@ -82,9 +82,9 @@ namespace Tallowmere2
 	            blob.objectStructs.Add(trapStruct_east);
 	        }
 			// North Wall
-			for(int xx = 0; xx < xMax + 1; xx++)
+			for(int xx = 0; xx < xMax; xx++)
 			{
-	            // 13 ceiling traps on row 4, at columns 0 through 12.
+	            // 12 ceiling traps on row 4, at columns 0 through 11.
 	            var trapStruct_north = new TrapStruct(spikeTrap, new Vector2(xx, xMin - 1), TrapPositionID.Ceiling, seedFactory);
 	            blob.objectStructs.Add(trapStruct_north);
 			}
