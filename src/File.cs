@@ -93,9 +93,8 @@ namespace Tallowmere2
 			fileType = FileType.Options;
 			NetDataWriter writer = new NetDataWriter();
 			Options.AddOptionsToWriter(writer);
-			// writer.Data is the writer's internal buffer, which can be longer than the bytes
-			// actually written.
-			this.bytes = writer.Data;
+			// CopyData returns a copy trimmed to the written length.
+			this.bytes = writer.CopyData();
 		}
 
 		public File(Account account)
@@ -104,7 +103,7 @@ namespace Tallowmere2
 			fileType = FileType.Account;
 			NetDataWriter writer = new NetDataWriter();
 			account.AddBytesToWriter(writer);
-			this.bytes = writer.Data;
+			this.bytes = writer.CopyData();
 		}
 
 		#endregion
