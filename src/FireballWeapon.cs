@@ -27,7 +27,7 @@ namespace Tallowmere2
 
             // Targets at or above the fireball spawn height are always in reach. Lower targets
             // count only within 1 unit below.
-            if (ourY >= theirY)
+            if (theirY >= ourY)
                 return true;
 
             bool notOneUnitBelowUs = UnityEngine.Mathf.Abs(theirY - ourY) <= 1;
