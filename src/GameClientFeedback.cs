@@ -161,13 +161,13 @@ namespace Tallowmere2
 				
 				NetDataWriter netDataWriter = new NetDataWriter();
 				account.AddBytesToWriter( netDataWriter );
-				this.file_account_base64 = Convert.ToBase64String( netDataWriter.Data );
+				this.file_account_base64 = Convert.ToBase64String( netDataWriter.Data, 0, netDataWriter.Length );
 				
 				// The writer is reused. Reset has to come before each new payload so the earlier
 				// bytes are not encoded again.
 				netDataWriter.Reset();
 				Options.AddOptionsToWriter( netDataWriter );
-				this.file_options_base64 = Convert.ToBase64String( netDataWriter.Data );
+				this.file_options_base64 = Convert.ToBase64String( netDataWriter.Data, 0, netDataWriter.Length );
 				
 				this.file_localSettings = Get.FileContents( app.localSettings.IniPath );
 
@@ -235,7 +235,7 @@ namespace Tallowmere2
 					netDataWriter.Reset();
 					gameStruct.AddBytesToWriter( netDataWriter );
 					
-					this.currentRomp_savedGameInfo = new GameClientFeedback_SavedGameInfo( netDataWriter.Data );
+					this.currentRomp_savedGameInfo = new GameClientFeedback_SavedGameInfo( netDataWriter.CopyData() );
 				}
 				else
 				{
