@@ -133,8 +133,8 @@ namespace Tallowmere2
             if (mustBeInFront && !requiresLineOfSight && foundCreature && !hasLineOfSightToFoundCreature)
             {
                 // Second pass: the nearest pick had no clear sight, so the choice is redone by
-                // vertical gap alone. This pass does not skip excludeCreature, and kittens are not
-                // excluded here.
+                // vertical gap alone. This pass skips excludeCreature and, when excludeKittens is
+                // set, kittens, as the first pass does.
                 foundCreature = null;
                 distance = 0f;
 
@@ -142,9 +142,12 @@ namespace Tallowmere2
                 {
                     if (!potentialCreature) { continue; }
                     if (potentialCreature == askingCreature) { continue; }
+                    if (potentialCreature == excludeCreature) { continue; }
                     if (!potentialCreature.IsAlive) { continue; }
 
                     CreatureBody potentialCreatureBody = potentialCreature.body;
+
+                    if (excludeKittens && potentialCreatureBody.IsKitten) { continue; }
 
                     if (creatureList == CreatureList.OnScreen)
                     {
