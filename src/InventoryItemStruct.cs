@@ -163,7 +163,10 @@ namespace Tallowmere2 {
                 return weaponStruct.ThisWeaponStruct.IsBetterThan(currentHeldWeaponStruct);
             }
             if (this is ShieldStruct shieldStruct) {
-                ShieldStruct currentShieldStruct = creatureStruct.GetBestEquippedItemStructForComparisonAgainst(shieldStruct).ThisShieldStruct;
+                ShieldStruct currentShieldStruct = creatureStruct.GetBestEquippedItemStructForComparisonAgainst(shieldStruct)?.ThisShieldStruct;
+                if (currentShieldStruct == null) {
+                    return true;
+                }
                 return shieldStruct.ThisShieldStruct.IsBetterThan(currentShieldStruct);
             }
             return false;
@@ -800,6 +803,9 @@ namespace Tallowmere2 {
         /// </summary>
         public override ComparisonIconType GetComparisonIconType(Creature creature, InventoryActionIntention intention) {
             ShieldStruct otherShieldStruct = creature.creatureStruct.CurrentShieldStruct;
+            if (otherShieldStruct == null) {
+                return intention == InventoryActionIntention.Buying ? ComparisonIconType.New : ComparisonIconType.Null;
+            }
             switch (intention) {
                 case InventoryActionIntention.Buying:
                     if (IsBetterThan(otherShieldStruct)) {

@@ -147,8 +147,12 @@ namespace Tallowmere2.Tests
             ShieldStruct first = scene.NewShield(10, scene.rarity1, new ItemModifier_PhysicalResist(4), new ItemModifier_Magnetism(MagnetismStrength.Strong), new ItemModifier_StunImmunity());
             ShieldStruct second = scene.NewShield(10, scene.rarity1, new ItemModifier_PoisonResist(2));
             AlterantTracker tracker = player.AlterantTracker;
+            var creature = CharacterScene.Add<Creature>("P1");
+            creature.creatureStruct = player;
 
-            player.AcquireOrEquipInventoryItemStruct(first, equip: true);
+            // With no shield on, a chest's or shop's shield shows as new and is worth equipping.
+            Assert.Equal(ComparisonIconType.New, first.GetComparisonIconType(creature, InventoryActionIntention.Buying));
+            player.AcquireOrEquipInventoryItemStruct(first, equip: first.IsWorthEquippingFor(player));
             player.AcquireOrEquipInventoryItemStruct(second);
             tracker.RecalculateAlterantsViaAlterantRebuilder(true, AlterantRebuildFilter.empty);
 
