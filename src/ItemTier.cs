@@ -200,7 +200,7 @@ namespace Tallowmere2
         {
             get
             {
-                return (Number - 1u) * 1000u;
+                return Number == 0 ? 0u : (Number - 1u) * 1000u;
             }
         }
         public string Name
