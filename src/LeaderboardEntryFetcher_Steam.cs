@@ -37,6 +37,7 @@ protected override void _FetchEntries () {
 void OnLeaderboardFound (LeaderboardFindResult_t callback, bool ioFailure) {
 	if (ioFailure) {
 		Debug.LogError("STEAM ERROR: ioFailure for LeaderboardEntryFetcher_Steam.OnLeaderboardFound");
+		OnFinishedFetchingEntries();
 		return;
 	}
 	// A board that does not exist yet counts as empty: the list is cleared and the fetch is
@@ -89,10 +90,11 @@ void OnLeaderboardFound (LeaderboardFindResult_t callback, bool ioFailure) {
 }
 
 void OnScoresDownloaded (LeaderboardScoresDownloaded_t callback, bool ioFailure) {
-	// Returns before OnFinishedFetchingEntries, so the state stays Fetching and the menu stays
-	// dimmed.
+	// Finishes the fetch on an io failure, so the state and the menu do not stay in the fetching
+	// appearance.
 	if (ioFailure) {
 		Debug.LogError("STEAM ERROR: ioFailure for LeaderboardEntryFetcher_Steam.OnScoresDownloaded");
+		OnFinishedFetchingEntries();
 		return;
 	}
 	
@@ -119,7 +121,7 @@ void OnScoresDownloaded (LeaderboardScoresDownloaded_t callback, bool ioFailure)
 		}
 		else {
 			Debug.LogError("STEAM ERROR: SteamUserStats.GetDownloadedLeaderboardEntry failed to download.");
-			// Leaves the fetch unfinished in the same way as an io failure.
+			// Leaves the fetch unfinished.
 			return;
 		}
 	}
