@@ -95,16 +95,17 @@ namespace Tallowmere2
 			}
 			
 			var profile = itemStruct.InventoryItemProfile;
-			// The icon is rebuilt only when the profile changes, so showing the same item again
-			// keeps its icon and animation.
-			if(this.currentItemProfile != profile)
+			var originalFakeIcon = itemStruct.RightPanelIcon;
+			// The icon is rebuilt only when the profile or its element's icon changes, so showing
+			// the same item again keeps its icon and animation.
+			if(this.currentItemProfile != profile || !this.currentFakeIcon || !originalFakeIcon || this.currentFakeIcon.id != originalFakeIcon.id)
 			{
+				this.currentItemProfile = profile;
 				if(this.currentFakeIcon)
 				{
 					this.currentFakeIcon.ReturnToPool();
 					this.currentFakeIcon = null;
 				}
-				var originalFakeIcon = itemStruct.RightPanelIcon;
 				if(originalFakeIcon)
 				{
 					var fakeIcon = fakeIconPool.CreateFakeIcon(originalFakeIcon, iconContainer);
