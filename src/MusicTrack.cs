@@ -17,7 +17,7 @@ namespace Tallowmere2 {
 				if (audioClip) return audioClip;
 				// Tracks placed in scenes without a clip borrow the clip from the database track
 				// with the same id.
-				if (parentScene == MusicTrackParentScene.MusicDatabase) return MusicDatabase.Global.GetMusicTrack(id).AudioClip;
+				if (parentScene != MusicTrackParentScene.MusicDatabase) return MusicDatabase.Global.GetMusicTrack(id).AudioClip;
 				return null;
 			}
 		}

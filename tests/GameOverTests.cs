@@ -31,6 +31,14 @@ namespace Tallowmere2.Tests
             }
             Fill(game.highScoreCanvas, 2);
             Fill(game.musicPlayer, 1);
+            // The game loads its music database first; a scene's track borrows its clip from there.
+            var databaseTrack = Make<MusicTrack>(0);
+            databaseTrack.parentScene = MusicTrackParentScene.MusicDatabase;
+            databaseTrack.transform.SetParent(new GameObject("Tracks").transform);
+            var musicDatabaseObject = new GameObject("MusicDatabase");
+            musicDatabaseObject.SetActive(false);
+            musicDatabaseObject.AddComponent<MusicDatabase>().containers = new[] { databaseTrack.transform.parent };
+            musicDatabaseObject.SetActive(true);
             Fill(game.highScoreCanvas.rowPrefab, 1);
             game.highScoreCanvas.rowPrefab.transform.SetParent(new GameObject("Rows").transform);
             game.highScoreCanvas.OnGameAwake();
