@@ -121,6 +121,9 @@ namespace Tallowmere2 {
 							}
 						} else {
 							Debug.LogError( "ERROR: NetworkServer " + name + " failed to start." );
+							liteNetServer.Stop();
+							liteNetServer = null;
+							state = NetworkServerState.Null;
 						}
 					}
 					break;

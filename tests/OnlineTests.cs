@@ -562,6 +562,20 @@ namespace Tallowmere2.Tests
         }
 
         [Fact]
+        public void AServerWhosePortIsTaken_StopsTryingToStart_AndStartsOnceRetried()
+        {
+            scene = new OnlineScene();
+            using (var otherProgram = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                scene.personalServer.GamePort = ((IPEndPoint)otherProgram.Client.LocalEndPoint).Port;
+                scene.personalServer.StartServer(4);
+                Assert.True(scene.FramesUntil(() => scene.personalServer.state == NetworkServerState.Null), scene.Exceptions);
+            }
+            scene.Start(scene.personalServer);
+            Assert.Equal("", scene.Exceptions);
+        }
+
+        [Fact]
         public void AClientWithTheWrongConnectionKey_IsRefused()
         {
             // The personal server admits the generic key; a relay server's struct gives the relay key.
