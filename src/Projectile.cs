@@ -1177,7 +1177,7 @@ namespace Tallowmere2 {
             var decalB = profile.onHitBlock_puddleDecalGroup;
             if (decalB) {
                 // The puddle goes halfway between last frame's position and the current one.
-                var position = Vector2.Lerp(positionPreviousFrame, transform.position, 0.5f);
+                var position = Vector2.Lerp(GetPositionPreviousFrame(transform.position), transform.position, 0.5f);
                 decalB.CreateDecal(null, position, 0.0f, 1.0f); }}
 
         private void DestroyProjectileStruct() {
@@ -1683,7 +1683,7 @@ namespace Tallowmere2 {
         /// The result has length 1, or is zero when the two points are equal.
         /// </summary>
         static public Vector2 GetDirection(Vector2 posPrevFrame, Vector2 thisTransformPosition) {
-            return (posPrevFrame - thisTransformPosition).normalized;
+            return (thisTransformPosition - posPrevFrame).normalized;
         }
     }
     }
