@@ -204,7 +204,7 @@ namespace Tallowmere2
                 if (dict_fakeIconIDs_fakeIcons.ContainsKey(fakeIcon.id))
                 {
                     Debug.LogError("ERROR: fakeIcon.id " + fakeIcon.id + " has already been added. current characterClass is " + charaClass.gameObject.name);
-                    return;
+                    break;
                 }
                 
                 dict_fakeIconIDs_fakeIcons.Add(fakeIcon.id, fakeIcon);
