@@ -152,9 +152,10 @@ namespace Tallowmere2 {
         //  Rebuild For Database
         // ____________________________________________________________________
         public static void RebuildForDatabase(Database db) {
-            // Only rarityTierCombos is cleared here. Its keys are added with Add, so a rebuild
+            // Both rarityTierCombos and rarityTierComboIDs are cleared here. Keys are added with Add, so a rebuild
             // without this clear would hit keys already present.
             db.rarityTierCombos.Clear();
+            db.rarityTierComboIDs.Clear();
 
 
             // ---------
