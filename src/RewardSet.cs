@@ -21,18 +21,24 @@ namespace Tallowmere2
         {
             bonusIndex = -1;
             creatureLevel = newCreatureLevel;
-            // One reward per level up to 3, then always 4. A level below 2 still writes
-            // rewards[1], which throws for an array that short.
+            // One reward per level up to 3, then always 4. A level below 2 only fills the
+            // slots its array has.
             int rewardCount = creatureLevel <= 3 ? creatureLevel : 4;
             rewards = new Reward[rewardCount];
 
             Reward_AttackPowerIncrease reward1 = new Reward_AttackPowerIncrease();
             reward1.consumeSoulGroup = true;
-            rewards[0] = reward1;
+            if(rewardCount > 0)
+            {
+                rewards[0] = reward1;
+            }
 
             Reward_HealthIncrease reward2 = new Reward_HealthIncrease();
             reward2.consumeSoulGroup = true;
-            rewards[1] = reward2;
+            if(rewardCount > 1)
+            {
+                rewards[1] = reward2;
+            }
 
             if(rewardCount > 2)
             {
