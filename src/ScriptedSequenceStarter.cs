@@ -28,8 +28,8 @@ namespace Tallowmere2
             {
                 bool shouldSend;
 
-                // A non-host pressing a host-only sequence sends nothing and falls through to run
-                // it locally.
+                // A non-host pressing a host-only sequence sends nothing. On the host's or captain's
+                // device it runs locally, and the cutscene tells the server; elsewhere it does not run.
                 if (scriptedSequencePrefab.mustBeActivatedByHost && (!creatureThatStartedInteraction.player.playerStruct.IsHostForGame(game.currentGameStruct)))
                     shouldSend = false;
                 else
@@ -48,6 +48,9 @@ namespace Tallowmere2
                     // Online starts return here; the server's reply triggers the sequence.
                     return;
                 }
+
+                if (!device.IsHostOrCaptain)
+                    return;
             }
 
             ExecuteInteraction();
