@@ -514,6 +514,7 @@ namespace Tallowmere2
             if (!!soundInstance_01_zoomInAura)
             {
               soundInstance_01_zoomInAura.StopAndReturnToPool();
+              soundInstance_01_zoomInAura = null;
             }
             //
             sound_08_curseParticlesCollideWithPlayer_eerie.PlaySoundEffect();
