@@ -192,7 +192,11 @@ namespace Tallowmere2
                 UpdateContentOffset();
                 if (canvasMenu.IsActive)
                 {
-                    canvasMenu.CurrentCategory.RememberScrollbarYPosition(newAnchoredPosition.y);
+                    Category category = canvasMenu.CurrentCategory;
+                    if (category)
+                    {
+                        category.RememberScrollbarYPosition(newAnchoredPosition.y);
+                    }
                 }
             }
         }
