@@ -181,6 +181,7 @@ namespace Tallowmere2
                     CreatureState.AffectCreature(db.creatureState_leapingTowardsTarget, creature, total_timer);
                 }
 
+                creaturesHitThisSwing.Clear();
                 state = ScytheState.GoingUp;
                 timer.SetNewDuration(db.scytheDuration_goingUp);
 
@@ -348,8 +349,8 @@ namespace Tallowmere2
 
         private void DealDamageToCreature(Creature otherCreature)
         {
-            // Skips null, self, dead and already-hit creatures. The hit set is cleared only in
-            // OnStopLeaping, so a swing without a leap never clears it.
+            // Skips null, self, dead and already-hit creatures. The hit set is cleared when a new
+            // swing starts and in OnStopLeaping.
             if (otherCreature && otherCreature != weapon.creature
                               && otherCreature.IsAlive
                               && !creaturesHitThisSwing.Contains(otherCreature))
