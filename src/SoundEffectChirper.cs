@@ -35,12 +35,14 @@ namespace Tallowmere2
         }
         public void StopChirping()
         {
+            audioSource.Stop();
             this.DisableBehaviourIfNeeded();
         }
         private void Update()
         {
             if (timer_wholeDuration.IsDone)
             {
+                audioSource.Stop();
                 this.DisableBehaviourIfNeeded();
                 return;
             }
