@@ -56,7 +56,7 @@ namespace Tallowmere2
 							// The rect uses the nominal icon size, not the returned image size, so
 							// Sprite.Create throws if Steam returns a smaller image; that is
 							// caught and null is returned.
-							sprite = Sprite.Create(texture, new Rect(0, 0, iconSize, iconSize), new Vector2(iconSize, iconSize));
+							sprite = Sprite.Create(texture, new Rect(0, 0, iconSize, iconSize), new Vector2(0.5f, 0.5f));
 						}
 						catch (Exception e)
                         {
