@@ -242,6 +242,9 @@ namespace Tallowmere2
                 }
             }
 
+            if (currentSlots.Count == 0)
+                return;
+
             // try move left
             if (player.itemGridLeft.isHeld_repeatTickThisFrame)
             {
@@ -274,9 +277,9 @@ namespace Tallowmere2
             // try move up
             if (player.itemGridUp.isHeld_repeatTickThisFrame)
             {
-                // Up and down wrap between row 1 and the top row. They expect currentSlot to be
-                // set.
-                int newRow = currentSlot.row + 1;
+                // Up and down wrap between row 1 and the top row. With no slot selected, up goes
+                // to row 1 and down to the top row.
+                int newRow = (currentSlot != null ? currentSlot.row : 0) + 1;
                 if (newRow > dict_row_slots.Count)
                     newRow = 1;
 
@@ -287,7 +290,7 @@ namespace Tallowmere2
             // try move down
             if (player.itemGridDown.isHeld_repeatTickThisFrame)
             {
-                int newRow = currentSlot.row - 1;
+                int newRow = (currentSlot != null ? currentSlot.row : 1) - 1;
                 if (newRow < 1)
                     newRow = dict_row_slots.Count;
 
@@ -297,6 +300,12 @@ namespace Tallowmere2
         }
         void SelectSlotForNewRow(int newRow)
         {
+            if (currentSlot == null)
+            {
+                SelectSlot(dict_row_slots[newRow][0]);
+                return;
+            }
+
             List<WeaponWheel2Slot> slotsThisRow = dict_row_slots[currentSlot.row];
             List<WeaponWheel2Slot> slotsNewRow = dict_row_slots[newRow];
 
