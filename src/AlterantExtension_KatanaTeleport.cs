@@ -72,7 +72,7 @@ namespace Tallowmere2
                 Collider2D[] buffer = game.nonAllocColliders;
                 // Results fill the game's shared collider buffer, so hits beyond its length are
                 // dropped and its contents are valid only until the next query.
-                int count = Physics2D.OverlapCircleNonAlloc(weaponCreatureCenterPoint, radius: 5.5f, results: buffer, layerMask: 512);
+                int count = Physics2D.OverlapCircleNonAlloc(weaponCreatureCenterPoint, radius: 5.5f, results: buffer, layerMask: (int)LayerMaskIndex.Creature);
                 for (int index = 0; index < count; index++)
                 {
                     CreatureCollider creatureCollider = buffer[index].GetComponent<CreatureCollider>();

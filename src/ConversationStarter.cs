@@ -484,8 +484,8 @@ public class ConversationStarter : InteractableObject
     	float radius = circleCollider.radius * transform.lossyScale.x;
     	Collider2D[] colliders = game.nonAllocColliders;
     	// Overlaps go into a shared buffer; only the first totalColliders entries belong to this
-    	// call. 512 is the layer mask used for the search.
-    	int totalColliders = Physics2D.OverlapCircleNonAlloc(circleCollider.transform.position, radius, colliders, 512);
+    	// call.
+    	int totalColliders = Physics2D.OverlapCircleNonAlloc(circleCollider.transform.position, radius, colliders, (int)LayerMaskIndex.Creature);
 
     	bool foundMatch = false;
     	for (int i = 0; i < totalColliders; i++)

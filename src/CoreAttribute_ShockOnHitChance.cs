@@ -81,7 +81,7 @@ namespace Tallowmere2
 			Collider2D[] colliders = g.nonAllocColliders;
 			// Fills the shared collider buffer, so hits beyond its length are dropped and the
 			// contents are overwritten by the next call that uses it.
-			int numOfHits = Physics2D.OverlapCircleNonAlloc(position, distance, colliders, 512 );
+			int numOfHits = Physics2D.OverlapCircleNonAlloc(position, distance, colliders, (int)LayerMaskIndex.Creature );
 			if( numOfHits == 0 )
 				return;
 

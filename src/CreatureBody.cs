@@ -340,7 +340,7 @@ namespace Tallowmere2
             //	Check for blocker creatures
             from = PositionForStandingOnCreatureCheck;
             to = from.PlusX(xOffset);
-            numHit = Physics2D.LinecastNonAlloc(from, to, results, 512);
+            numHit = Physics2D.LinecastNonAlloc(from, to, results, (int)LayerMaskIndex.Creature);
 
             for (int i = 0; i < numHit; i++)
             {
@@ -634,7 +634,7 @@ namespace Tallowmere2
 			get
 			{
 				Collider2D[] buffer = game.nonAllocColliders;
-				int buffercount = Physics2D.OverlapPointNonAlloc(PositionForStandingOnCreatureCheck, buffer, 512);
+				int buffercount = Physics2D.OverlapPointNonAlloc(PositionForStandingOnCreatureCheck, buffer, (int)LayerMaskIndex.Creature);
 				
 				if (buffercount > 0)
 				{
@@ -659,7 +659,7 @@ namespace Tallowmere2
 			get
 			{
 				Collider2D[] buffer = game.nonAllocColliders;
-				int buffercount = Physics2D.OverlapPointNonAlloc(PositionForStandingOnCreatureCheck, buffer, 512);
+				int buffercount = Physics2D.OverlapPointNonAlloc(PositionForStandingOnCreatureCheck, buffer, (int)LayerMaskIndex.Creature);
 
 				for (int i = 0; i < buffercount; i++)
 				{
@@ -954,7 +954,7 @@ namespace Tallowmere2
 			// Nearby enemies exclaim, too!
 			float radius = 6f;
 			Collider2D[] buffer = game.nonAllocColliders;
-			int buffercount = Physics2D.OverlapCircleNonAlloc(centerPoint.position, radius, buffer, 512);
+			int buffercount = Physics2D.OverlapCircleNonAlloc(centerPoint.position, radius, buffer, (int)LayerMaskIndex.Creature);
 			
 			for (int i = 0; i < buffercount; i++)
 			{
@@ -1271,7 +1271,7 @@ namespace Tallowmere2
 			bool eliteIsNearby = false;
 			Collider2D[] buffer = game.nonAllocColliders;
 			float dist = 8f;
-			int buffercount = Physics2D.OverlapCircleNonAlloc(centerPoint.position, dist, buffer, 512);
+			int buffercount = Physics2D.OverlapCircleNonAlloc(centerPoint.position, dist, buffer, (int)LayerMaskIndex.Creature);
 			
 			for (int i = 0; i < buffercount; i++)
 			{

@@ -48,9 +48,8 @@ namespace Tallowmere2
 
 			float angle = 0.0f;
 			Collider2D[] colliders = game.nonAllocColliders;
-			// Layer mask 512 selects a single layer. Every hit collider is assumed to carry a
-			// CreatureCollider.
-			int count = Physics2D.OverlapBoxNonAlloc(areaPosition, visibleWorldSize, angle, colliders, 512);
+			// Every hit collider is assumed to carry a CreatureCollider.
+			int count = Physics2D.OverlapBoxNonAlloc(areaPosition, visibleWorldSize, angle, colliders, (int)LayerMaskIndex.Creature);
 			for (int i = 0; i < count; ++i)
 			{
 				Creature creature = colliders[i].GetComponent<CreatureCollider>().creatureBody.creature;

@@ -30,9 +30,9 @@ namespace Tallowmere2
             }
             var bounds = boxCollider.bounds;
             var allocs = game.nonAllocColliders;
-            // Hits go into the game's shared collider buffer, and at most 512 are read each frame.
+            // Hits go into the game's shared collider buffer.
             var amount = Physics2D.OverlapAreaNonAlloc(
-                bounds.BottomLeftPoint(), bounds.TopRightPoint(), allocs, 512);
+                bounds.BottomLeftPoint(), bounds.TopRightPoint(), allocs, (int)LayerMaskIndex.Creature);
             for (int x = 0; x < amount; x++)
             {
                 var creatureComponent = allocs[x].GetComponent<CreatureCollider>().creatureBody.creature;

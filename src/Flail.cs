@@ -299,9 +299,9 @@ namespace Tallowmere2 {
 				direction = ( ballPositionLastFrame - ballPosition ).normalized;
 				magnitude = Vector2.Distance( ballPositionLastFrame, ballPosition );
 				RaycastHit2D[] nonAllocRaycastHits = game.nonAllocRaycastHits;
-				// Layer mask 512 is bit 9. The cast sweeps the ball's world-scaled radius along
+				// The cast sweeps the ball's world-scaled radius along
 				// the path from last frame, so fast swings do not skip creatures.
-				int hitCount = Physics2D.CircleCastNonAlloc( ballPosition, Mathf.Abs( ballCollider.radius * ball.lossyScale.x ), direction, nonAllocRaycastHits, magnitude, 512 );
+				int hitCount = Physics2D.CircleCastNonAlloc( ballPosition, Mathf.Abs( ballCollider.radius * ball.lossyScale.x ), direction, nonAllocRaycastHits, magnitude, (int)LayerMaskIndex.Creature );
 				for ( int i = 0; i < hitCount; i++ ) {
 					RaycastHit2D hit = nonAllocRaycastHits[ i ];
 					Collider2D collider2d = hit.collider;

@@ -29,9 +29,8 @@ namespace Tallowmere2
 
             var position = (Vector2)creature.body.centerPoint.position;
             var overlaps = game.nonAllocColliders;
-            // Checks a 5.5-unit radius. 512 is a layer bitmask and must match the layer the
-            // creature colliders are on. Hits are capped by the shared buffer size.
-            var hits = Physics2D.OverlapCircleNonAlloc(position, 5.5f, overlaps, 512);
+            // Checks a 5.5-unit radius. Hits are capped by the shared buffer size.
+            var hits = Physics2D.OverlapCircleNonAlloc(position, 5.5f, overlaps, (int)LayerMaskIndex.Creature);
 
             var nonAllocIndex = 0;
             for (int i = 0; i < hits; i++)

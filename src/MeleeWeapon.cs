@@ -162,9 +162,9 @@ namespace Tallowmere2
             // weapon, so a far target is only tested along the weapon's reach.
             Vector2 to = Vector2.MoveTowards(from, target, weaponLength);
             RaycastHit2D[] hits = game.nonAllocRaycastHits;
-            // Layer mask 512 is layer 9. This assumes every collider found there has a
-            // CreatureCollider, since the result is used without a null check.
-            int hitCount = Physics2D.LinecastNonAlloc(from, to, hits, 512);
+            // This assumes every collider found there has a CreatureCollider, since the result is
+            // used without a null check.
+            int hitCount = Physics2D.LinecastNonAlloc(from, to, hits, (int)LayerMaskIndex.Creature);
             if (hitCount > 0)
             {
                 Faction opposingFaction = creature.OpposingFaction;
@@ -245,9 +245,8 @@ namespace Tallowmere2
         }
         protected override void OnAttacked()
         {
-            // This filter limits the overlap and circle casts to layer 9, the layer the creature
-            // colliders use here.
-            ContactFilter2D CONTACT_FILTER_LAYER_512 = new ContactFilter2D() { layerMask = 512, useLayerMask = true };
+            // This filter limits the overlap and circle casts to the creature colliders' layer.
+            ContactFilter2D creatureContactFilter = new ContactFilter2D() { layerMask = (int)LayerMaskIndex.Creature, useLayerMask = true };
 
             // The start position is captured before the weapon is moved to Down. The swept cast
             // then runs from the pre-swing position to the post-swing one. For flails it stays at
@@ -298,7 +297,7 @@ namespace Tallowmere2
                 if (hitDetectionCollider)
                 {
                     Collider2D[] overlapArray = game.nonAllocColliders;
-                    hitCount = hitDetectionCollider.OverlapCollider(CONTACT_FILTER_LAYER_512, overlapArray);
+                    hitCount = hitDetectionCollider.OverlapCollider(creatureContactFilter, overlapArray);
                     if (hitCount > 0 && circleCollider)
                     {
                         // Scale is taken from lossyScale.x unsigned here. The sweep branch below
@@ -331,7 +330,7 @@ namespace Tallowmere2
                                                     Vector2 hitPoint = targetPosition;
                                                     hitCreatureCollider = true;
                                                     Vector2 direction = (targetPosition - circleColliderPosition).normalized;
-                                                    int circleCastCount = Physics2D.CircleCast(circleColliderPosition, radius, direction, CONTACT_FILTER_LAYER_512, hits);
+                                                    int circleCastCount = Physics2D.CircleCast(circleColliderPosition, radius, direction, creatureContactFilter, hits);
                                                     for (int j = 0; j < circleCastCount; j++)
                                                     {
                                                         RaycastHit2D hit2D = hits[j];
@@ -360,7 +359,7 @@ namespace Tallowmere2
                     Vector2 direction = (startPoint - circleColliderPosition).normalized;
                     float distance = Vector2.Distance(circleColliderPosition, startPoint);
                     RaycastHit2D[] hits = game.nonAllocRaycastHits;
-                    hitCount = Physics2D.CircleCastNonAlloc(circleColliderPosition, circleCollider.radius * Mathf.Abs(circleCollider.transform.lossyScale.x), direction, hits, distance, 512);
+                    hitCount = Physics2D.CircleCastNonAlloc(circleColliderPosition, circleCollider.radius * Mathf.Abs(circleCollider.transform.lossyScale.x), direction, hits, distance, (int)LayerMaskIndex.Creature);
 
                     if (!creature) return;
                     CreatureBody creatureBody = creature.body;

@@ -1377,7 +1377,7 @@ namespace Tallowmere2 {
 					        layerMask = CreaturesCanReceiveDamage ? 768 : 256;   // Ground + Creature : Ground
 					        shouldCast = true;
 				        } else if (CreaturesCanReceiveDamage) {
-					        layerMask = 512;   // Creature
+					        layerMask = (int)LayerMaskIndex.Creature;
 					        shouldCast = true;
 				        } else {
 					        // The mask is unused when shouldCast is false. No cast runs, so the

@@ -124,8 +124,8 @@ namespace Tallowmere2
                     {
                         int affectedEnemies = 0;
 
-                        // Gathers up to 512 colliders within 5 units into the shared game buffer.
-                        int colliderCount = Physics2D.OverlapCircleNonAlloc(parentCreature.body.centerPoint.position, GiantToe_Radius, game.nonAllocColliders, 512);
+                        // Gathers the colliders within 5 units into the shared game buffer.
+                        int colliderCount = Physics2D.OverlapCircleNonAlloc(parentCreature.body.centerPoint.position, GiantToe_Radius, game.nonAllocColliders, (int)LayerMaskIndex.Creature);
                         for (int i = 0; i < colliderCount; i++)
                         {
                             // This assumes every collider found carries a CreatureCollider.
@@ -167,7 +167,7 @@ namespace Tallowmere2
                 Creature parentCreature = _ParentCreature;
                 Vector3 parentCreaturePosition = parentCreature.body.centerPoint.position;
 
-                int colliderCount = Physics2D.OverlapCircleNonAlloc(parentCreaturePosition, FlashOfLight_Radius, game.nonAllocColliders, 512);
+                int colliderCount = Physics2D.OverlapCircleNonAlloc(parentCreaturePosition, FlashOfLight_Radius, game.nonAllocColliders, (int)LayerMaskIndex.Creature);
                 for (int i = 0; i < colliderCount; i++)
                 {
                     Creature creature = game.nonAllocColliders[i].GetComponent<CreatureCollider>().creatureBody.creature;

@@ -49,8 +49,8 @@ namespace Tallowmere2
 
 			Vector2 position = this.transform.position;
 			Collider2D[] colliders_s = this.game.nonAllocColliders;
-			// Layer mask 512 is bit 9 only. Hits are written into a shared buffer.
-			int hitCount = Physics2D.OverlapCircleNonAlloc(position, Projectile.GetRadius(this.weapon.circleCollider), colliders_s, 512);
+			// Hits are written into a shared buffer.
+			int hitCount = Physics2D.OverlapCircleNonAlloc(position, Projectile.GetRadius(this.weapon.circleCollider), colliders_s, (int)LayerMaskIndex.Creature);
 			if (hitCount > 0)
 			{
 				Creature parentCreature = this.weapon.ParentCreature;
