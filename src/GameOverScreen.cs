@@ -25,14 +25,14 @@ namespace Tallowmere2 {
 		public YouHaveDiedState state;
 		public Timer timer = new Timer();
 		public int highScoreRowIndex = -1;
-		bool hideWhenShown;
+		bool hideWhenDone;
 
 		/// <summary>
 		/// Shows the screen for the given duration; with hideWhenDone it hides itself afterwards
 		/// (the singleplayer respawn), else it stays until reset.
 		/// </summary>
 		public void BeginShowingCanvas(float duration, bool hideWhenDone) {
-			hideWhenShown = hideWhenDone;
+			this.hideWhenDone = hideWhenDone;
 			canvas.enabled = true;
 			state = YouHaveDiedState.BecomingVisible;
 			timer.SetNewDuration(duration);
@@ -116,7 +116,7 @@ namespace Tallowmere2 {
 					state = YouHaveDiedState.Visible;
 					break;
 				case YouHaveDiedState.BecomingVisible:
-					if (hideWhenShown) {
+					if (hideWhenDone) {
 						HideImmediately();
 					}
 					else {

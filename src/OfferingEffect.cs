@@ -9,7 +9,7 @@ namespace Tallowmere2
 	/// </summary>
 	public class OfferingEffect : Alterant
 	{
-		private const string x = "[x]";
+		private const string AmountPlaceholder = "[x]";
 
 		private readonly OfferingID offeringID;
 		private readonly uint baseDamage;
@@ -62,7 +62,7 @@ namespace Tallowmere2
 		/// </summary>
 		public string ParseDescription(string localisedDescription)
 		{
-			return localisedDescription.Replace(x, Amount.ToString());
+			return localisedDescription.Replace(AmountPlaceholder, Amount.ToString());
 		}
 
 		/// <summary>
