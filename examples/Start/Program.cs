@@ -9,14 +9,14 @@ Application.persistentDataPath = args.Length > 0 ? args[0] : System.IO.Path.Comb
 int frameLimit = args.Length > 1 ? int.Parse(args[1]) : 600;
 Console.WriteLine("Settings and save files under " + Application.persistentDataPath);
 
-var scene = new GameObject("Startup");
-scene.SetActive(false);
-var startup = scene.AddComponent<Startup>();
-startup.app = scene.AddComponent<App>();
-startup.device = scene.AddComponent<Device>();
-startup.database = scene.AddComponent<Database>();
-startup.network = scene.AddComponent<Network>();
-startup.game = scene.AddComponent<Game>();
+var startupObject = new GameObject("Startup");
+startupObject.SetActive(false);
+var startup = startupObject.AddComponent<Startup>();
+startup.app = startupObject.AddComponent<App>();
+startup.device = startupObject.AddComponent<Device>();
+startup.database = startupObject.AddComponent<Database>();
+startup.network = startupObject.AddComponent<Network>();
+startup.game = startupObject.AddComponent<Game>();
 
 // Unity logs an exception thrown by a component and goes on; the example stops at the first.
 string exception = null;
@@ -26,7 +26,7 @@ Application.logMessageReceived += (condition, stackTrace, type) =>
 };
 
 string phase = null;
-scene.SetActive(true);
+startupObject.SetActive(true);
 for (int frame = 1; frame <= frameLimit && startup.enabled && exception == null; frame++)
 {
     PlayerLoop.RunFrame();

@@ -82,7 +82,7 @@ namespace UnityEngine
         internal static GameObject[] Objects() { Compact(); return all.ToArray(); }
         internal static void Add(GameObject go) => all.Add(go);
         /// <summary>Destroyed objects and components are dropped from the lists at the next Compact.</summary>
-        internal static void Remove() => dirty = true;
+        internal static void MarkDirty() => dirty = true;
         internal static void Compact()
         {
             if (!dirty) return;
@@ -232,7 +232,7 @@ namespace UnityEngine
             {
                 foreach (var c in go.components) c.destroyed = true;
                 go.destroyed = true;
-                SceneRegistry.Remove();
+                SceneRegistry.MarkDirty();
             }
             Transform.roots.Remove(m_Transform);
         }
@@ -264,7 +264,7 @@ namespace UnityEngine
         internal void DestroyComponentNow()
         {
             if (destroyed) return;
-            if (this is MonoBehaviour mb) { PlayerLoop.Disable(mb); PlayerLoop.SendDestroy(mb); SceneRegistry.Remove(); }
+            if (this is MonoBehaviour mb) { PlayerLoop.Disable(mb); PlayerLoop.SendDestroy(mb); SceneRegistry.MarkDirty(); }
             destroyed = true;
             m_GameObject?.components.Remove(this);
         }
