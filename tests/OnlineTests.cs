@@ -660,8 +660,8 @@ namespace Tallowmere2.Tests
             int tested = 0;
             foreach (Type type in typeof(NetworkMessage).Assembly.GetTypes().Where(t => t.Name.StartsWith("NetworkStruct_")))
             {
-                // Structs around another job's payload (creatures, items, debuffs, rewards) are
-                // left to that job's tests; NetworkStruct_Null carries nothing.
+                // Structs around a creature, item, debuff or reward payload are left to the tests
+                // of those; NetworkStruct_Null carries nothing.
                 ConstructorInfo readerConstructor = type.GetConstructor(new[] { typeof(NetDataReader) });
                 if (readerConstructor == null || !CanFill(type)) continue;
 
