@@ -87,7 +87,7 @@ namespace Tallowmere2
             if (weapon.ShouldLaunchExtraProjectiles)
             {
                 Vector2 position = projectilePosition;
-    			Faction alignment = (Faction)null;
+    			Faction alignment = null;
                 // The extra shot spawns at the first shot's position, rotated 20 degrees further,
                 // and gets only a random spin here.
                 float angle = newProjectile.transform.localEulerAngles.z + MultishotAngle;

@@ -88,7 +88,7 @@ namespace Tallowmere2
 
                 // The seed is 0–255, drawn from the cast's seed factory.
                 int seed = seedFactory.GetRandomInt(0, 256);
-                LightningBoltGroup.CreateLightningBoltGroup(instantiatedCreatureState, weapon, startPosition, nearestCreature.body.eyePoint, seed, trap, (Creature)null, size);
+                LightningBoltGroup.CreateLightningBoltGroup(instantiatedCreatureState, weapon, startPosition, nearestCreature.body.eyePoint, seed, trap, null, size);
             }
         }
     }
