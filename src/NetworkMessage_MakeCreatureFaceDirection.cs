@@ -21,15 +21,15 @@ public class NetworkMessage_MakeCreatureFaceDirection : NetworkMessage, INetwork
 
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
 	{
-		NetworkCreatureDirectionStruct networkCreatureDirectionStruct = new NetworkCreatureDirectionStruct(reader);
-		NetID creatureNetID = networkCreatureDirectionStruct.creatureNetID;
+		NetworkCreatureDirectionStruct readStruct = new NetworkCreatureDirectionStruct(reader);
+		NetID creatureNetID = readStruct.creatureNetID;
 		CreatureStruct creatureStruct = gameStruct.netIDDatabase.GetCreatureStruct(creatureNetID);
 		if (creatureStruct != null)
 		{
 			Creature creature = creatureStruct.creature;
 			if (creature != null)
 			{
-				Direction direction = networkCreatureDirectionStruct.direction;
+				Direction direction = readStruct.direction;
 				if (direction != Direction.West)
 				{
 					if (direction == Direction.East)

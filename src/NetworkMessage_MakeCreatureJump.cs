@@ -33,7 +33,7 @@ public class NetworkMessage_MakeCreatureJump : NetworkMessage, INetworkMessage_S
 		{
 			return false;
 		}
-		Vector2 vector = jumpStruct.vector2A;
+		Vector2 worldPosition = jumpStruct.vector2A;
 		Creature? creature = creatureStruct.creature;
 		if (creature != null)
 		{
@@ -41,7 +41,7 @@ public class NetworkMessage_MakeCreatureJump : NetworkMessage, INetworkMessage_S
 			body!.SetJumpTrue();
 			body!.jump_receivedFromNetwork = true;
 			body!.jump_receivedFromNetwork_velocity = jumpStruct.vector2B;
-			body!.jump_receivedFromNetwork_worldPosition = vector;
+			body!.jump_receivedFromNetwork_worldPosition = worldPosition;
 		}
 		return true;
 	}

@@ -27,12 +27,12 @@ public class NetworkMessage_ManageCutscene : NetworkMessage, INetworkMessage_Sen
 		{
 		case NetworkCutsceneAction.StartCutscene:
 		{
-			NetworkStruct_Byte_UShort_NetID networkStruct_Byte_UShort_NetID = new NetworkStruct_Byte_UShort_NetID(reader);
-			ScriptedSequenceID scriptedSequenceID = (ScriptedSequenceID)networkStruct_Byte_UShort_NetID.UShort;
+			NetworkStruct_Byte_UShort_NetID startCutsceneStruct = new NetworkStruct_Byte_UShort_NetID(reader);
+			ScriptedSequenceID scriptedSequenceID = (ScriptedSequenceID)startCutsceneStruct.UShort;
 			ScriptedSequence scriptedSequence = db.GetScriptedSequence(scriptedSequenceID);
 			if (scriptedSequence != null)
 			{
-				NetID netID = networkStruct_Byte_UShort_NetID.netID;
+				NetID netID = startCutsceneStruct.netID;
 				scriptedSequence!.OnPrefabReceivedMessageToStart(netID);
 			}
 			break;
@@ -43,10 +43,10 @@ public class NetworkMessage_ManageCutscene : NetworkMessage, INetworkMessage_Sen
 			break;
 		case NetworkCutsceneAction.VoteToSkip:
 		{
-			NetworkStruct_Byte_NetIDArray networkStruct_Byte_NetIDArray = new NetworkStruct_Byte_NetIDArray(reader);
+			NetworkStruct_Byte_NetIDArray skipVoteStruct = new NetworkStruct_Byte_NetIDArray(reader);
 			List<NetID> list_playerNetIDsThatWantToSkipCutscene = gameStruct.playerNetIDsThatWantToSkipCutscene;
 			list_playerNetIDsThatWantToSkipCutscene.Clear();
-			foreach (NetID playerNetID in networkStruct_Byte_NetIDArray.netIDs)
+			foreach (NetID playerNetID in skipVoteStruct.netIDs)
 			{
 				list_playerNetIDsThatWantToSkipCutscene.Add(playerNetID);
 			}
@@ -66,16 +66,16 @@ public class NetworkMessage_ManageCutscene : NetworkMessage, INetworkMessage_Sen
 			break;
 		case NetworkCutsceneAction.ManageCustomData:
 		{
-			NetworkStruct_StoneOfDiashan_CutsceneData networkStruct_StoneOfDiashan_CutsceneData = (network.stoneOfDiashan_cutsceneData = new NetworkStruct_StoneOfDiashan_CutsceneData(reader));
-			List<NetworkStruct_NetID_GibStruct> list_creatureNetIDs_importantGibStructs = networkStruct_StoneOfDiashan_CutsceneData.list_creatureNetIDs_importantGibStructs;
+			NetworkStruct_StoneOfDiashan_CutsceneData cutsceneData = (network.stoneOfDiashan_cutsceneData = new NetworkStruct_StoneOfDiashan_CutsceneData(reader));
+			List<NetworkStruct_NetID_GibStruct> list_creatureNetIDs_importantGibStructs = cutsceneData.list_creatureNetIDs_importantGibStructs;
 			if (list_creatureNetIDs_importantGibStructs == null)
 			{
 				return;
 			}
 			NetIDDatabase netIDDatabase = gameStruct.netIDDatabase;
-			foreach (NetworkStruct_NetID_GibStruct item2 in list_creatureNetIDs_importantGibStructs)
+			foreach (NetworkStruct_NetID_GibStruct creatureNetIDAndGibStruct in list_creatureNetIDs_importantGibStructs)
 			{
-				GibStruct gibStruct = item2.gibStruct;
+				GibStruct gibStruct = creatureNetIDAndGibStruct.gibStruct;
 				gibStruct!.parentNetIDDatabase = netIDDatabase;
 				netIDDatabase!.InsertGibStruct(gibStruct);
 			}

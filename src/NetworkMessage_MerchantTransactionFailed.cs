@@ -22,9 +22,9 @@ public class NetworkMessage_MerchantTransactionFailed : NetworkMessage, INetwork
 
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
 	{
-		NetworkStruct_Byte_NetID networkStruct_Byte_NetID = new NetworkStruct_Byte_NetID(reader);
-		MerchantTransactionError error = (MerchantTransactionError)networkStruct_Byte_NetID.Byte;
-		NetID netID = networkStruct_Byte_NetID.netID;
+		NetworkStruct_Byte_NetID readStruct = new NetworkStruct_Byte_NetID(reader);
+		MerchantTransactionError error = (MerchantTransactionError)readStruct.Byte;
+		NetID netID = readStruct.netID;
 		Debug.LogWarning((object)$"WARNING: NetworkMessage_MerchantTransactionFailed: {error}. relatedNetID: {netID}");
 		string title = GetString("Merchant_TransactionFailed");
 		string description = GetString("Feedback_PleaseCheckDebugLogForDetails");

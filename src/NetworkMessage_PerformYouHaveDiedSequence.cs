@@ -21,8 +21,8 @@ public class NetworkMessage_PerformYouHaveDiedSequence : NetworkMessage
 
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
 	{
-		NetworkStruct_UInt_UShort_Float networkStruct_UInt_UShort_Float = new NetworkStruct_UInt_UShort_Float(reader);
+		NetworkStruct_UInt_UShort_Float readStruct = new NetworkStruct_UInt_UShort_Float(reader);
 		gameStruct.OnAllPlayersDied();
-		game.youHaveDied.OnAllPlayerCreaturesDied(networkStruct_UInt_UShort_Float.UInt, networkStruct_UInt_UShort_Float.UShort, networkStruct_UInt_UShort_Float.Float);
+		game.youHaveDied.OnAllPlayerCreaturesDied(readStruct.UInt, readStruct.UShort, readStruct.Float);
 	}
 }

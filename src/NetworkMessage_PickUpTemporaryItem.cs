@@ -22,13 +22,13 @@ public class NetworkMessage_PickUpTemporaryItem : NetworkMessage, INetworkMessag
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
 	{
 		NetIDDatabase netIDDatabase = gameStruct.netIDDatabase;
-		NetworkStruct_NetID_NetID networkStruct_NetID_NetID = new NetworkStruct_NetID_NetID(reader);
-		NetID netIDA = networkStruct_NetID_NetID.netIDA;
-		CreatureStruct creatureStruct = netIDDatabase.GetCreatureStruct(netIDA);
+		NetworkStruct_NetID_NetID readStruct = new NetworkStruct_NetID_NetID(reader);
+		NetID creatureNetID = readStruct.netIDA;
+		CreatureStruct creatureStruct = netIDDatabase.GetCreatureStruct(creatureNetID);
 		if (creatureStruct != null)
 		{
-			NetID netIDB = networkStruct_NetID_NetID.netIDB;
-			GibStruct gibStruct = netIDDatabase.GetGibStruct(netIDB);
+			NetID gibNetID = readStruct.netIDB;
+			GibStruct gibStruct = netIDDatabase.GetGibStruct(gibNetID);
 			if (gibStruct != null && gibStruct.isImportant)
 			{
 				GibID id = gibStruct.id;

@@ -23,8 +23,8 @@ public class NetworkMessage_PlayerDisconnected : NetworkMessage
 
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
 	{
-		NetworkStruct_NetID_Byte networkStruct_NetID_Byte = new NetworkStruct_NetID_Byte(reader);
-		NetID netID = networkStruct_NetID_Byte.netID;
+		NetworkStruct_NetID_Byte readStruct = new NetworkStruct_NetID_Byte(reader);
+		NetID netID = readStruct.netID;
 		NetIDDatabase netIDDatabase = gameStruct.netIDDatabase;
 		PlayerStruct playerStruct = netIDDatabase.GetPlayerStruct(netID);
 		if (playerStruct == null)
@@ -35,18 +35,18 @@ public class NetworkMessage_PlayerDisconnected : NetworkMessage
 		StringBuilder stringBuilder = new StringBuilder();
 		NotificationSystem notificationSystem = game.notificationSystem;
 		NotificationColorProfile notificationColorProfile = notificationSystem!.colorProfile_grey;
-		switch ((PlayerDisconnectionType)networkStruct_NetID_Byte.Byte)
+		switch ((PlayerDisconnectionType)readStruct.Byte)
 		{
 		case PlayerDisconnectionType.Soft:
 		{
 			playerStruct!.connectionStatus = ConnectionStatus.Offline;
-			CreatureStruct creatureStruct2 = playerStruct.CreatureStruct;
-			if (creatureStruct2 != null)
+			CreatureStruct playerCreatureStruct = playerStruct.CreatureStruct;
+			if (playerCreatureStruct != null)
 			{
-				HUD hud2 = creatureStruct2!.HUD;
-				if (hud2 != null)
+				HUD playerHUD = playerCreatureStruct!.HUD;
+				if (playerHUD != null)
 				{
-					hud2!.SetConnectionStatus(playerStruct);
+					playerHUD!.SetConnectionStatus(playerStruct);
 				}
 			}
 			stringBuilder.Add(GetString("Network_PlayerXWentOffline"));

@@ -22,18 +22,18 @@ public class NetworkMessage_PlayerJoinedGame : NetworkMessage
 
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
 	{
-		NetworkPlayerJoinedGameStruct networkPlayerJoinedGameStruct = new NetworkPlayerJoinedGameStruct(reader, gameStruct);
-		PlayerStruct playerStruct = networkPlayerJoinedGameStruct.playerStruct;
-		CreatureStruct creatureStruct = networkPlayerJoinedGameStruct.creatureStruct;
+		NetworkPlayerJoinedGameStruct readStruct = new NetworkPlayerJoinedGameStruct(reader, gameStruct);
+		PlayerStruct playerStruct = readStruct.playerStruct;
+		CreatureStruct creatureStruct = readStruct.creatureStruct;
 		NetIDDatabase netIDDatabase = gameStruct.netIDDatabase;
 		playerStruct!.parentNetIDDatabase = netIDDatabase;
 		netIDDatabase.InsertPlayerStruct(playerStruct);
 		creatureStruct!.parentNetIDDatabase = netIDDatabase;
 		netIDDatabase.InsertCreatureStruct(creatureStruct);
-		foreach (InventoryItemStruct value in networkPlayerJoinedGameStruct.itemStructs)
+		foreach (InventoryItemStruct itemStruct in readStruct.itemStructs)
 		{
-			value!.parentNetIDDatabase = gameStruct.netIDDatabase;
-			gameStruct.netIDDatabase!.InsertInventoryItemStruct(value);
+			itemStruct!.parentNetIDDatabase = gameStruct.netIDDatabase;
+			gameStruct.netIDDatabase!.InsertInventoryItemStruct(itemStruct);
 		}
 		bool shouldRegisterAnnouncements = false;
 		Creature.InstantiateCreature(creatureStruct, game.seedFactory_generic, shouldRegisterAnnouncements).SetInactiveIfNeeded();

@@ -21,8 +21,8 @@ public class NetworkMessage_PlayerWantsToLoadRoom : NetworkMessage, INetworkMess
 
 	public void TellServerWeWantToLoadRoom(NetID fromCorridorOrWaypointNetID, ushort toRoomNumber, bool clientNeedsRoomData)
 	{
-		NetworkStruct_NetID_UShort_Bool networkStruct_NetID_UShort_Bool = new NetworkStruct_NetID_UShort_Bool(fromCorridorOrWaypointNetID, toRoomNumber, clientNeedsRoomData);
-		SendToServer(networkStruct_NetID_UShort_Bool);
+		NetworkStruct_NetID_UShort_Bool messageStruct = new NetworkStruct_NetID_UShort_Bool(fromCorridorOrWaypointNetID, toRoomNumber, clientNeedsRoomData);
+		SendToServer(messageStruct);
 	}
 
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)

@@ -21,29 +21,29 @@ public class NetworkMessage_PurchaseItemFromMerchant : NetworkMessage, INetworkM
 
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
 	{
-		NetworkStruct_NetID_NetID networkStruct_NetID_NetID = new NetworkStruct_NetID_NetID(reader);
-		NetID netIDA = networkStruct_NetID_NetID.netIDA;
-		NetID netIDB = networkStruct_NetID_NetID.netIDB;
+		NetworkStruct_NetID_NetID readStruct = new NetworkStruct_NetID_NetID(reader);
+		NetID buyerNetID = readStruct.netIDA;
+		NetID itemNetID = readStruct.netIDB;
 		NetIDDatabase netIDDatabase = gameStruct.netIDDatabase;
-		bool flag = false;
-		CreatureStruct creatureStruct = netIDDatabase.GetCreatureStruct(netIDA);
+		bool hasError = false;
+		CreatureStruct creatureStruct = netIDDatabase.GetCreatureStruct(buyerNetID);
 		if (creatureStruct == null)
 		{
-			HandleMerchantError(this, MerchantTransactionError.PlayerCreatureNotFound, netIDA, sender);
-			flag = true;
+			HandleMerchantError(this, MerchantTransactionError.PlayerCreatureNotFound, buyerNetID, sender);
+			hasError = true;
 		}
-		InventoryItemStruct inventoryItemStruct = netIDDatabase.GetInventoryItemStruct(netIDB);
+		InventoryItemStruct inventoryItemStruct = netIDDatabase.GetInventoryItemStruct(itemNetID);
 		if (inventoryItemStruct == null)
 		{
-			HandleMerchantError(this, MerchantTransactionError.ItemNotFound, netIDB, sender);
-			flag = true;
+			HandleMerchantError(this, MerchantTransactionError.ItemNotFound, itemNetID, sender);
+			hasError = true;
 		}
 		GameState_PurchasingItemFromMerchantOnline gameState_PurchasingItemFromMerchantOnline = db2!.gameState_purchasingItemFromMerchantOnline;
-		if (gameState_PurchasingItemFromMerchantOnline!.IsOnStack && gameState_PurchasingItemFromMerchantOnline!.itemNetID == netIDB)
+		if (gameState_PurchasingItemFromMerchantOnline!.IsOnStack && gameState_PurchasingItemFromMerchantOnline!.itemNetID == itemNetID)
 		{
 			gameState_PurchasingItemFromMerchantOnline!.RemoveFromStack();
 		}
-		if (flag)
+		if (hasError)
 		{
 			Debug.LogWarning((object)"NetworkMessage_PurchaseItemFromMerchant: Cancelling transaction due to error");
 			return;

@@ -21,16 +21,16 @@ public class NetworkMessage_ReviveCreature : NetworkMessage, INetworkMessage_Sen
 
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
 	{
-		NetworkStruct_NetID_NetID networkStruct_NetID_NetID = new NetworkStruct_NetID_NetID(reader);
-		NetID netIDA = networkStruct_NetID_NetID.netIDA;
+		NetworkStruct_NetID_NetID readStruct = new NetworkStruct_NetID_NetID(reader);
+		NetID creatureNetID = readStruct.netIDA;
 		NetIDDatabase netIDDatabase = gameStruct.netIDDatabase;
-		CreatureStruct creatureStruct = netIDDatabase.GetCreatureStruct(netIDA);
+		CreatureStruct creatureStruct = netIDDatabase.GetCreatureStruct(creatureNetID);
 		if (creatureStruct == null)
 		{
 			return;
 		}
-		NetID netIDB = networkStruct_NetID_NetID.netIDB;
-		PlayerStruct playerStruct = netIDDatabase.GetPlayerStruct(netIDB);
+		NetID revivingPlayerNetID = readStruct.netIDB;
+		PlayerStruct playerStruct = netIDDatabase.GetPlayerStruct(revivingPlayerNetID);
 		if (playerStruct == null)
 		{
 			return;

@@ -23,24 +23,24 @@ public class NetworkMessage_SellItemToMerchant : NetworkMessage, INetworkMessage
 	{
 		NetworkStruct_NetID_NetID_NetID requestStruct = new NetworkStruct_NetID_NetID_NetID(reader);
 		NetIDDatabase netIDDatabase = gameStruct.netIDDatabase;
-		NetID netID = requestStruct.netID_A;
-		if (netIDDatabase.GetCreatureStruct(netID) == null)
+		NetID sellerNetID = requestStruct.netID_A;
+		if (netIDDatabase.GetCreatureStruct(sellerNetID) == null)
 		{
-			HandleMerchantError(this, MerchantTransactionError.PlayerCreatureNotFound, netID, sender);
+			HandleMerchantError(this, MerchantTransactionError.PlayerCreatureNotFound, sellerNetID, sender);
 			return;
 		}
-		NetID netID2 = requestStruct.netID_B;
-		InventoryItemStruct inventoryItemStruct = netIDDatabase.GetInventoryItemStruct(netID2);
+		NetID itemNetID = requestStruct.netID_B;
+		InventoryItemStruct inventoryItemStruct = netIDDatabase.GetInventoryItemStruct(itemNetID);
 		if (inventoryItemStruct == null)
 		{
-			HandleMerchantError(this, MerchantTransactionError.ItemNotFound, netID2, sender);
+			HandleMerchantError(this, MerchantTransactionError.ItemNotFound, itemNetID, sender);
 			return;
 		}
-		NetID netID3 = requestStruct.netID_C;
-		CreatureStruct creatureStruct = netIDDatabase.GetCreatureStruct(netID3);
-		if (creatureStruct == null)
+		NetID merchantNetID = requestStruct.netID_C;
+		CreatureStruct merchantCreatureStruct = netIDDatabase.GetCreatureStruct(merchantNetID);
+		if (merchantCreatureStruct == null)
 		{
-			HandleMerchantError(this, MerchantTransactionError.MerchantNotFound, netID3, sender);
+			HandleMerchantError(this, MerchantTransactionError.MerchantNotFound, merchantNetID, sender);
 			return;
 		}
 		if (!inventoryItemStruct!.CanBeSoldByPlayer)
@@ -49,11 +49,11 @@ public class NetworkMessage_SellItemToMerchant : NetworkMessage, INetworkMessage
 			return;
 		}
 		GameState_SellingItemToMerchantOnline gameState_SellingItemToMerchantOnline = db2!.gameState_sellingItemToMerchantOnline;
-		if (gameState_SellingItemToMerchantOnline!.IsOnStack && gameState_SellingItemToMerchantOnline!.itemNetID == netID2)
+		if (gameState_SellingItemToMerchantOnline!.IsOnStack && gameState_SellingItemToMerchantOnline!.itemNetID == itemNetID)
 		{
 			gameState_SellingItemToMerchantOnline!.RemoveFromStack();
 		}
 		game.DirtyMerchantCategories();
-		inventoryItemStruct!.SellToMerchant(creatureStruct!);
+		inventoryItemStruct!.SellToMerchant(merchantCreatureStruct!);
 	}
 }

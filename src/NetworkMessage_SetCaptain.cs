@@ -37,14 +37,14 @@ public class NetworkMessage_SetCaptain : NetworkMessage
 		chatPanel!.CreateSystemMessage(text);
 		foreach (KeyValuePair<NetID, PlayerStruct> pair in netIDDatabase.playerStructs)
 		{
-			PlayerStruct value = pair.Value;
-			CreatureStruct creatureStruct = value!.CreatureStruct;
+			PlayerStruct memberPlayerStruct = pair.Value;
+			CreatureStruct creatureStruct = memberPlayerStruct!.CreatureStruct;
 			if (creatureStruct != null)
 			{
 				HUD hud = creatureStruct!.HUD;
 				if (hud != null)
 				{
-					hud!.SetPartyLeaderCaptainCrown(value);
+					hud!.SetPartyLeaderCaptainCrown(memberPlayerStruct);
 				}
 			}
 		}

@@ -21,16 +21,16 @@ public class NetworkMessage_SetCharacterClass2 : NetworkMessage, INetworkMessage
 
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
 	{
-		NetworkStruct_NetID_NetID_UShort networkStruct_NetID_NetID_UShort = new NetworkStruct_NetID_NetID_UShort(reader);
-		NetID netIDA = networkStruct_NetID_NetID_UShort.netIDA;
-		CreatureStruct creatureStruct = gameStruct.netIDDatabase.GetCreatureStruct(netIDA);
+		NetworkStruct_NetID_NetID_UShort readStruct = new NetworkStruct_NetID_NetID_UShort(reader);
+		NetID creatureNetID = readStruct.netIDA;
+		CreatureStruct creatureStruct = gameStruct.netIDDatabase.GetCreatureStruct(creatureNetID);
 		if (creatureStruct == null)
 		{
 			return;
 		}
-		NetID netIDB = networkStruct_NetID_NetID_UShort.netIDB;
-		CharacterClassID characterClassID = (CharacterClassID)networkStruct_NetID_NetID_UShort.UShort;
+		NetID startingWeaponNetID = readStruct.netIDB;
+		CharacterClassID characterClassID = (CharacterClassID)readStruct.UShort;
 		CharacterClass characterClassByID = db.GetCharacterClassByID(characterClassID);
-		Action_SelectStartingWeapon.SELECT_STARTING_WEAPON(creatureStruct, characterClassByID, netIDB);
+		Action_SelectStartingWeapon.SELECT_STARTING_WEAPON(creatureStruct, characterClassByID, startingWeaponNetID);
 	}
 }

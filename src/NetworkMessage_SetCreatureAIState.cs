@@ -22,12 +22,12 @@ public class NetworkMessage_SetCreatureAIState : NetworkMessage, INetworkMessage
 
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
 	{
-		NetworkStruct_NetID_Byte networkStruct_NetID_Byte = new NetworkStruct_NetID_Byte(reader);
-		NetID netID = networkStruct_NetID_Byte.netID;
+		NetworkStruct_NetID_Byte readStruct = new NetworkStruct_NetID_Byte(reader);
+		NetID netID = readStruct.netID;
 		CreatureStruct creatureStruct = gameStruct.netIDDatabase.GetCreatureStruct(netID);
 		if (creatureStruct != null)
 		{
-			CreatureAIState creatureAIState = (CreatureAIState)networkStruct_NetID_Byte.Byte;
+			CreatureAIState creatureAIState = (CreatureAIState)readStruct.Byte;
 			creatureStruct!.creatureAIState = creatureAIState;
 		}
 	}

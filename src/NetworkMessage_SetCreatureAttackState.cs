@@ -21,8 +21,8 @@ public class NetworkMessage_SetCreatureAttackState : NetworkMessage, INetworkMes
 
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
 	{
-		NetworkCreatureAttackStateStruct networkCreatureAttackStateStruct = new NetworkCreatureAttackStateStruct(reader);
-		CreatureStruct creatureStruct = gameStruct.netIDDatabase.GetCreatureStruct(networkCreatureAttackStateStruct.creatureNetID);
+		NetworkCreatureAttackStateStruct readStruct = new NetworkCreatureAttackStateStruct(reader);
+		CreatureStruct creatureStruct = gameStruct.netIDDatabase.GetCreatureStruct(readStruct.creatureNetID);
 		if (creatureStruct == null)
 		{
 			return;
@@ -30,7 +30,7 @@ public class NetworkMessage_SetCreatureAttackState : NetworkMessage, INetworkMes
 		Creature creature = creatureStruct.creature;
 		if (!(creature == null))
 		{
-			InputActionState inputActionState = networkCreatureAttackStateStruct.inputActionState;
+			InputActionState inputActionState = readStruct.inputActionState;
 			CreatureBody body;
 			if (inputActionState != InputActionState.Up)
 			{
@@ -41,7 +41,7 @@ public class NetworkMessage_SetCreatureAttackState : NetworkMessage, INetworkMes
 					Weapon currentWeapon = creature!.CurrentWeapon;
 					if (currentWeapon != null)
 					{
-						currentWeapon.SetWeaponSeed(networkCreatureAttackStateStruct.seed);
+						currentWeapon.SetWeaponSeed(readStruct.seed);
 					}
 				}
 			}

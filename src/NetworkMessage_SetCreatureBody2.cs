@@ -21,12 +21,12 @@ public class NetworkMessage_SetCreatureBody2 : NetworkMessage, INetworkMessage_S
 
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
 	{
-		NetworkStruct_NetID_UShort networkStruct_NetID_UShort = new NetworkStruct_NetID_UShort(reader);
-		NetID netID = networkStruct_NetID_UShort._netID;
+		NetworkStruct_NetID_UShort readStruct = new NetworkStruct_NetID_UShort(reader);
+		NetID netID = readStruct._netID;
 		CreatureStruct creatureStruct = gameStruct.netIDDatabase.GetCreatureStruct(netID);
 		if (creatureStruct != null)
 		{
-			CreatureBodyID creatureBodyID = (CreatureBodyID)networkStruct_NetID_UShort._ushort;
+			CreatureBodyID creatureBodyID = (CreatureBodyID)readStruct._ushort;
 			QuasiModalCanvas.SetCreatureBody_Part2(creatureBodyID, creatureStruct);
 			Creature creature = creatureStruct.creature;
 			if (creature != null && creature!.player != null)

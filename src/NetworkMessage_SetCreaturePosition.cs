@@ -21,19 +21,19 @@ public class NetworkMessage_SetCreaturePosition : NetworkMessage, INetworkMessag
 
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
 	{
-		NetworkStruct_NetID_Vector2 networkStruct_NetID_Vector = new NetworkStruct_NetID_Vector2(reader);
-		NetID netID = networkStruct_NetID_Vector.netID;
+		NetworkStruct_NetID_Vector2 readStruct = new NetworkStruct_NetID_Vector2(reader);
+		NetID netID = readStruct.netID;
 		CreatureStruct creatureStruct = gameStruct.netIDDatabase.GetCreatureStruct(netID);
 		if (creatureStruct != null)
 		{
-			Vector2 vector = networkStruct_NetID_Vector.vector2;
+			Vector2 position = readStruct.vector2;
 			Creature creature = creatureStruct.creature;
 			if (creature != null)
 			{
 				CreatureBody body = creature!.body;
 				if (body != null)
 				{
-					((Component)body).transform.position = vector;
+					((Component)body).transform.position = position;
 					creature!.SetActiveIfNeeded();
 				}
 			}

@@ -21,15 +21,15 @@ public class NetworkMessage_SetCreatureRotationAndAngularVelocity : NetworkMessa
 
 	public override void ProcessReceivedPacket(NetworkPeer? recipient, global::LiteNetLib.NetPeer? sender, global::LiteNetLib.Utils.NetDataReader reader, GameStruct gameStruct)
 	{
-		NetworkStruct_NetID_Float_Float_Vector2_Vector2 networkStruct_NetID_Float_Float_Vector_ = new NetworkStruct_NetID_Float_Float_Vector2_Vector2(reader);
-		NetID netID = networkStruct_NetID_Float_Float_Vector_.netID;
+		NetworkStruct_NetID_Float_Float_Vector2_Vector2 readStruct = new NetworkStruct_NetID_Float_Float_Vector2_Vector2(reader);
+		NetID netID = readStruct.netID;
 		CreatureStruct creatureStruct = gameStruct.netIDDatabase.GetCreatureStruct(netID);
 		if (creatureStruct != null)
 		{
-			float floatA = networkStruct_NetID_Float_Float_Vector_.floatA;
-			float floatB = networkStruct_NetID_Float_Float_Vector_.floatB;
-			Vector2 vector2A = networkStruct_NetID_Float_Float_Vector_.vector2A;
-			Vector2 vector2B = networkStruct_NetID_Float_Float_Vector_.vector2B;
+			float rotation = readStruct.floatA;
+			float angularVelocity = readStruct.floatB;
+			Vector2 velocity = readStruct.vector2A;
+			Vector2 position = readStruct.vector2B;
 			Creature creature = creatureStruct.creature;
 			if (!(creature == null))
 			{
@@ -37,11 +37,11 @@ public class NetworkMessage_SetCreatureRotationAndAngularVelocity : NetworkMessa
 				if (!(body == null))
 				{
 					Rigidbody2D thisRigidbody = body!.thisRigidbody;
-					thisRigidbody.rotation = floatA;
-					thisRigidbody.angularVelocity = floatB;
-					thisRigidbody.velocity = vector2A;
-					thisRigidbody.position = vector2B;
-					((Component)body).transform.position = vector2B;
+					thisRigidbody.rotation = rotation;
+					thisRigidbody.angularVelocity = angularVelocity;
+					thisRigidbody.velocity = velocity;
+					thisRigidbody.position = position;
+					((Component)body).transform.position = position;
 				}
 			}
 		}
