@@ -25,7 +25,7 @@ public class NetworkMessage_MerchantTransactionFailed : NetworkMessage, INetwork
 		NetworkStruct_Byte_NetID readStruct = new NetworkStruct_Byte_NetID(reader);
 		MerchantTransactionError error = (MerchantTransactionError)readStruct.Byte;
 		NetID netID = readStruct.netID;
-		Debug.LogWarning((object)$"WARNING: NetworkMessage_MerchantTransactionFailed: {error}. relatedNetID: {netID}");
+		Debug.LogWarning($"WARNING: NetworkMessage_MerchantTransactionFailed: {error}. relatedNetID: {netID}");
 		string title = GetString("Merchant_TransactionFailed");
 		string description = GetString("Feedback_PleaseCheckDebugLogForDetails");
 		NotificationSystem notificationSystem = game.notificationSystem;

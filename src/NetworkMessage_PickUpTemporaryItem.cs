@@ -35,7 +35,7 @@ public class NetworkMessage_PickUpTemporaryItem : NetworkMessage, INetworkMessag
 				Gib gib = gibStruct.gib;
 				if (gib == null)
 				{
-					Debug.LogWarning((object)"WARNING: NetworkMessage_PickUpTemporaryItem >> gib is null");
+					Debug.LogWarning("WARNING: NetworkMessage_PickUpTemporaryItem >> gib is null");
 					return;
 				}
 				TemporaryItem temporaryItemPrefab = gib!.profile.GetTemporaryItemPrefab(id);

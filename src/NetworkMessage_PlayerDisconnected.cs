@@ -29,7 +29,7 @@ public class NetworkMessage_PlayerDisconnected : NetworkMessage
 		PlayerStruct playerStruct = netIDDatabase.GetPlayerStruct(netID);
 		if (playerStruct == null)
 		{
-			Debug.LogWarning((object)$"WARNING: playerStruct not found for netID {netID}");
+			Debug.LogWarning($"WARNING: playerStruct not found for netID {netID}");
 			return;
 		}
 		StringBuilder stringBuilder = new StringBuilder();
@@ -82,7 +82,7 @@ public class NetworkMessage_PlayerDisconnected : NetworkMessage
 		}
 		stringBuilder!.Replace("[player_name]", playerStruct!.Name);
 		string title = GetString("Network_PlayerDisconnected_Basic");
-		string text = ((object)stringBuilder).ToString();
+		string text = stringBuilder.ToString();
 		NotificationSystem.CreateNotification(notificationSystem!.icon_person, title, text, notificationColorProfile, 5f);
 		game!.chatPanel!.CreateSystemMessage(text);
 	}

@@ -37,7 +37,7 @@ public class NetworkMessage_PlayerJoinedGame : NetworkMessage
 		}
 		bool shouldRegisterAnnouncements = false;
 		Creature.InstantiateCreature(creatureStruct, game.seedFactory_generic, shouldRegisterAnnouncements).SetInactiveIfNeeded();
-		string text = ((object)New.StringBuilder(GetString("Network_PlayerXJoined")).Replace("[name]", playerStruct!.Name)).ToString();
+		string text = New.StringBuilder(GetString("Network_PlayerXJoined")).Replace("[name]", playerStruct!.Name).ToString();
 		NotificationSystem notificationSystem = game.notificationSystem;
 		NotificationSystem.CreateNotification(notificationSystem!.icon_person, GetString("Network_PlayerConnected_Basic"), text, notificationSystem!.colorProfile_default, 5f);
 		game!.chatPanel!.CreateSystemMessage(text);

@@ -27,11 +27,11 @@ public class NetworkMessage_PlayerReconnected : NetworkMessage
 		PlayerStruct playerStruct = netIDDatabase.GetPlayerStruct(netID);
 		if (playerStruct == null)
 		{
-			Debug.LogWarning((object)$"WARNING: NetworkMessage_PlayerReconnected >> playerStruct not found for netID {netID}");
+			Debug.LogWarning($"WARNING: NetworkMessage_PlayerReconnected >> playerStruct not found for netID {netID}");
 			return;
 		}
 		playerStruct!.connectionStatus = ConnectionStatus.Online;
-		string text = ((object)New.StringBuilder(GetString("Network_PlayerXReconnected")).Replace("[name]", playerStruct!.Name)).ToString();
+		string text = New.StringBuilder(GetString("Network_PlayerXReconnected")).Replace("[name]", playerStruct!.Name).ToString();
 		ChatPanel chatPanel = game.chatPanel;
 		chatPanel!.CreateSystemMessage(text);
 		CreatureStruct creatureStruct = playerStruct!.CreatureStruct;

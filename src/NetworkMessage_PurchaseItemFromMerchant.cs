@@ -45,7 +45,7 @@ public class NetworkMessage_PurchaseItemFromMerchant : NetworkMessage, INetworkM
 		}
 		if (hasError)
 		{
-			Debug.LogWarning((object)"NetworkMessage_PurchaseItemFromMerchant: Cancelling transaction due to error");
+			Debug.LogWarning("NetworkMessage_PurchaseItemFromMerchant: Cancelling transaction due to error");
 			return;
 		}
 		bool updatePlayerData = true;
@@ -62,7 +62,7 @@ public class NetworkMessage_PurchaseItemFromMerchant : NetworkMessage, INetworkM
 			}
 			else
 			{
-				Debug.LogWarning((object)"WARNING: NetworkMessage_PurchaseItemFromMerchant >> creature is null");
+				Debug.LogWarning("WARNING: NetworkMessage_PurchaseItemFromMerchant >> creature is null");
 			}
 		}
 	}

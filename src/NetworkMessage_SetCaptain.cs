@@ -28,11 +28,11 @@ public class NetworkMessage_SetCaptain : NetworkMessage
 		PlayerStruct playerStruct = netIDDatabase.GetPlayerStruct(netID);
 		if (playerStruct == null)
 		{
-			Debug.LogWarning((object)$"WARNING: player not found for captainNetID {netID}");
+			Debug.LogWarning($"WARNING: player not found for captainNetID {netID}");
 			return;
 		}
 		gameStruct.hostPlayerNetID = netID;
-		string text = ((object)New.StringBuilder(GetString("Multiplayer_PlayerXIsNowTheCaptain")).Replace("[player_name]", playerStruct!.Name)).ToString();
+		string text = New.StringBuilder(GetString("Multiplayer_PlayerXIsNowTheCaptain")).Replace("[player_name]", playerStruct!.Name).ToString();
 		ChatPanel chatPanel = game.chatPanel;
 		chatPanel!.CreateSystemMessage(text);
 		foreach (KeyValuePair<NetID, PlayerStruct> pair in netIDDatabase.playerStructs)

@@ -43,7 +43,7 @@ public class NetworkMessage_SetCreatureMovementState : NetworkMessage, INetworkM
 			if (body != null)
 			{
 				body!.pendingMovementDirection = direction;
-				((Component)body).transform.position = position;
+				body.transform.position = position;
 			}
 		}
 		return true;

@@ -33,7 +33,7 @@ public class NetworkMessage_SetCreaturePosition : NetworkMessage, INetworkMessag
 				CreatureBody body = creature!.body;
 				if (body != null)
 				{
-					((Component)body).transform.position = position;
+					body.transform.position = position;
 					creature!.SetActiveIfNeeded();
 				}
 			}

@@ -41,7 +41,7 @@ public class NetworkMessage_SetCreatureRotationAndAngularVelocity : NetworkMessa
 					thisRigidbody.angularVelocity = angularVelocity;
 					thisRigidbody.velocity = velocity;
 					thisRigidbody.position = position;
-					((Component)body).transform.position = position;
+					body.transform.position = position;
 				}
 			}
 		}
