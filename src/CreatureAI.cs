@@ -529,18 +529,18 @@ namespace Tallowmere2
                                     {
                                         // Look below to see if there's a ledge we can climb back up.
                                         Direction opppositeDirection = body.CurrentOppositeDirection;
-                                        this.game.GetOppositeLedgeToWalkTo(thisCenterPointPosition, opppositeDirection, out bool found, out Vector2 vector2);
+                                        this.game.GetOppositeLedgeToWalkTo(thisCenterPointPosition, opppositeDirection, out bool found, out Vector2 ledgePoint);
                                         if (found)
                                         {
-                                            this.LastKnownPositionOfTarget = vector2;
+                                            this.LastKnownPositionOfTarget = ledgePoint;
                                         }
                                         else
                                         {
                                             // Look up to see if there's a hole & clearance in the ceiling that we can go up to enter again.
-                                            this.game.GetCeilingEntryPointToWalkTo(thisCenterPointPosition, opppositeDirection, out bool found2, out Vector2 vector22);
-                                            if (found2)
+                                            this.game.GetCeilingEntryPointToWalkTo(thisCenterPointPosition, opppositeDirection, out bool foundCeilingEntryPoint, out Vector2 ceilingEntryPoint);
+                                            if (foundCeilingEntryPoint)
                                             {
-                                                this.LastKnownPositionOfTarget = vector22;
+                                                this.LastKnownPositionOfTarget = ceilingEntryPoint;
                                             }
                                             else
                                             {
@@ -560,10 +560,10 @@ namespace Tallowmere2
                                     Vector2 point = thisCenterPointPosition.PlusX(body.IsFacingWest ? -1.0f : 1.0f);
                                     if (this.game.TotalBlocksOrTrapsOnPoint(point) == 0)
                                     {
-                                        this.game.GetUpwardsLVacantLocation(point, out bool didFind, out Vector2 vector2);
+                                        this.game.GetUpwardsLVacantLocation(point, out bool didFind, out Vector2 vacantLocation);
                                         if (didFind)
                                         {
-                                            this.LastKnownPositionOfTarget = vector2;
+                                            this.LastKnownPositionOfTarget = vacantLocation;
                                         }
                                         else
                                         {
@@ -685,10 +685,10 @@ namespace Tallowmere2
                                 }
                                 else
                                 {
-                                    CreatureBody.GetFreeBellyPositionInFrontOrBack(this.LastKnownPositionOfTarget, out bool didFindPoint, out Vector2 vector2);
+                                    CreatureBody.GetFreeBellyPositionInFrontOrBack(this.LastKnownPositionOfTarget, out bool didFindPoint, out Vector2 freeBellyPosition);
                                     if (didFindPoint)
                                     {
-                                        this.LastKnownPositionOfTarget = vector2;
+                                        this.LastKnownPositionOfTarget = freeBellyPosition;
                                     }
                                     else
                                     {
