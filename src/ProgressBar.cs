@@ -26,12 +26,12 @@ namespace Tallowmere2
 			}
 			SetPercentageDone(task.PercentageDone);
 			StringBuilder stringBuilder = new StringBuilder();
-			string text = NumberFormatter.FormatNumber(task.CurrentValue);
-			string text2 = NumberFormatter.FormatNumber(task.maxValue);
+			string currentValueText = NumberFormatter.FormatNumber(task.CurrentValue);
+			string maxValueText = NumberFormatter.FormatNumber(task.maxValue);
 			stringBuilder.Add(GetString("COMMON_Progress")).AddColonAndSpace()
-				.Add(text)
+				.Add(currentValueText)
 				.Add(" / ")
-				.Add(text2);
+				.Add(maxValueText);
 			text_progress.text = stringBuilder.ToString();
 			SetActiveIfNeeded();
 		}
@@ -42,16 +42,16 @@ namespace Tallowmere2
 			int totalAchievementsCompleted = game.account.TotalAchievementsCompleted;
 			// With zero total achievements this divides by zero in float, so the bar width is not
 			// a finite fraction.
-			float num = (float)totalAchievementsCompleted / (float)totalAchievements;
+			float completedFraction = (float)totalAchievementsCompleted / totalAchievements;
 			// The percentage is floored, so 2 of 3 earned shows 66%, not 67%.
-			int value = Mathf.FloorToInt(num * 100f);
-			SetPercentageDone(num);
+			int completedPercent = Mathf.FloorToInt(completedFraction * 100f);
+			SetPercentageDone(completedFraction);
 			StringBuilder stringBuilder = new StringBuilder();
 			stringBuilder.Add(GetString("Achievement_AchievementsEarned")).AddColonAndSpace().Add(totalAchievementsCompleted)
 				.Add(" / ")
 				.Add(totalAchievements)
 				.Add(" (")
-				.Add(value)
+				.Add(completedPercent)
 				.Add("%)");
 			text_progress.text = stringBuilder.ToString();
 			// Reaching or exceeding the total shows the congratulation; otherwise it is hidden.
