@@ -207,8 +207,8 @@ namespace Tallowmere2
 				topLeft    = hudCamera.WorldToScreenPoint(mainPanel.currentMenuItems[selectedItemIndex].bottomLeftPoint.position);
 				bottomLeft = hudCamera.WorldToScreenPoint(mainPanel.absoluteBottomLeftCorner.position);
 				sizeDelta  = mainPanel.blackOverlay_bottom.sizeDelta;
-				float num  = topLeft.y - bottomLeft.y;
-				sizeDelta.y = num;
+				float overlayHeight = topLeft.y - bottomLeft.y;
+				sizeDelta.y = overlayHeight;
 				mainPanel.blackOverlay_bottom.sizeDelta = sizeDelta;
 				mainPanel.blackOverlay_bottom.SetActiveIfNeeded();
 			}
@@ -240,11 +240,11 @@ namespace Tallowmere2
 			// overshoot so its bottom meets the panel's bottom.
 			if(absoluteBottomLeftCorner.position.y < mainPanel.absoluteBottomLeftCorner.position.y)
 			{
-				Vector2 vector  = (Vector2) game.hudCamera.WorldToScreenPoint(mainPanel.absoluteBottomLeftCorner.position);
-				Vector2 vector2 = (Vector2) game.hudCamera.WorldToScreenPoint(absoluteBottomLeftCorner.position);
-				float   num     = vector.y - vector2.y;
+				Vector2 panelBottomOnScreen = (Vector2) game.hudCamera.WorldToScreenPoint(mainPanel.absoluteBottomLeftCorner.position);
+				Vector2 menuBottomOnScreen  = (Vector2) game.hudCamera.WorldToScreenPoint(absoluteBottomLeftCorner.position);
+				float   overshoot           = panelBottomOnScreen.y - menuBottomOnScreen.y;
 				bottomLeft = rectTransform.anchoredPosition;
-				bottomLeft.y += num;
+				bottomLeft.y += overshoot;
 				rectTransform.anchoredPosition = bottomLeft;
 			}
 

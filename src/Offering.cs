@@ -36,11 +36,11 @@ namespace Tallowmere2
 			get
 			{
 				LanguageString[] langStrs = profile.flavourLanguageStrings;
-				int num = langStrs.Length;
-				Sentence[] sentences = new Sentence[num];
+				int sentenceCount = langStrs.Length;
+				Sentence[] sentences = new Sentence[sentenceCount];
 				// The byte counter wraps after 255, so more than 255 flavour strings would loop
 				// forever.
-				for (byte b = 0; b < num; b++)
+				for (byte b = 0; b < sentenceCount; b++)
 				{
 					LanguageString langStr = langStrs[b];
 					sentences[b] = new Sentence(langStr.LocalisedString);
@@ -55,12 +55,12 @@ namespace Tallowmere2
 			{
 				string[] strings = profile.postReceivedLanguageStrings.ToLocalisedStringArray();
 				ReplaceVariablesInPostReceivedStrings(strings);
-				int num = strings.Length;
-				Sentence[] sentences = new Sentence[num];
-				for (byte b = 0; b < num; b++)
+				int sentenceCount = strings.Length;
+				Sentence[] sentences = new Sentence[sentenceCount];
+				for (byte b = 0; b < sentenceCount; b++)
 				{
 					// Only the last sentence plays the happy sound.
-					SentenceSound sentenceSound = b == num - 1 ? SentenceSound.Happy : SentenceSound.None;
+					SentenceSound sentenceSound = b == sentenceCount - 1 ? SentenceSound.Happy : SentenceSound.None;
 					sentences[b] = new Sentence(strings[b], sentenceSound);
 				}
 				return sentences;
