@@ -1488,8 +1488,7 @@ namespace Tallowmere2 {
             return rarityTierCombos[RarityTierComboID.Null];
         }
         public List<RelayServerStruct> KnownRelayServerStructs { get {
-            GameState_RetrievingRelayServers grrs = this.gameState_retrievingRelayServers;
-            return grrs.relayServerStructs;
+            return this.gameState_retrievingRelayServers.relayServerStructs;
         } }
         public RoomModifier GetRoomModifier(RoomModifierID id) {
             Dictionary<RoomModifierID, RoomModifier> dRM = this.dict_roomModifiers;

@@ -205,14 +205,14 @@ namespace Tallowmere2 {
             }
 
             bool fullyRemoveFromPlayerInventory = true;
-            SimpleItemStruct pis = ThisSimpleItemStruct;
+            SimpleItemStruct simpleItemStruct = ThisSimpleItemStruct;
             // A stack loses one unit per sale and stays with the seller while units remain. Only
             // the last unit leaves the seller's inventory.
-            if (pis != null) {
-                if (pis.Quantity > 0) {
-                    pis.Quantity--;
-                    pis.InventoryItemProfile.potionBehaviour.OnSoldToMerchant(pcs);
-                    if (pis.Quantity > 0) {
+            if (simpleItemStruct != null) {
+                if (simpleItemStruct.Quantity > 0) {
+                    simpleItemStruct.Quantity--;
+                    simpleItemStruct.InventoryItemProfile.potionBehaviour.OnSoldToMerchant(pcs);
+                    if (simpleItemStruct.Quantity > 0) {
                         fullyRemoveFromPlayerInventory = false;
                     }
                 }

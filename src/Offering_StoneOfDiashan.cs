@@ -30,9 +30,9 @@ namespace Tallowmere2 {
             var dungeonRoomNetID = gameStruct.CurrentDungeonRoomStruct.netID;
             var creatureStructs = gameStruct.netIDDatabase.GetCreatureStructsForDungeonRoom(dungeonRoomNetID);
 
-            foreach (var structie in creatureStructs) {
-                if (structie.faction.IsDark) {
-                    var creature = structie.creature;
+            foreach (var creatureStruct in creatureStructs) {
+                if (creatureStruct.faction.IsDark) {
+                    var creature = creatureStruct.creature;
                     if (creature)
                         creaturesToSlay.Add(creature);
                 }

@@ -396,8 +396,8 @@ namespace Tallowmere2
             
             OnBloodOptionChanged();
 
-            var frp = platform.UsesAsyncFileManager;
-            SetCloudStorageStatus(frp);
+            var usesAsyncFileManager = platform.UsesAsyncFileManager;
+            SetCloudStorageStatus(usesAsyncFileManager);
             
             string s2;
             string s3;
@@ -468,9 +468,9 @@ namespace Tallowmere2
                     targetTransform.BeginScaling();
                     targetTransform.SetActiveIfNeeded();
                 }
-                var ul2 = currentButton.textPositionLerper;
-                if (ul2)
-                    ul2.BeginLerping(0.15f);
+                var textPositionLerper = currentButton.textPositionLerper;
+                if (textPositionLerper)
+                    textPositionLerper.BeginLerping(0.15f);
             }
             
             if (enableLerping)

@@ -181,7 +181,7 @@ namespace Tallowmere2
 				default: return null;
 			}
 			bool isHorizontal = facing.y == 0f;
-			Vector2 eye = projectileSpawnPoint ? (Vector2)projectileSpawnPoint.position : (Vector2)transform.position;
+			Vector2 eye = projectileSpawnPoint ? projectileSpawnPoint.position : transform.position;
 			float halfWidth = DungeonRoom.Scale * 0.5f;
 			float sightDistance = game.MaxEyesightDistance;
 
