@@ -19,10 +19,7 @@ namespace Tallowmere2
         /// Count is cast to byte; values above 255 wrap.
         /// </summary>
         public override byte NewGamePlayerCount { get { return (byte)totalHumanPlayers; } }
-        /// <summary>
-        /// Title is always the one-player string whatever the player count.
-        /// </summary>
-        public override string Title { get { return GetString("HighScore_1Player"); } }
+        public override string Title { get { return totalHumanPlayers == 1 ? GetString("HighScore_1Player") : New.StringBuilder(GetString("HighScore_XPlayers")).Replace("[number]", totalHumanPlayers).ToString(); } }
         public override string ConfirmText { get { return GetString("COMMON_Start"); } }
 
         public override InputDeviceGlyphProfile ConfirmButtonTouchscreenGlyphProfile { get { return db.glyphProfile_touchscreenPlay; } }
