@@ -21,9 +21,8 @@ namespace Tallowmere2
 		}
 
 		public override void OnCastOrSwing(Creature targetCreature, SeedFactory seedFactory) {
-			// This uses weapon without a null check, so it needs a weapon even when built from a
-			// trap.
-			Projectile projectilePrefab = weapon.ProjectilePrefab;
+			// Traps have no weapon, so they use the shared arrow prefab.
+			Projectile projectilePrefab = weapon ? weapon.ProjectilePrefab : db.projectile_arrow;
 			if (!projectilePrefab) { 
 				Debug.LogWarning("WARNING: AlterantExtension_Bow.OnCastOrSwing: projectilePrefab is null");
 				return;
