@@ -77,9 +77,8 @@ namespace Tallowmere2
 				if (creatureStruct.HasFullHealth)
 				{
 					Projectile _projectile_East = db.GetProjectile(ProjectileID.Temperament);
-					// The angle is always zero, so the projectile always leaves at the same
-					// heading whichever way the swing went.
-					float _angle = 0f;
+					// The beam leaves the way the wielder faces.
+					float _angle = creature.body.IsFacingWest ? 180f : 0f;
 					Vector2 _origin = (Vector2)weapon.projectileSpawnPoint.position;
 					// Uses the generic seed factory rather than the seedFactory argument, and
 					// always takes the dark faction.
