@@ -37,9 +37,8 @@ namespace Tallowmere2
 							// elements give 14 copies of each weapon.
 							foreach(ItemNameElementPair ine in weapon.profile.itemNameElementPairs)
 							{
-								// Every weapon is built with the tier 1, rarity 1 combo whatever
-								// the loop's rarity is.
-								RarityTierComboID rarityTierComboID = RarityTierComboID.Tier1_Rarity1;
+								// Every weapon is built at tier 1, in the loop's rarity.
+								RarityTierComboID rarityTierComboID = db.GetRarityTierComboID(db.itemTier_1, rarity);
 								WeaponStruct weaponStruct = weapon.NewWeaponStruct(weapon.profile.GetRandomNameIndex(ine.element, rarityTierComboID, game.seedFactory_generic), db.rarityTierCombos[rarityTierComboID], ine.element, roomNumber);
 								orderedWeapons.Add(weaponStruct);
 							}
