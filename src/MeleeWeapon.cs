@@ -42,9 +42,9 @@ namespace Tallowmere2
 
         [Header("Assigned @ Runtime")]
 
-        private Quaternion localRotation_up;
-        private Quaternion localRotation_down;
-        private Quaternion localRotation_pullBack;
+        private Quaternion localRotation_up = Quaternion.identity;
+        private Quaternion localRotation_down = Quaternion.identity;
+        private Quaternion localRotation_pullBack = Quaternion.identity;
 
         #endregion
 
@@ -58,8 +58,9 @@ namespace Tallowmere2
 
         protected override void OnAwake()
         {
-            // The three poses are only built for primitive swingers. Other weapons keep default
-            // rotations, because the state setter still writes localRotation_up and the others.
+            // The three poses are only built for primitive swingers. Other weapons keep the
+            // identity rotation, because the state setter still writes localRotation_up and the
+            // others.
             if (SwingsPrimitively)
             {
                 localRotation_up   = Quaternion.Euler(0, 0, UpRotation);
