@@ -50,10 +50,10 @@ namespace Tallowmere2 {
 		}
 		
 		public void FadeOutMusic(float duration) {
-			// Nothing is playing, so there is nothing to fade, and enabled and fadingOut stay as
-			// they were.
+			// The player wakes even when nothing is playing, so Update moves on to the queued
+			// track; only a playing track fades.
+			enabled = true;
 			if (audioSource.isPlaying) {
-				enabled = true;
 				fadingOut = true;
 				timer.SetNewDuration(duration);
 			}
