@@ -38,7 +38,7 @@ namespace Tallowmere2
 		public CreatureBody CreatureBody {get{return creatureBody;} set{creatureBody = value;}}
 
 		void Awake() {
-			// Only logs the error; the prefab still works with NotSet.
+			// Only logs the error; the prefab still works with Null.
 			if (id == CreaturePrefabID.Null) {
 				Debug.LogError("ERROR: CreaturePrefab " + gameObject.name + " has a null ID.");
 			}

@@ -225,8 +225,8 @@ namespace Tallowmere2 {
 
             bool useLogs = false;
             bool enableAttackAnimationIfEquipping = true;
-            // The same instance moves to the merchant even when the seller keeps the rest of the
-            // stack.
+            // A potion reaches the merchant as a one-unit copy (the third argument marks the
+            // transfer), so the seller keeps the rest of the stack.
             merchantStruct.AcquireOrEquipInventoryItemStruct(this, useLogs, enableAttackAnimationIfEquipping);
             
             // The buyback owner is recorded only in offline play, and only when the item fully
