@@ -63,6 +63,14 @@ namespace Tallowmere2.Tests
             for (float t = 0f; t < seconds; t += 0.25f) PlayerLoop.RunFrame(0.25f);
         }
 
+        /// <summary>A track holding its own clip, as a scene's track can.</summary>
+        static MusicTrack Track(string name)
+        {
+            MusicTrack track = Make<MusicTrack>(0);
+            typeof(MusicTrack).GetField("audioClip", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(track, new AudioClip { name = name });
+            return track;
+        }
+
         static HighScore Score(ushort rooms, float seconds) => new HighScore(GameModeID.MainStory, 1, rooms, 0, 0, seconds, 1);
 
         [Fact]
@@ -106,6 +114,28 @@ namespace Tallowmere2.Tests
             Seconds(1.25f);
             Assert.False(db.database2.gameState_transitioningFromGameOverToHighScores.IsOnStack);
             Assert.Equal(db.database2.gameState_viewingHighScoreCanvas, game.GameState);
+        }
+
+        [Fact]
+        public void TheSadHarpPlays_EvenWhenTheTrackThatACrossfadeStartedHasEnded()
+        {
+            BuildGameOverScene();
+            MusicPlayer musicPlayer = game.musicPlayer;
+            musicPlayer.audioSource.loop = true;
+            MusicTrack dungeonTrack = Track("dungeon"), bossTrack = Track("boss"), sadHarp = Track("sad harp");
+            game.youHaveDied.musicTrack_sadHarp = sadHarp;
+            dungeonTrack.PlayMusicTrack();
+            bossTrack.PlayMusicTrack();
+            Seconds(3.5f);
+            Assert.Same(bossTrack.AudioClip, musicPlayer.audioSource.clip);
+
+            // The boss track doesn't loop, and ends while the player sleeps after the crossfade.
+            musicPlayer.audioSource.loop = false;
+            sadHarp.PlayMusicTrack();
+            Seconds(0.25f);
+
+            Assert.Same(sadHarp, musicPlayer.currentMusicTrack);
+            Assert.Same(sadHarp.AudioClip, musicPlayer.audioSource.clip);
         }
     }
 }

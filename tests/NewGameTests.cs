@@ -122,6 +122,21 @@ namespace Tallowmere2.Tests
         }
 
         [Fact]
+        public void ANewGameEntry_IsTitledWithItsPlayerCount()
+        {
+            BuildNewGameScene();
+            foreach (var (id, english) in new[] { ("HighScore_1Player", "1 player"), ("HighScore_XPlayers", "[number] players") })
+            {
+                var languageString = Make<LanguageString>(0);
+                languageString.english = english;
+                db.dict_stringIDs_languageStrings.Add(id, languageString);
+            }
+
+            Assert.Equal("1 player", new Action_EnterDungeonAsNewGame(GameSetupMode.Singleplayer, 1).Title);
+            Assert.Equal("3 players", new Action_EnterDungeonAsNewGame(GameSetupMode.CouchCoop, 3).Title);
+        }
+
+        [Fact]
         public void ChoosingAStartingWeapon_SwapsTheMainWeaponForTheClasssOwn_AndRemembersTheClass()
         {
             BuildNewGameScene();
