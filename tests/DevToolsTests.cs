@@ -189,6 +189,62 @@ namespace Tallowmere2.Tests
         }
 
         [Fact]
+        public void GiveAllWeapons_GivesEachWeaponOncePerRarity()
+        {
+            // The seven rarities and the tier they are built at, paired as the database pairs them.
+            var rarities = new Rarity[7];
+            for (int i = 0; i < rarities.Length; i++)
+            {
+                rarities[i] = Add<Rarity>("rarity " + (i + 1), false);
+                rarities[i].id = (RarityID)(i + 1);
+            }
+            db.rarity1 = rarities[0]; db.rarity2 = rarities[1]; db.rarity3 = rarities[2]; db.rarity4 = rarities[3];
+            db.rarity5 = rarities[4]; db.rarity6 = rarities[5]; db.rarity7 = rarities[6];
+            db.itemTier_1 = Add<ItemTier>("tier 1", false);
+            db.itemTier_1.id = (ItemTierID)1;
+            RarityTierCombo.RebuildForDatabase(db);
+
+            // One weapon with a single element pair and one name for each tier 1 rarity.
+            Weapon axe = Add<Weapon>("axe", false);
+            axe.itemID = InventoryItemID.Weapon_Axe;
+            axe.profile = axe.gameObject.AddComponent<InventoryItemProfile>();
+            axe.profile.itemNameElementPairs = new[] { new ItemNameElementPair {
+                names_tier1_rarity1 = new LanguageString[1], names_tier1_rarity2 = new LanguageString[1],
+                names_tier1_rarity3 = new LanguageString[1], names_tier1_rarity4 = new LanguageString[1],
+                names_tier1_rarity5 = new LanguageString[1], names_tier1_rarity6 = new LanguageString[1],
+                names_tier1_rarity7 = new LanguageString[1] } };
+            db.weapons.Add(axe);
+            db.dict_inventoryItemIDs_weapons.Add(axe.itemID, axe);
+
+            // One human player whose creature is registered in the game's net ID database.
+            var gameStruct = game.currentGameStruct = new GameStruct();
+            var creatureStruct = new CreatureStruct(gameStruct, null, null, null, Vector2.zero, Vector2.zero, 10, null, Vector2.zero, false, 0, 0, 0, 1, false, NetID.zero, 0, null, false, CreatureSpawnType.Regular);
+            creatureStruct.AssignNewNetID(gameStruct.netIDDatabase, NetIDType.Master);
+            gameStruct.netIDDatabase.InsertCreatureStruct(creatureStruct);
+            var playerStruct = new PlayerStruct(NetID.zero, "P1", default, 0, null);
+            playerStruct.AssignNewNetID(gameStruct.netIDDatabase, NetIDType.Master);
+            gameStruct.netIDDatabase.InsertPlayerStruct(playerStruct);
+            playerStruct.creatureNetID = creatureStruct.netID;
+            Player human = Add<Player>("P1", false);
+            human.playerStruct = playerStruct;
+            human.creature = Add<Creature>("P1 creature", false);
+            human.creature.creatureStruct = creatureStruct;
+            game.activeHumanPlayers.Add(human);
+
+            DevCommand giveAllWeapons = Command<DevCommand_GiveAllWeapons>("Give All Weapons", "DevCommand_GiveAllWeapons", new GameObject("more commands").transform, c => { });
+            Assert.True(giveAllWeapons.ExecuteCommand());
+
+            // Seven copies of the axe, one in each rarity.
+            var given = new List<Rarity>();
+            foreach (WeaponStruct weapon in creatureStruct.inventoryStruct.GetWeaponStructs(gameStruct.netIDDatabase))
+            {
+                Assert.Equal(axe.itemID, weapon.itemID);
+                given.Add(weapon.RarityTierCombo.rarity);
+            }
+            Assert.Equal(rarities, given);
+        }
+
+        [Fact]
         public void DevConsole_KeepsTheLatest60LogLines_AndEachFadeRunsToItsEnd()
         {
             device.mouse = Add<Mouse>("Mouse", false);
