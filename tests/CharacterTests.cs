@@ -354,6 +354,51 @@ namespace Tallowmere2.Tests
             Assert.Equal(5, copy.pointsInvested);
         }
 
+        [Fact]
+        public void TheMasterBeam_LeavesTheWayTheWielderFaces_WhenASwingEndsAtFullHealth()
+        {
+            var scene = new CharacterScene();
+            scene.game.seedFactory_generic.Init(1);
+            scene.game.dungeonRoom = scene.root.AddComponent<DungeonRoom>();
+            scene.game.dungeonRoom.projectileContainer = new GameObject("projectiles").transform;
+            var beamObject = new GameObject("beam");
+            beamObject.SetActive(false);
+            Projectile beamPrefab = beamObject.AddComponent<Projectile>();
+            beamPrefab.projectileID = ProjectileID.Temperament;
+            beamPrefab.profile = beamObject.AddComponent<ProjectileProfile>();
+            beamPrefab.thisCollider = beamObject.AddComponent<CircleCollider2D>();
+            beamPrefab.transformToScaleForSize = beamObject.transform;
+            beamPrefab.parentCollisionEnabler = beamObject.AddComponent<ProjectileParentCollisionEnabler>();
+            scene.db.dict_projectiles.Add(ProjectileID.Temperament, beamPrefab);
+            Blessing.RebuildBlessingsForDatabase(scene.db);
+            scene.gameStruct.acquiredBlessings.Add(scene.db.dict_blessings[BlessingID.MasterBeam]);
+
+            // A player at full health, facing west, holding a plain melee weapon.
+            CreatureStruct player = scene.AddCreature(CreatureBodyID.CrescentWarrior, 0, "P1");
+            player.AlterantTracker.RecalculateAlterantsViaAlterantRebuilder(true, AlterantRebuildFilter.empty);
+            player.currentHealth = player.MaxHealth;
+            var creature = CharacterScene.Add<Creature>("P1");
+            creature.creatureStruct = player;
+            player.creature = creature;
+            creature.body = player.creatureBodyPrefab;
+            creature.body.flipper = CharacterScene.Add<Flipper>("flipper");
+            creature.body.FacePositionXImmediately(-1f);
+            var weaponObject = new GameObject("sword");
+            weaponObject.SetActive(false);
+            MeleeWeapon sword = weaponObject.AddComponent<MeleeWeapon>();
+            sword.creature = creature;
+            sword.projectileSpawnPoint = sword.transform;
+            sword.itemStruct = new WeaponStruct();
+
+            // The swing ends as the weapon reports it to the wielder's alterants.
+            player.AlterantTracker.OnFinishedCastingOrSwinging(null, scene.game.seedFactory_generic, sword);
+
+            Projectile beam = Assert.Single(scene.game.dungeonRoom.instantiatedProjectiles);
+            Assert.Equal(ProjectileID.Temperament, beam.projectileID);
+            Assert.Equal(180f, beam.transform.localEulerAngles.z, 3);
+            Assert.Equal(180f, beam.ProjectileStruct.zRotation, 3);
+        }
+
         static byte[] Bytes(ItemModifier modifier)
         {
             var writer = new NetDataWriter();
